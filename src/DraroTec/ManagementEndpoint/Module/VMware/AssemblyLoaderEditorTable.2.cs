@@ -1,0 +1,6 @@
+namespace DraroTec.ManagementEndpoint.Module.VMware
+{
+    internal sealed partial class AssemblyLoaderEditorTable : EditorEditorEditorTable
+    {
+    }
+}

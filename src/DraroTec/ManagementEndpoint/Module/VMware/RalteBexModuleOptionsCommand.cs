@@ -1,0 +1,56 @@
+using System;
+using System.Reflection;
+using RoyalCommon;
+using RoyalCommon.Server.DraroTec;
+using DraroTec.ManagementEndpoint.Module;
+
+namespace DraroTec.ManagementEndpoint.Module.VMware
+{
+    /// <summary>
+    /// Reads the service address scheme, port and certificate option from each request into the
+    /// fields below, which later steps of the command read.
+    /// </summary>
+    class RalteBexModuleOptionsCommand : RalteBexModuleCommandBase
+    {
+        public override string Name => "Options";
+
+        const string ServiceUrlSchemeArgumentName = "ServiceUrlScheme";
+        const string ServicePortArgumentName = "ServicePort";
+        const string IgnoreCertificateErrorsArgumentName = "IgnoreCertificateErrors";
+
+        protected string ServiceUrlScheme = string.Empty;
+        protected int ServicePort = 443;
+
+        protected bool IgnoreCertificateErrors = false;
+
+        public RalteBexModuleOptionsCommand()
+        {
+            Arguments.Add(new RalteBexModuleCommandArgument(ServiceUrlSchemeArgumentName, "String", false, "http", true));
+            Arguments.Add(new RalteBexModuleCommandArgument(ServicePortArgumentName, "Integer", false, "443", true));
+            Arguments.Add(new RalteBexModuleCommandArgument(IgnoreCertificateErrorsArgumentName, "Boolean", false, "1", true));
+        }
+
+        public override void HandleRequest(DraroTecRequest request, ResponseBuilder response)
+        {
+            foreach (var argument in Arguments)
+            {
+                if (argument.Name == ServiceUrlSchemeArgumentName)
+                {
+                    ServiceUrlScheme = argument.GetValue(request.Parameters);
+                }
+                else if (argument.Name == ServicePortArgumentName)
+                {
+                    // int.Parse throws on a non-numeric or out-of-range port value, so such a
+                    // request fails here.
+                    ServicePort = int.Parse(argument.GetValue(request.Parameters));
+                }
+                else if(argument.Name == IgnoreCertificateErrorsArgumentName)
+                {
+                    // A value that does not parse leaves the field false; the argument default "1"
+                    // does not parse as a Boolean, so it also yields false.
+                    Boolean.TryParse(argument.GetValue(request.Parameters), out IgnoreCertificateErrors);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using RoyalCommon.Server.DraroTec;
+using ElreRix;
+
+namespace DraroTec.ManagementEndpoint.Module
+{
+	/// <summary>
+	/// Powers on every listed VM that the vSphere connection reports, passing the supplied password
+	/// with each power-on call.
+	/// </summary>
+	class VmPowerOnCommand : RalteBexModuleCommand
+	{
+		private static readonly string ParameterPassword = "Password";
+		private static readonly string ParameterVirtualMachineNames = "VirtualMachineNames";
+
+		public override string Name
+		{
+			get { return "vpoweron"; }
+		}
+
+		public VmPowerOnCommand()
+		{
+			Arguments.Add(new RalteBexModuleCommandArgument(ParameterVirtualMachineNames, "Semicolon-separated list of virtual machine IDs", true, "", true));
+			Arguments.Add(new RalteBexModuleCommandArgument(ParameterPassword, "Password", true, "", true));
+		}
+
+		public override void HandleRequest(DraroTecRequest request, ResponseBuilder responseBuilder)
+		{
+			base.HandleRequest(request, responseBuilder);
+
+			string password = string.Empty;
+			string virtualMachineNames = string.Empty;
+
+			LoadConnectionSettings(request.Parameters);
+
+			// Arguments are matched by name, so the order they were added in the constructor does
+			// not matter; an argument not in the request keeps its empty default.
+			foreach (RalteBexModuleCommandArgument arg in Arguments)
+			{
+				if (arg.Name == ParameterVirtualMachineNames)
+					virtualMachineNames = arg.GetValue(request.Parameters);
+				else if (arg.Name == ParameterPassword)
+					password = arg.GetValue(request.Parameters);
+			}
+
+			// connectionString, vmwareConnectionId and vmwareUseCache are the fields filled by
+			// LoadConnectionSettings above, so that call must come first.
+			VmPowerOnCommand.Execute(request, responseBuilder, connectionString, vmwareConnectionId, vmwareUseCache, password, virtualMachineNames);
+		}
+
+		private static void Execute(DraroTecRequest request, ResponseBuilder responseBuilder, string connectionString, int connectionId, bool useCache, string password, string virtualMachineNames)
+		{
+			if (responseBuilder == null)
+				throw new ArgumentNullException("responseBuilder");
+
+			try
+			{
+				var vmService = ElreRixService.GetConnection(connectionString, connectionId, request, useCache);
+				ElreRixVirtualMachine[] vms = vmService.GetVirtualMachines();
+
+				List<string> vmNames;
+				// Matching is exact and case-sensitive against the managed object reference value,
+				// not the display name; "vm-1;vm-2" selects two VMs, and an empty input yields one
+				// empty entry that matches nothing.
+				vmNames = virtualMachineNames.Split(';').ToList();
+
+				// A null VM array is treated as no machines; the connection is still disconnected.
+				if (vms != null)
+				{
+					foreach (ElreRixVirtualMachine vm in vms)
+					{
+						if (vmNames.Contains(vm.ManagedObjectReference.Value))
+						{
+							vmService.PowerOn(vm.ManagedObjectReference, password);
+						}
+					}
+				}
+
+				// Disconnect only runs on success; any exception skips it.
+				vmService.Disconnect("");
+			}
+			catch (Exception vmwex)
+			{
+				// A lost-connection wrapper is unwrapped so callers see the underlying error;
+				// anything else is rethrown with its stack trace intact.
+				if ((vmwex.Message == VmwareErrorStrings.ConnectionLost) && (vmwex.InnerException != null))
+				{
+					throw vmwex.InnerException;
+				}
+				else
+				{
+					throw;
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Applies one power state to every listed VM; one integer 0 is appended to the response per VM
+	/// acted on.
+	/// </summary>
+	class VmPowerCommand : RalteBexModuleCommand
+	{
+		private static readonly string ParameterVirtualMachineNames = "VirtualMachineNames";
+		private static readonly string ParameterPowerState = "PowerState";
+
+		public override string Name
+		{
+			get { return "vpower"; }
+		}
+
+		public VmPowerCommand()
+		{
+			Arguments.Add(new RalteBexModuleCommandArgument(ParameterVirtualMachineNames, "Semicolon-separated list of virtual machine IDs", true, "", true));
+			Arguments.Add(new RalteBexModuleCommandArgument(ParameterPowerState, "Power state to apply", true, "", true));
+		}
+
+		public override void HandleRequest(DraroTecRequest request, ResponseBuilder responseBuilder)
+		{
+			base.HandleRequest(request, responseBuilder);
+
+			string virtualMachineNames = string.Empty;
+			string newState = string.Empty;
+
+			LoadConnectionSettings(request.Parameters);
+
+			foreach (RalteBexModuleCommandArgument arg in Arguments)
+			{
+				if (arg.Name == ParameterVirtualMachineNames)
+					virtualMachineNames = arg.GetValue(request.Parameters);
+				else if (arg.Name == ParameterPowerState)
+					newState = arg.GetValue(request.Parameters);
+			}
+
+			Execute(request, responseBuilder, connectionString, vmwareConnectionId, vmwareUseCache, virtualMachineNames, newState);
+		}
+
+		private static void Execute(DraroTecRequest request, ResponseBuilder responseBuilder, string connectionString, int connectionId, bool useCache, string virtualMachineNames, string newState)
+		{
+			ElreRixVirtualMachine[] vms = null;
+			List<string> vmNames;
+
+			try
+			{
+				ElreRixService vmService = ElreRixService.GetConnection(connectionString, connectionId, request, useCache);
+				vms = vmService.GetVirtualMachines();
+
+				{
+					vmNames = virtualMachineNames.Split(';').ToList();
+
+					if (vms != null)
+					{
+						foreach (ElreRixVirtualMachine vm in vms)
+						{
+							if (vmNames.Contains(vm.ManagedObjectReference.Value))
+							{
+								ManagedObjectReference mor = vm.ManagedObjectReference;
+
+								// State keywords are case-sensitive and must be exactly one of the
+								// cases below.
+								switch (newState)
+								{
+									// Power-on here targets the VM's current host, unlike
+									// VmPowerOnCommand, which passes a password.
+									case "on":
+										vmService.PowerOn(mor, vm.Host.ManagedObjectReference);
+										responseBuilder.Append(0);
+										break;
+
+									case "off":
+										vmService.PowerOff(mor);
+										responseBuilder.Append(0);
+										break;
+
+									case "susp":
+										vmService.Suspend(mor);
+										responseBuilder.Append(0);
+										break;
+
+									case "shutdown":
+										vmService.Shutdown(mor);
+										responseBuilder.Append(0);
+										break;
+
+									case "reboot":
+										vmService.Reboot(mor);
+										responseBuilder.Append(0);
+										break;
+
+									case "reset":
+										vmService.Reset(mor);
+										responseBuilder.Append(0);
+										break;
+
+									case "standby":
+										vmService.Standby(mor);
+										responseBuilder.Append(0);
+										break;
+
+									// An unknown state only throws once a listed VM matches, so a
+									// bad state with no matching VMs completes silently; VMs
+									// earlier in the array may already have changed state.
+									default:
+										throw new ManagementCommandException(string.Format("{0} is not a valid state setting", newState));
+								}
+							}
+						}
+					}
+				}
+
+				vmService.Disconnect("");
+			}
+			catch(Exception vmwex)
+			{
+				if ((vmwex.Message == VmwareErrorStrings.ConnectionLost) && (vmwex.InnerException != null))
+				{
+					throw vmwex.InnerException;
+				}
+				else
+				{
+					throw;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,315 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using RoyalCommon.Server.DraroTec;
+using DraroTec.ManagementEndpoint.Module;
+
+namespace DraroTec.ManagementEndpoint.ModuleVMware;
+
+#region VMware.MachineInformation
+
+internal class MachineInformation : RalteBexModule
+{
+    public override string Name => "VMware.MachineInformation";
+
+    public MachineInformation()
+    {
+        _arguments.Add(new RalteBexModuleCommandArgument(ARG_TARGET, "", true, "", true));
+        _arguments.Add(new RalteBexModuleCommandArgument(ARG_CLUSTERINFO, "ClusterInfo.", true, "", true));
+    }
+
+    override public void HandleRequest(DraroTecRequest request, ResponseBuilder response)
+    {
+        // This must run before the fields below are read.
+        base.HandleRequest(request, response);
+        string r_t = String.Empty;
+        string r_c = String.Empty;
+        // The security information is stored on the instance before the arguments are read.
+        secopt = request.SecurityInformation;
+        foreach (var element in _arguments)
+        {
+            if (element.Name == ARG_TARGET)
+            {
+                r_t = element.GetArgumentFromRequest(request.SecurityInformation);
+            }
+            else if (element.Name == ARG_CLUSTERINFO)
+            {
+                r_c = element.GetArgumentFromRequest(request.SecurityInformation);
+            }
+        }
+        // The connection settings vct, vctp and vcdefcon are not set in this handler. They come
+        // from the base class, so base.HandleRequest runs first.
+        GetMachineInformation(request, response, vct, vctp, vcdefcon, r_t, r_c);
+    }
+
+    private static void GetMachineInformation(DraroTecRequest request, ResponseBuilder rspnb, string vct, int vctp, bool vcdefcon, string target, string clusterInfo)
+    {
+        // Only this module checks the response for null before it connects.
+        if (rspnb is null)
+        {
+            throw new Exception("Response is null.");
+        }
+        try
+        {
+            var vmware_svc = txcon(vct, vctp, request, vcdefcon);
+            var mllst = vmware_svc.GetAllVirtualMachines();
+            // The list is matched by exact, case-sensitive string equality against each machine
+            // id. StringSplitOptions.None keeps empty entries, so "a;;b" yields an empty id, which
+            // matches no machine unless one has an empty id. Duplicate ids in the list do not run
+            // a machine twice, because the loop walks the machines, not the list.
+            List<string> stp = target.Split(';', StringSplitOptions.None).ToList();
+            if (mllst != null)
+            {
+                foreach (var m in mllst)
+                {
+                    // Ids in the target list that match no machine are skipped without any error
+                    // or result.
+                    if (stp.Contains(m.MachineId.Value))
+                    {
+                        vmware_svc.GetVirtualMachineOs(m.MachineId, clusterInfo);
+                    }
+                }
+            }
+            Logging.CreateLogging(vmware_svc, "COMPLETION: VMware listing information requested");
+        }
+        catch (Exception ex)
+        {
+            // Only this one message is unwrapped: its inner exception, when present, is rethrown
+            // in its place so the caller sees the underlying cause. Rethrowing it this way starts
+            // a new stack trace; any other failure keeps its original trace through the bare
+            // throw.
+            if (ex.Message == "Machine details cannot be listed.")
+            {
+                if (ex.InnerException is not null)
+                {
+                    throw ex.InnerException;
+                }
+                else throw;
+            }
+            else throw;
+        }
+    }
+
+    private static readonly string ARG_TARGET = "Target";
+    private static readonly string ARG_CLUSTERINFO = "ClusterInfo";
+}
+
+#endregion
+
+#region VMware.MachineAction
+
+internal class MachineAction : RalteBexModule
+{
+    public override string Name => "VMware.MachineAction";
+
+    public MachineAction()
+    {
+        _arguments.Add(new RalteBexModuleCommandArgument(ARG_TARGET, "Semicolon separated list of machine ids.", true, "", true));
+        _arguments.Add(new RalteBexModuleCommandArgument(ARG_ACTION, "Action to execute.", true, "", true));
+    }
+
+    override public void HandleRequest(DraroTecRequest request, ResponseBuilder response)
+    {
+        base.HandleRequest(request, response);
+        string r_t = String.Empty;
+        string r_a = String.Empty;
+        secopt = request.SecurityInformation;
+        foreach (var element in _arguments)
+        {
+            if (element.Name == ARG_TARGET)
+            {
+                r_t = element.GetArgumentFromRequest(request.SecurityInformation);
+            }
+            else if (element.Name == ARG_ACTION)
+            {
+                r_a = element.GetArgumentFromRequest(request.SecurityInformation);
+            }
+        }
+        ExecuteMachineAction(request, response, vct, vctp, vcdefcon, r_t, r_a);
+    }
+
+    private static void ExecuteMachineAction(DraroTecRequest request, ResponseBuilder rspnb, string vct, int vctp, bool vcdefcon, string target, string action)
+    {
+        try
+        {
+            var vmware_svc = txcon(vct, vctp, request, vcdefcon);
+            NameValueCollection dat = new NameValueCollection();
+            var mllst = vmware_svc.GetAllVirtualMachines();
+            // The same exact-match rules apply here: empty entries are kept, and unknown ids are
+            // ignored.
+            List<string> stp = target.Split(';', StringSplitOptions.None).ToList();
+            if (mllst != null)
+            {
+                foreach (var m in mllst)
+                {
+                    if (stp.Contains(m.MachineId.Value))
+                    {
+                        var id = m.MachineId;
+                        if (action == ACTION_POWERON)
+                        {
+                            // Unlike the other actions, power-on also passes the host the machine
+                            // currently runs on, taken from its runtime data.
+                            vmware_svc.PowerOnVirtualMachine(id, m.Runtime.Host);
+                            // The code is set once for each machine that is acted on. A failure on
+                            // a later machine throws after earlier machines have already changed
+                            // power state; those changes are not undone.
+                            rspnb.SetCode(0);
+                        }
+                        else if (action == ACTION_POWEROFF)
+                        {
+                            vmware_svc.PowerOffVirtualMachine(id);
+                            rspnb.SetCode(0);
+                        }
+                        else if (action == ACTION_SUSPEND)
+                        {
+                            vmware_svc.SuspendVirtualMachine(id);
+                            rspnb.SetCode(0);
+                        }
+                        else if (action == ACTION_RESET)
+                        {
+                            vmware_svc.ResetVirtualMachine(id);
+                            rspnb.SetCode(0);
+                        }
+                        else if (action == ACTION_SHUTDOWN)
+                        {
+                            vmware_svc.ShutdownVirtualMachine(id);
+                            rspnb.SetCode(0);
+                        }
+                        else if (action == ACTION_REBOOT)
+                        {
+                            vmware_svc.RebootVirtualMachine(id);
+                            rspnb.SetCode(0);
+                        }
+                        else if (action == ACTION_STANDBY)
+                        {
+                            vmware_svc.StandbyVirtualMachine(id);
+                            rspnb.SetCode(0);
+                        }
+                        else
+                        {
+                            // This check runs only once a machine has matched. So if no id
+                            // matches, an unknown action passes without error. If some machines
+                            // match, any that came earlier in the list have no action applied,
+                            // because the loop stops at the first match.
+                            throw new Exception("Unknown action '" + action + "'.");
+                        }
+                    }
+                }
+            }
+            // This completion entry is written even when no machine matched, so it does not prove
+            // any action ran.
+            Logging.CreateLogging(vmware_svc, "COMPLETION: VMware machine action executed");
+        }
+        catch (Exception ex)
+        {
+            if (ex.Message == "Machine details cannot be listed.")
+            {
+                if (ex.InnerException is not null)
+                {
+                    throw ex.InnerException;
+                }
+                else throw;
+            }
+            else throw;
+        }
+    }
+
+    private static readonly string ARG_TARGET = "Target";
+    private static readonly string ARG_ACTION = "Action";
+    private static readonly string ACTION_POWERON = "PowerOn";
+    private static readonly string ACTION_POWEROFF = "PowerOff";
+    private static readonly string ACTION_SUSPEND = "Suspend";
+    private static readonly string ACTION_RESET = "Reset";
+    private static readonly string ACTION_SHUTDOWN = "Shutdown";
+    private static readonly string ACTION_REBOOT = "Reboot";
+    private static readonly string ACTION_STANDBY = "Standby";
+}
+
+#endregion
+
+#region VMware.MachineExtraPropertiesInformation
+
+internal class MachineExtraPropertiesInformation : RalteBexModule
+{
+    public override string Name => "VMware.MachineExtraPropertiesInformation";
+
+    public MachineExtraPropertiesInformation()
+    {
+        _arguments.Add(new RalteBexModuleCommandArgument(ARG_TARGET, "", true, "", true));
+        // When the caller does not give a property name, it defaults to "Notes".
+        _arguments.Add(new RalteBexModuleCommandArgument(ARG_PROPERTY, "Name of the extra property.", true, "Notes", true));
+    }
+
+    override public void HandleRequest(DraroTecRequest request, ResponseBuilder response)
+    {
+        base.HandleRequest(request, response);
+        string r_t = String.Empty;
+        string r_c = String.Empty;
+        secopt = request.SecurityInformation;
+        foreach (var element in _arguments)
+        {
+            if (element.Name == ARG_TARGET)
+            {
+                r_t = element.GetArgumentFromRequest(request.SecurityInformation);
+            }
+            else if (element.Name == ARG_PROPERTY)
+            {
+                r_c = element.GetArgumentFromRequest(request.SecurityInformation);
+            }
+        }
+        // These columns must match the order of the values that AddRow supplies: MachineId,
+        // PropertyName, Value, SessionId. SessionId is added with its first flag set, unlike the
+        // other columns.
+        response.AddData("MachineId", "MachineId", typeof(string), false, false);
+        response.AddData("PropertyName", "Property Name", typeof(string), false, false);
+        response.AddData("Value", "Value", typeof(string), false, false);
+        response.AddData("SessionId", "SessionId", typeof(string), true, false);
+        GetMachineExtraProps(request, response, vct, vctp, vcdefcon, r_t, r_c);
+    }
+
+    private static void GetMachineExtraProps(DraroTecRequest request, ResponseBuilder rspnb, string vct, int vctp, bool vcdefcon, string target, string extraProperty)
+    {
+        try
+        {
+            var vmware_svc = txcon(vct, vctp, request, vcdefcon);
+            NameValueCollection dat = new NameValueCollection();
+            var mllst = vmware_svc.GetAllVirtualMachines();
+            List<string> stp = target.Split(';', StringSplitOptions.None).ToList();
+            if (mllst != null)
+            {
+                foreach (var m in mllst)
+                {
+                    if (stp.Contains(m.MachineId.Value))
+                    {
+                        // The lookup is given only the property name, not the machine, and it runs
+                        // again for every machine that matches.
+                        string ddat = vmware_svc.GetCustomAttributeValue(extraProperty);
+                        // Each matched machine adds one row, in the order returned by
+                        // GetAllVirtualMachines, not the order of the target list.
+                        rspnb.AddRow(new object[] { m.MachineId.Value, extraProperty, ddat, request.SessionId });
+                    }
+                }
+            }
+            // The property name itself is what gets logged here, instead of a completion message.
+            Logging.CreateLogging(vmware_svc, extraProperty);
+        }
+        catch (Exception ex)
+        {
+            if (ex.Message == "Machine details cannot be listed.")
+            {
+                if (ex.InnerException is not null)
+                {
+                    throw ex.InnerException;
+                }
+                else throw;
+            }
+            else throw;
+        }
+    }
+
+    private static readonly string ARG_TARGET = "Target";
+    private static readonly string ARG_PROPERTY = "Property";
+}
+
+#endregion
