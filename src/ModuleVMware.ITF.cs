@@ -183,11 +183,11 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
                     var vm_ip = string.Empty;
                     try
                     {
-                        // The address the guest reports is preferred; the configured address is
-                        // used only when the guest gives none.
-                        vm_ip = machine.Guest.IpAddress;
+                        // The address the guest reports is preferred; the address in the
+                        // machine's summary is used only when the guest gives none.
+                        vm_ip = machine.Guest.IPAddress;
                         if (string.IsNullOrEmpty(vm_ip))
-                            vm_ip = machine.Config.IpAddress;
+                            vm_ip = machine.Summary.Guest.ipAddress;
                     }
                     catch
                     {
@@ -244,7 +244,7 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
                     var vm_uuid = string.Empty;
                     try
                     {
-                        vm_uuid = machine.Config.Uuid;
+                        vm_uuid = machine.Config.UUID;
                     }
                     catch
                     {
@@ -305,7 +305,7 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
                         }
                         else
                         {
-                            vm_os_name = string.IsNullOrEmpty(vm_type.OsType) ? guest_id : "unknown:" + vm_type.OsType;
+                            vm_os_name = string.IsNullOrEmpty(vm_type.OsType) ? "unknown:" + guest_id : vm_type.OsType;
                             if (vm_type.Is32Bit)
                                 vm_os_name = string.Concat(vm_os_name, "-32bit");
                         }
@@ -380,7 +380,7 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
                     var vm_storage_committed = 0L;
                     try
                     {
-                        foreach (VirtualMachineUsageOnDatastore stu in machine.Storage.perDatastoreUsage)
+                        foreach (VirtualMachineUsageOnDatastore stu in machine.Storage.PerDatastoreUsage)
                         {
                             // Used counts committed plus uncommitted space, while committed counts
                             // only committed space. For example, 10 committed and 5 uncommitted on
@@ -494,16 +494,16 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
                     var vm_resource_pool = string.Empty;
                     if (vm_host_system != null && vm_host_system.Config != null)
                     {
-                        if (vm_host_system.Config.product != null)
+                        if (vm_host_system.Config.Product != null)
                         {
-                            host_product = string.Concat(vm_host_system.Config.product.name, string.Empty);
-                            host_version = string.Concat(vm_host_system.Config.product.version, string.Empty);
-                            host_build = string.Concat(vm_host_system.Config.product.build, string.Empty);
+                            host_product = string.Concat(vm_host_system.Config.Product.name, string.Empty);
+                            host_version = string.Concat(vm_host_system.Config.Product.version, string.Empty);
+                            host_build = string.Concat(vm_host_system.Config.Product.build, string.Empty);
                         }
 
-                        if (vm_host_system.Config.option != null)
+                        if (vm_host_system.Config.Option != null)
                         {
-                            foreach (OptionValue opt in vm_host_system != null ? vm_host_system.HostConfig.option : null)
+                            foreach (OptionValue opt in vm_host_system != null ? vm_host_system.Config.Option : null)
                             {
                                 if (opt.key == "resourcePool")
                                 {
@@ -525,7 +525,7 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
                                 // A match needs both the reference value and its type. A resource
                                 // that is not a cluster fails the cast, so a host outside a
                                 // cluster leaves CLUSTER empty.
-                                var cluster = vm_clusters.FirstOrDefault(c => c.Entity.MoRef.Value == parent.Value && c.Entity.MoRef.type == parent.type) as ElreRixClusterComputeResource;
+                                var cluster = vm_clusters.FirstOrDefault(c => c.MoRef.Value == parent.Value && c.MoRef.type == parent.type) as ElreRixClusterComputeResource;
                                 vm_cluster = cluster != null ? cluster.Name : string.Empty;
                             }
                         }
@@ -583,7 +583,7 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
                 }
             }
 
-            vmvs_service.Close("<placeholder>");
+            vmvs_service.Logout();
         }
         catch (Exception ex)
         {

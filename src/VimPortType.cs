@@ -1668,6 +1668,27 @@ public interface VimPortType
     void StopService(ManagedObjectReference _this, string id);
     
     [System.ServiceModel.OperationContractAttribute(Action="urn:vim25/6.7.1", ReplyAction="*")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::ToolsUnavailable), Action="urn:vim25/6.7.1", Name="ToolsUnavailableFault")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::TaskInProgress), Action="urn:vim25/6.7.1", Name="TaskInProgressFault")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::InvalidState), Action="urn:vim25/6.7.1", Name="InvalidStateFault")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::RuntimeFault), Action="urn:vim25/6.7.1", Name="RuntimeFaultFault")]
+    [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+    void StandbyGuest(ManagedObjectReference _this);
+    
+    [System.ServiceModel.OperationContractAttribute(Action="urn:vim25/6.7.1", ReplyAction="*")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::VmConfigFault), Action="urn:vim25/6.7.1", Name="VmConfigFaultFault")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::FileFault), Action="urn:vim25/6.7.1", Name="FileFaultFault")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::InvalidName), Action="urn:vim25/6.7.1", Name="InvalidNameFault")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::DuplicateName), Action="urn:vim25/6.7.1", Name="DuplicateNameFault")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::InvalidState), Action="urn:vim25/6.7.1", Name="InvalidStateFault")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::InsufficientResourcesFault), Action="urn:vim25/6.7.1", Name="InsufficientResourcesFaultFault")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::InvalidDatastore), Action="urn:vim25/6.7.1", Name="InvalidDatastoreFault")]
+    [System.ServiceModel.FaultContractAttribute(typeof(global::RuntimeFault), Action="urn:vim25/6.7.1", Name="RuntimeFaultFault")]
+    [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+    [return: System.ServiceModel.MessageParameterAttribute(Name="returnval")]
+    ManagedObjectReference CreateVM_Task(ManagedObjectReference _this, VirtualMachineConfigSpec config, ManagedObjectReference pool, ManagedObjectReference host);
+    
+    [System.ServiceModel.OperationContractAttribute(Action="urn:vim25/6.7.1", ReplyAction="*")]
     [System.ServiceModel.FaultContractAttribute(typeof(global::InvalidProperty), Action="urn:vim25/6.7.1", Name="InvalidPropertyFault")]
     [System.ServiceModel.FaultContractAttribute(typeof(global::RuntimeFault), Action="urn:vim25/6.7.1", Name="RuntimeFaultFault")]
     [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]

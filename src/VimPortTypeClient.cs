@@ -208,6 +208,16 @@ public class VimPortTypeClient : ClientBase<VimPortType>, VimPortType
         return base.Channel.RebootGuestAsync(_this);
     }
 
+    public void StandbyGuest(ManagedObjectReference _this)
+    {
+        base.Channel.StandbyGuest(_this);
+    }
+
+    public ManagedObjectReference CreateVM_Task(ManagedObjectReference _this, VirtualMachineConfigSpec config, ManagedObjectReference pool, ManagedObjectReference host)
+    {
+        return base.Channel.CreateVM_Task(_this, config, pool, host);
+    }
+
     public VirtualMachineTicket AcquireTicket(ManagedObjectReference _this, string ticketType)
     {
         return base.Channel.AcquireTicket(_this, ticketType);

@@ -78,7 +78,7 @@ namespace ElreRix
             var authentication = X509ServiceCertificateAuthentication;
             if (authentication != null)
             {
-                client.ClientCredentials.ServiceCertificate.Authentication = authentication;
+                client.ClientCredentials.ServiceCertificate.SslCertificateAuthentication = authentication;
             }
 
             if (UserAgent != null)
@@ -124,7 +124,7 @@ namespace ElreRix
             var authentication = X509ServiceCertificateAuthentication;
             if (authentication != null)
             {
-                factory.Credentials.ServiceCertificate.Authentication = authentication;
+                factory.Credentials.ServiceCertificate.SslCertificateAuthentication = authentication;
             }
 
             if (EndpointBehaviors != null && EndpointBehaviors.Any())

@@ -4,8 +4,8 @@ using System.Linq;
 namespace ElreRix
 {
     /// <summary>
-    /// Its own paths sit under the "datacenter." prefix, while inherited ones such as name stay
-    /// top-level.
+    /// Its own paths, like the inherited ones such as name, are top-level properties of the
+    /// datacenter.
     /// </summary>
     public class ElreRixDatacenter : ElreRixManagedEntity
     {
@@ -61,15 +61,15 @@ namespace ElreRix
         public static class PropertyPaths
         {
             /// <summary>
-            /// Prefix for every path below; nameof keeps each suffix equal to its field name, so
-            /// datastore is "datacenter.datastore".
+            /// The type name; nameof keeps each path below equal to its field name, so datastore is
+            /// "datastore".
             /// </summary>
             public const string datacenter = "datacenter";
 
-            public static readonly string datastore = $"{datacenter}.{nameof(datastore)}";
-            public static readonly string hostFolder = $"{datacenter}.{nameof(hostFolder)}";
-            public static readonly string network = $"{datacenter}.{nameof(network)}";
-            public static readonly string vmFolder = $"{datacenter}.{nameof(vmFolder)}";
+            public static readonly string datastore = nameof(datastore);
+            public static readonly string hostFolder = nameof(hostFolder);
+            public static readonly string network = nameof(network);
+            public static readonly string vmFolder = nameof(vmFolder);
 
             public static readonly string[] All = new[] {
                 datastore,

@@ -61,16 +61,24 @@ namespace ElreRix
 			{
 				if (hausp == null)
 				{
-					hausp = new ElreRixHostConfigInfo(HolderTableObject);
+					hausp = new ElreRixHostConfigInfo(ManagedEntity);
 				}
 				return hausp;
 			}
 		}
-		public ManagedObjectReference[] Datastore { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(HolderTableObject, PropertyPaths.datastore); } }
-		public ManagedObjectReference[] DatastoreBrowser { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(HolderTableObject, PropertyPaths.datastoreBrowser); } }
-		public ManagedObjectReference[] Network { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(HolderTableObject, PropertyPaths.network); } }
-		public ManagedObjectReference ServiceSystem { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(HolderTableObject, "configManager.serviceSystem"); } }
-		public ManagedObjectReference[] VM { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(HolderTableObject, PropertyPaths.vm); } }
+		public ManagedObjectReference[] Datastore { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.datastore); } }
+		public ManagedObjectReference[] DatastoreBrowser { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.datastoreBrowser); } }
+		public ManagedObjectReference[] Network { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.network); } }
+		public ManagedObjectReference ServiceSystem { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(ManagedEntity, "configManager.serviceSystem"); } }
+		public ManagedObjectReference[] VM { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.vm); } }
+		/// <summary>
+		/// Sets datastores to the host's datastore references joined with the delimiter.
+		/// </summary>
+		public void GetDatastores(char delimiter, ref string datastores)
+		{
+			datastores = string.Join(delimiter, (Datastore ?? new ManagedObjectReference[0]).Select(datastore => datastore.Value));
+		}
+
 		public void GetNetworkInfosAsStrings(char delimiter, out string ipAddressesString)
 		{
 			ipAddressesString = string.Empty;

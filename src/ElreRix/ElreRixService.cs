@@ -7,7 +7,6 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Text;
 using System.Security.Cryptography.X509Certificates;
-using Net.Samways.WcfHelpers;
 using System.Net.Security;
 
 namespace ElreRix
@@ -156,14 +155,14 @@ namespace ElreRix
             return true;
         }
 
-        public void Connect(bool ignoreServerCertificateErrors)
+        public void Connect(bool ignoreServerCertificateErrors, TimeSpan? clientTimeout = null)
         {
             if (_client == null)
             {
                 var clientFactory = new ClientFactory();
 
-                clientFactory.SetUrl(ConnectURL);
-                clientFactory.ClientTimeout = TimeSpan.FromMinutes(60);
+                clientFactory.Url = ConnectURL;
+                clientFactory.Timeout = (int)(clientTimeout ?? TimeSpan.FromMinutes(60)).TotalMilliseconds;
                 clientFactory.IgnoreServerCertificateErrors = ignoreServerCertificateErrors;
 
                 _client = clientFactory.CreateClient<VimPortTypeClient, VimPortType>((binding, address) => new VimPortTypeClient(binding, address));
@@ -210,18 +209,8 @@ namespace ElreRix
                 pathSet = properties
             };
 
-            var objSpec = new ObjectSpec
-            {
-                obj = rootView,
-                skip = false,
-                selectSet = null
-            };
-
-            var propFilterSpec = new PropertyFilterSpec
-            {
-                propSet = new PropertySpec[] { propSpec },
-                objectSet = new ObjectSpec[] { objSpec }
-            };
+            // The objects of the type are found by traversing the inventory from the root folder.
+            var propFilterSpec = ElreRixHelpers.GetSearchFilterSpec(rootView, propSpec);
 
             var objectContent = _client.RetrieveProperties(new RetrievePropertiesRequest(collector, new PropertyFilterSpec[] { propFilterSpec })).returnval;
             return objectContent;
@@ -233,7 +222,7 @@ namespace ElreRix
             properties.AddRange(ElreRixManagedEntity.PropertyPaths.All);
 
             var objectContent = RetrievePropertiesInternal("Folder", properties.ToArray());
-            var folders = ElreRixFolder.CreateRange(objectContent);
+            var folders = ElreRixFolder.FoldersFromObjectContents(objectContent);
             return folders;
         }
 
@@ -241,7 +230,7 @@ namespace ElreRix
         {
             var properties = new List<string>();
             properties.AddRange(ElreRixManagedEntity.PropertyPaths.All);
-            properties.AddRange(ElreRixVirtualMachine.PropertyPaths.GetAll(APIVersion));
+            properties.AddRange(ElreRixVirtualMachine.PropertyPaths.AllPropertiesValidForAPIVersion(APIVersion));
             properties.AddRange(ElreRixVirtualMachineConfigInfo.PropertyPaths.All);
             properties.AddRange(ElreRixVirtualMachineGuestInfo.PropertyPaths.All);
             properties.AddRange(ElreRixVirtualMachineRuntimeInfo.PropertyPaths.All);
@@ -250,7 +239,7 @@ namespace ElreRix
             properties.AddRange(ElreRixVirtualMachineSummary.PropertyPaths.All);
 
             var objectContent = RetrievePropertiesInternal("VirtualMachine", properties.ToArray());
-            var vms = ElreRixVirtualMachine.CreateRange(objectContent);
+            var vms = ElreRixVirtualMachine.VirtualMachinesFromObjectContents(objectContent);
             return vms;
         }
 
@@ -258,10 +247,10 @@ namespace ElreRix
         {
             var properties = new List<string>();
             properties.AddRange(ElreRixManagedEntity.PropertyPaths.All);
-            properties.AddRange(ElreRixVirtualApp.PropertyPaths.GetAll(APIVersion));
+            properties.AddRange(ElreRixVirtualApp.PropertyPaths.AllPropertiesValidForAPIVersion(APIVersion));
 
             var objectContent = RetrievePropertiesInternal("VirtualApp", properties.ToArray());
-            var virtualApps = ElreRixVirtualApp.CreateRange(objectContent);
+            var virtualApps = ElreRixVirtualApp.VirtualAppsFromObjectContents(objectContent);
             return virtualApps;
         }
 
@@ -272,7 +261,7 @@ namespace ElreRix
             properties.AddRange(ElreRixDatacenter.PropertyPaths.All);
 
             var objectContent = RetrievePropertiesInternal("Datacenter", properties.ToArray());
-            var datecenters = ElreRixDatacenter.CreateRange(objectContent);
+            var datecenters = ElreRixDatacenter.DatacentersFromObjectContents(objectContent);
             return datecenters;
         }
 
@@ -284,7 +273,7 @@ namespace ElreRix
             host.AddRange(ElreRixHostConfigInfo.PropertyPaths.All);
 
             var objectContent = RetrievePropertiesInternal("HostSystem", host.ToArray());
-            var hostSystems = ElreRixHostSystem.CreateRange(objectContent);
+            var hostSystems = ElreRixHostSystem.HostSystemsFromObjectContents(objectContent);
             return hostSystems;
         }
 
@@ -296,8 +285,8 @@ namespace ElreRix
 
             foreach (ElreRixHostSystem host in hosts)
             {
-                string hostPath = host?.ManagedEntity?.managedObjectReference?.Value;
-                ManagedObjectReference hostReference = host?.managedObjectReference;
+                string hostPath = host?.ManagedEntity?.obj?.Value;
+                ManagedObjectReference hostReference = host?.MoRef;
 
                 if (string.IsNullOrWhiteSpace(hostPath))
                 {
@@ -367,7 +356,7 @@ namespace ElreRix
 
         public void ChangeHostSshService(ElreRixHostSystem host, bool start)
         {
-            ManagedObjectReference hostReference = host?.managedObjectReference;
+            ManagedObjectReference hostReference = host?.MoRef;
 
             if (hostReference == null)
             {
@@ -390,7 +379,7 @@ namespace ElreRix
             properties.AddRange(ElreRixManagedEntity.PropertyPaths.All);
 
             var objectContent = RetrievePropertiesInternal("ComputeResource", properties.ToArray());
-            var datecenters = ElreRixComputeResource.CreateRange(objectContent);
+            var datecenters = ElreRixComputeResource.FromObjectContents(objectContent);
             return datecenters;
         }
 
@@ -438,6 +427,16 @@ namespace ElreRix
         }
 
         /// <summary>
+        /// Creates a virtual machine in the folder, run by the resource pool, and waits until
+        /// this task is done. Returns the new machine.
+        /// </summary>
+        public ManagedObjectReference CreateVM(ManagedObjectReference folder, VirtualMachineConfigSpec virtualMachineConfigSpec, ManagedObjectReference pool)
+        {
+            var taskRef = _client.CreateVM_Task(folder, virtualMachineConfigSpec, pool, null);
+            return (ManagedObjectReference)WaitForTask(taskRef);
+        }
+
+        /// <summary>
         /// Power on the VM, possibly onto another host
         /// </summary>
         public void PowerOnVM(ManagedObjectReference virtualMachine, ManagedObjectReference host)
@@ -472,6 +471,14 @@ namespace ElreRix
         }
 
         /// <summary>
+        /// Puts the guest operating system of the virtual machine on standby
+        /// </summary>
+        public void StandbyGuest(ManagedObjectReference virtualMachine)
+        {
+            _client.StandbyGuest(virtualMachine);
+        }
+
+        /// <summary>
         /// Suspends a virtual machine
         /// </summary>
         public void SuspendVM(ManagedObjectReference virtualMachine)
@@ -490,11 +497,11 @@ namespace ElreRix
         }
 
         /// <summary>
-        /// Unregisters a virtual machine
+        /// Terminates a virtual machine
         /// </summary>
         public void TerminateVM(ManagedObjectReference virtualMachine)
         {
-            _client.UnregisterVM(virtualMachine);
+            _client.TerminateVM(virtualMachine);
         }
 
         /// <summary>
@@ -511,7 +518,7 @@ namespace ElreRix
             {
                 if (taskInfo.state == TaskInfoState.error)
                 {
-                    string taskErrorMessage = VMwareHelper.GetRootCauseMessage(taskInfo.error);
+                    string taskErrorMessage = taskInfo.error.ErrorMessageForException();
                     throw new TaskFailedException(message: taskErrorMessage);
                 }
                 System.Threading.Thread.Sleep(2000);
@@ -524,7 +531,7 @@ namespace ElreRix
         {
             var collector = _serviceContent.propertyCollector;
 
-            var filterSpec = ElreRixPropertyHelper.CreateMORPropertyFilterSpec(task);
+            var filterSpec = ElreRixHelpers.GetSpecificTaskFilterSpec(task);
             var objContentArr = _client.RetrieveProperties(new RetrievePropertiesRequest(collector, new PropertyFilterSpec[] { filterSpec })).returnval;
 
             if ((objContentArr != null) && (objContentArr.Length == 1))
@@ -538,6 +545,21 @@ namespace ElreRix
                 }
             }
             return null;
+        }
+    }
+
+    public enum ElreRixVirtualMachineTicketTypes
+    {
+        clone
+    }
+
+    /// <summary>
+    /// Thrown by WaitForTask when the task ends in error, with the task's error message.
+    /// </summary>
+    public class TaskFailedException : Exception
+    {
+        public TaskFailedException(string message) : base(message)
+        {
         }
     }
 }

@@ -7,256 +7,6 @@ using System.Xml;
 
 namespace ElreRix
 {
-	#region Type Helpers
-
-	// Helper types Object Content Dynamic Property types to aid in reading 
-	// view related properties.
-
-	public class ElreRixVirtualMachineRuntimeInfo
-	{
-		public static class PropertyPaths
-		{
-			/// <summary>
-			/// The group name is not part of All. All holds only the inner names, and the getters
-			/// look each one up as a whole name. A property returned under a dotted path such as
-			/// runtime.powerState would not match, and its getter would give the default.
-			/// </summary>
-			public const string runtime = "runtime";
-			public static readonly string connectionState = "connectionState";
-			public static readonly string host = "host";
-			public static readonly string maxCpuUsage = "maxCpuUsage";
-			public static readonly string maxMemoryUsage = "maxMemoryUsage";
-			public static readonly string numMksConnections = "numMksConnections";
-			public static readonly string powerState = "powerState";
-			public static readonly string suspendInterval = "suspendInterval";
-			public static readonly string toolsInstallerMounted = "toolsInstallerMounted";
-
-			/// <summary>
-			/// These names must match the property names in the retrieved propSet, because the
-			/// getters below look them up by whole name.
-			/// </summary>
-			public static readonly string[] All =
-			{
-				connectionState, host, maxCpuUsage, maxMemoryUsage, numMksConnections, powerState, suspendInterval, toolsInstallerMounted
-			};
-		}
-
-		public ObjectContent VirtualMachineObject { get; private set; }
-
-		public ElreRixVirtualMachineRuntimeInfo(ObjectContent virtualMachineObject)
-		{
-			VirtualMachineObject = virtualMachineObject;
-		}
-
-		public VirtualMachineConnectionState ConnectionState
-		{
-			get
-			{
-				return VirtualMachineObject.GetPropertyValueOrDefault<VirtualMachineConnectionState>(
-					PropertyPaths.connectionState);
-			}
-		}
-
-		public ManagedObjectReference Host
-		{
-			get { return VirtualMachineObject.GetPropertyValueOrDefault<ManagedObjectReference>(PropertyPaths.host); }
-		}
-
-		/// <summary>
-		/// Missing values read as 0, which cannot be told apart from a real zero.
-		/// </summary>
-		public int MaxCpuUsage
-		{
-			get { return VirtualMachineObject.GetPropertyValueOrDefault<int>(PropertyPaths.maxCpuUsage); }
-		}
-
-		public int MaxMemoryUsage
-		{
-			get { return VirtualMachineObject.GetPropertyValueOrDefault<int>(PropertyPaths.maxMemoryUsage); }
-		}
-
-		public int NumMksConnections
-		{
-			get { return VirtualMachineObject.GetPropertyValueOrDefault<int>(PropertyPaths.numMksConnections); }
-		}
-
-		/// <summary>
-		/// A missing power state reads as the enum's first member.
-		/// </summary>
-		public VirtualMachinePowerState PowerState
-		{
-			get
-			{
-				return VirtualMachineObject.GetPropertyValueOrDefault<VirtualMachinePowerState>(PropertyPaths.powerState);
-			}
-		}
-
-		public long SuspendInterval
-		{
-			get { return VirtualMachineObject.GetPropertyValueOrDefault<long>(PropertyPaths.suspendInterval); }
-		}
-
-		/// <summary>
-		/// A missing value reads as false.
-		/// </summary>
-		public bool ToolsInstallerMounted
-		{
-			get { return VirtualMachineObject.GetPropertyValueOrDefault<bool>(PropertyPaths.toolsInstallerMounted); }
-		}
-	}
-
-	public class ElreRixVirtualMachineSnapshotInfo
-	{
-		public static class PropertyPaths
-		{
-			public const string snapshot = "snapshot";
-			public static readonly string currentSnapshot = "currentSnapshot";
-			public static readonly string rootSnapshotList = "rootSnapshotList";
-
-			/// <summary>
-			/// Only the two inner names are listed. The getters read them from propSet under these
-			/// exact names.
-			/// </summary>
-			public static readonly string[] All =
-			{
-				currentSnapshot, rootSnapshotList
-			};
-		}
-
-		public ElreRixVirtualMachineSnapshotInfo(ObjectContent virtualMachineObject)
-		{
-			VirtualMachineObject = virtualMachineObject;
-		}
-
-		public ObjectContent VirtualMachineObject { get; private set; }
-
-		public ManagedObjectReference CurrentSnapshot
-		{
-			get
-			{
-				return VirtualMachineObject.GetPropertyValueOrDefault<ManagedObjectReference>(PropertyPaths.currentSnapshot);
-			}
-		}
-
-		public VirtualMachineSnapshotTree[] RootSnapshotList
-		{
-			get
-			{
-				return VirtualMachineObject.GetPropertyValueOrDefault<VirtualMachineSnapshotTree[]>(
-					PropertyPaths.rootSnapshotList);
-			}
-		}
-	}
-
-	public class ElreRixVirtualMachineStorageInfo
-	{
-		public static class PropertyPaths
-		{
-			public const string storage = "storage";
-			public static readonly string perDatastoreUsage = "perDatastoreUsage";
-
-			public static readonly string[] All =
-			{
-				perDatastoreUsage
-			};
-		}
-
-		public ElreRixVirtualMachineStorageInfo(ObjectContent virtualMachineObject)
-		{
-			VirtualMachineObject = virtualMachineObject;
-		}
-
-		public ObjectContent VirtualMachineObject { get; private set; }
-
-		public VirtualMachineUsageOnDatastore[] PerDatastoreUsage
-		{
-			get
-			{
-				return VirtualMachineObject.GetPropertyValueOrDefault<VirtualMachineUsageOnDatastore[]>(
-					PropertyPaths.perDatastoreUsage);
-			}
-		}
-	}
-
-	public class ElreRixVirtualMachineSummary
-	{
-		public static class PropertyPaths
-		{
-			public const string summary = "summary";
-			public static readonly string config = "config";
-			public static readonly string customValue = "customValue";
-			public static readonly string guest = "guest";
-			public static readonly string overallStatus = "overallStatus";
-			public static readonly string quickStats = "quickStats";
-			public static readonly string runtime = "runtime";
-			public static readonly string vm = "vm";
-
-			public static readonly string[] All =
-			{
-				config, customValue, guest, overallStatus, quickStats, runtime, vm
-			};
-		}
-
-		public ElreRixVirtualMachineSummary(ObjectContent virtualMachineObject)
-		{
-			VirtualMachineObject = virtualMachineObject;
-		}
-
-		public ObjectContent VirtualMachineObject { get; private set; }
-
-		public VirtualMachineConfigSummary Config
-		{
-			get
-			{
-				return VirtualMachineObject.GetPropertyValueOrDefault<VirtualMachineConfigSummary>(PropertyPaths.config);
-			}
-		}
-
-		public CustomFieldValue[] CustomValue
-		{
-			get
-			{
-				return VirtualMachineObject.GetPropertyValueOrDefault<CustomFieldValue[]>(PropertyPaths.customValue);
-			}
-		}
-
-		public VirtualMachineGuestSummary Guest
-		{
-			get
-			{
-				return VirtualMachineObject.GetPropertyValueOrDefault<VirtualMachineGuestSummary>(PropertyPaths.guest);
-			}
-		}
-
-		public ManagedEntityStatus OverallStatus
-		{
-			get
-			{
-				return VirtualMachineObject.GetPropertyValueOrDefault<ManagedEntityStatus>(PropertyPaths.overallStatus);
-			}
-		}
-
-		public VirtualMachineQuickStats QuickStats
-		{
-			get
-			{
-				return VirtualMachineObject.GetPropertyValueOrDefault<VirtualMachineQuickStats>(PropertyPaths.quickStats);
-			}
-		}
-
-		public VirtualMachineRuntimeInfo Runtime
-		{
-			get { return VirtualMachineObject.GetPropertyValueOrDefault<VirtualMachineRuntimeInfo>(PropertyPaths.runtime); }
-		}
-
-		public ManagedObjectReference VM
-		{
-			get { return VirtualMachineObject.GetPropertyValueOrDefault<ManagedObjectReference>(PropertyPaths.vm); }
-		}
-	}
-
-	#endregion
-
 	public static class ElreRixHelpers
 	{
 		/// <summary>
@@ -326,7 +76,7 @@ namespace ElreRix
 			const string HostRPVMs = "HostRPVMs";
 
 			// TraversalSpec constants to follow fields methods props
-			const string folder = "folder";
+			const string folder = "Folder";
 			const string childEntity = "childEntity";
 			const string resourcePool = "resourcePool";
 			const string host = "host";
@@ -378,25 +128,25 @@ namespace ElreRix
 				// Recurse through datacenters and collect hosts and vms
 				new TraversalSpec
 				{
-					name = DCHostDatastoresNetworks, type = "datacenter", path = hostFolder, skip = false,
+					name = DCHostDatastoresNetworks, type = "Datacenter", path = hostFolder, skip = false,
 					selectSet = new SelectionSpec[] { new SelectionSpec { name = VisitFolders } }
 				},
 				new TraversalSpec
 				{
-					name = DCVMANDtemplates, type = "datacenter", path = vmFolder, skip = false,
+					name = DCVMANDtemplates, type = "Datacenter", path = vmFolder, skip = false,
 					selectSet = new SelectionSpec[] { new SelectionSpec { name = VisitFolders } }
 				},
 
 				// Collect the hosts of a compute resource
 				new TraversalSpec
 				{
-					name = CRHosts, type = "computeResource", path = host, skip = false
+					name = CRHosts, type = "ComputeResource", path = host, skip = false
 				},
 
 				// Recurse through host resource pools and get vms
 				new TraversalSpec
 				{
-					name = HostRPVMs, type = "computeResource", path = resourcePool, skip = false,
+					name = HostRPVMs, type = "ComputeResource", path = resourcePool, skip = false,
 					selectSet = new SelectionSpec[]
 					{
 						new SelectionSpec { name = rpToRP },
@@ -407,7 +157,7 @@ namespace ElreRix
 				// Recurse through resource pools
 				new TraversalSpec
 				{
-					name = rpToRP, type = "resourcePool", path = resourcePool, skip = false,
+					name = rpToRP, type = "ResourcePool", path = resourcePool, skip = false,
 					selectSet = new SelectionSpec[]
 					{
 						new SelectionSpec { name = rpToRP },
@@ -425,18 +175,18 @@ namespace ElreRix
 				// Collect the vms of a resource pool
 				new TraversalSpec
 				{
-					name = rpToVm, type = "resourcePool", path = vm, skip = false
+					name = rpToVm, type = "ResourcePool", path = vm, skip = false
 				},
 
 				// Recurse through datacenter datastores and networks
 				new TraversalSpec
 				{
-					name = DCVMANDvappDatastoreNetwork, type = "datacenter", path = datastoreFolder, skip = false,
+					name = DCVMANDvappDatastoreNetwork, type = "Datacenter", path = datastoreFolder, skip = false,
 					selectSet = new SelectionSpec[] { new SelectionSpec { name = VisitFolders } }
 				},
 				new TraversalSpec
 				{
-					name = DCNetworks, type = "datacenter", path = networkFolder, skip = false,
+					name = DCNetworks, type = "Datacenter", path = networkFolder, skip = false,
 					selectSet = new SelectionSpec[] { new SelectionSpec { name = VisitFolders } }
 				}
 			};
@@ -452,8 +202,8 @@ namespace ElreRix
 		public static PropertyFilterSpec GetSpecificTaskFilterSpec(ManagedObjectReference taskMoRef)
 		{
 			PropertyFilterSpec propertyFilterSpec = new PropertyFilterSpec();
-			// Only info.state is collected, and there is no selectSet, so the filter covers just
-			// this one task object.
+			// Only info is collected, and there is no selectSet, so the filter covers just this one
+			// task object.
 			propertyFilterSpec.propSet = new PropertySpec[]
 			{
 				new PropertySpec
@@ -461,7 +211,7 @@ namespace ElreRix
 					type = "Task",
 					pathSet = new string[]
 					{
-						"info.state"
+						"info"
 					}
 				}
 			};
@@ -670,13 +420,13 @@ namespace ElreRix
 		{
 			get
 			{
-				return VirtualAppObject.GetPropertyValueOrDefault<ManagedObjectReference>(PropertyPaths.parentFolder);
+				return ManagedEntity.GetPropertyValueOrDefault<ManagedObjectReference>(PropertyPaths.parentFolder);
 			}
 		}
 
 		public ManagedObjectReference ParentVApp
 		{
-			get { return VirtualAppObject.GetPropertyValueOrDefault<ManagedObjectReference>(PropertyPaths.parentVApp); }
+			get { return ManagedEntity.GetPropertyValueOrDefault<ManagedObjectReference>(PropertyPaths.parentVApp); }
 		}
 
 		/// <summary>
@@ -691,7 +441,7 @@ namespace ElreRix
 				// Only one level of nesting is resolved. If the parent vApp is absent from
 				// virtualApps or has no parent folder, parent stays null and no datacenter is
 				// returned. References are compared by Value only.
-				parent = virtualApps?.FirstOrDefault(vApp => vApp.Obj.Value == ParentVApp.Value)?.ParentFolder;
+				parent = virtualApps?.FirstOrDefault(vApp => vApp.MoRef.Value == ParentVApp.Value)?.ParentFolder;
 			}
 
 			var datacenterMoRef = string.Empty;
@@ -708,7 +458,7 @@ namespace ElreRix
 
 				// folders must be non-null when a parent exists. Only virtualApps is allowed to be
 				// null.
-				var folder = folders.FirstOrDefault(f => f.Obj.Value == parent.Value);
+				var folder = folders.FirstOrDefault(f => f.MoRef.Value == parent.Value);
 				if (folder == null)
 					break;
 				parent = folder.Parent;
@@ -716,7 +466,7 @@ namespace ElreRix
 
 			ElreRixDatacenter dc = null;
 			if (!string.IsNullOrEmpty(datacenterMoRef))
-				dc = datacenters.FirstOrDefault(d => d.Obj.Value == datacenterMoRef);
+				dc = datacenters.FirstOrDefault(d => d.MoRef.Value == datacenterMoRef);
 
 			return dc;
 		}

@@ -92,7 +92,7 @@ namespace ElreRix
 			{
 				if (hausp == null)
 				{
-					hausp = new ElreRixVirtualMachineConfigInfo(HolderTableObject);
+					hausp = new ElreRixVirtualMachineConfigInfo(ManagedEntity);
 				}
 				return hausp;
 			}
@@ -103,7 +103,7 @@ namespace ElreRix
 			{
 				if (hausq == null)
 				{
-					hausq = new ElreRixVirtualMachineGuestInfo(HolderTableObject);
+					hausq = new ElreRixVirtualMachineGuestInfo(ManagedEntity);
 				}
 				return hausq;
 			}
@@ -114,7 +114,7 @@ namespace ElreRix
 			{
 				if (hausr == null)
 				{
-					hausr = new ElreRixVirtualMachineRuntimeInfo(HolderTableObject);
+					hausr = new ElreRixVirtualMachineRuntimeInfo(ManagedEntity);
 				}
 				return hausr;
 			}
@@ -125,7 +125,7 @@ namespace ElreRix
 			{
 				if (hauss == null)
 				{
-					hauss = new ElreRixVirtualMachineSnapshotInfo(HolderTableObject);
+					hauss = new ElreRixVirtualMachineSnapshotInfo(ManagedEntity);
 				}
 				return hauss;
 			}
@@ -136,7 +136,7 @@ namespace ElreRix
 			{
 				if (haust == null)
 				{
-					haust = new ElreRixVirtualMachineStorageInfo(HolderTableObject);
+					haust = new ElreRixVirtualMachineStorageInfo(ManagedEntity);
 				}
 				return haust;
 			}
@@ -147,17 +147,17 @@ namespace ElreRix
 			{
 				if (hausu == null)
 				{
-					hausu = new ElreRixVirtualMachineSummary(HolderTableObject);
+					hausu = new ElreRixVirtualMachineSummary(ManagedEntity);
 				}
 				return hausu;
 			}
 		}
-		public ManagedObjectReference[] Datastore { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(HolderTableObject, PropertyPaths.datastore); } }
-		public ManagedObjectReference EnvironmentBrowser { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(HolderTableObject, PropertyPaths.environmentBrowser); } }
-		public ManagedEntityStatus GuestHeartbeatStatus { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedEntityStatus>(HolderTableObject, PropertyPaths.guestHeartbeatStatus); } }
-		public ManagedObjectReference[] Network { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(HolderTableObject, PropertyPaths.network); } }
-		public ManagedObjectReference ParentVApp { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(HolderTableObject, PropertyPaths.parentVApp); } }
-		public ManagedObjectReference ResourcePool { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(HolderTableObject, PropertyPaths.resourcePool); } }
+		public ManagedObjectReference[] Datastore { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.datastore); } }
+		public ManagedObjectReference EnvironmentBrowser { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(ManagedEntity, PropertyPaths.environmentBrowser); } }
+		public ManagedEntityStatus GuestHeartbeatStatus { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedEntityStatus>(ManagedEntity, PropertyPaths.guestHeartbeatStatus); } }
+		public ManagedObjectReference[] Network { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.network); } }
+		public ManagedObjectReference ParentVApp { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(ManagedEntity, PropertyPaths.parentVApp); } }
+		public ManagedObjectReference ResourcePool { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(ManagedEntity, PropertyPaths.resourcePool); } }
 		#endregion
 
 		public Tuple<ElreRixHostSystem, ElreRixDatacenter> GetHostSystemAndDataCenter(IEnumerable<ElreRixFolder> folders, IEnumerable<ElreRixDatacenter> datacenters, IEnumerable<ElreRixHostSystem> hostSystems, IEnumerable<ElreRixVirtualApp> virtualApps)
@@ -172,8 +172,8 @@ namespace ElreRix
 
 				// When virtualApps is null or holds no match, vApp stays null and the folder walk
 				// below runs on a null parent, leaving the datacenter null.
-				var vApp = virtualApps?.FirstOrDefault(vApp => vApp.MOReference.Value.Equals(vAppMoRef.Value));
-				datacenter = vApp?.GetParentDataCenter(folders, datacenters, virtualApps);
+				var vApp = virtualApps?.FirstOrDefault(vApp => vApp.MoRef.Value.Equals(vAppMoRef.Value));
+				datacenter = vApp?.GetDataCenter(folders, datacenters, virtualApps);
 			}
 
 			//Walk up the parent folders until the datacenter is found
@@ -186,13 +186,13 @@ namespace ElreRix
 				{
 					// The type name is compared ignoring case, so "datacenter" and "Datacenter"
 					// both end the walk.
-					if (parent.Type.Equals("Datacenter", StringComparison.InvariantCultureIgnoreCase))
+					if (parent.type.Equals("Datacenter", StringComparison.InvariantCultureIgnoreCase))
 					{
 						datacenterMoRef = parent.Value;
 						break;
 					}
 
-					var parentFolder = folders.FirstOrDefault(f => f.MOReference.Value.Equals(parent.Value));
+					var parentFolder = folders.FirstOrDefault(f => f.MoRef.Value.Equals(parent.Value));
 					if (parentFolder == null)
 					{
 						break;
@@ -205,7 +205,7 @@ namespace ElreRix
 				// attempted.
 				if (!string.IsNullOrWhiteSpace(datacenterMoRef))
 				{
-					datacenter = datacenters.FirstOrDefault(d => d.MOReference.Value.Equals(datacenterMoRef));
+					datacenter = datacenters.FirstOrDefault(d => d.MoRef.Value.Equals(datacenterMoRef));
 				}
 			}
 
@@ -214,7 +214,7 @@ namespace ElreRix
 			{
 				// Reference values are compared case-sensitively with string.Equals, so a value
 				// differing only in case is not a match.
-				bool foundHost = host.VM.Any(v => v.Value.Equals(this.MOReference.Value));
+				bool foundHost = host.VM.Any(v => v.Value.Equals(this.MoRef.Value));
 
 				if (foundHost)
 				{
@@ -225,6 +225,18 @@ namespace ElreRix
 
 			return new Tuple<ElreRixHostSystem, ElreRixDatacenter>(hostSystem, datacenter);
 		}
+		/// <summary>
+		/// Sets where the machine stands: parent is its folder or vApp, folder is that parent when it
+		/// is a folder, and path joins the parent and the resource pool with the delimiter.
+		/// </summary>
+		public void GetInventoryPath(char delimiter, ref string path, ref string folder, ref string parent)
+		{
+			var owner = this.Parent ?? this.ParentVApp;
+			parent = owner?.Value ?? string.Empty;
+			folder = owner != null && owner.type == "Folder" ? owner.Value : string.Empty;
+			path = string.Join(delimiter, new[] { parent, this.ResourcePool?.Value }.Where(part => !string.IsNullOrEmpty(part)));
+		}
+
 		public void GetNetworkInfosAsStrings(char delimiter, out string ipAddressesString, out string dnsIPAddressesString, out string dhcpString)
 		{
 			ipAddressesString = string.Empty;
@@ -335,17 +347,19 @@ namespace ElreRix
 			public const string config = "config";
 
 			public static readonly string name = "name";
-			public static readonly string guestId = "guestId";
-			public static readonly string alternateGuestName = "alternateGuestName";
+			public static readonly string guestId = "config.guestId";
+			public static readonly string alternateGuestName = "config.alternateGuestName";
 			public static readonly string bootOptions = "config.bootOptions";
 			public static readonly string annotation = "config.annotation";
-			public static readonly string changeVersion = "changeVersion";
+			public static readonly string changeVersion = "config.changeVersion";
 			public static readonly string guestFullName = "config.guestFullName";
-			public static readonly string uuid = "summary.runtime.toolsInstallerMounted";
-			public static readonly string version = "version";
+			public static readonly string uuid = "config.uuid";
+			public static readonly string instanceUuid = "config.instanceUuid";
+			public static readonly string vmPathName = "config.files.vmPathName";
+			public static readonly string version = "config.version";
 			public static readonly string template = "summary.config.template";
 			public static readonly string flags = "config.flags";
-			public static readonly string extraConfig = "summary.runtime.toolsInstallerMounted";
+			public static readonly string extraConfig = "config.extraConfig";
 			public static readonly string[] All = new string[]
 			{
 				name,
@@ -356,6 +370,8 @@ namespace ElreRix
 				changeVersion,
 				guestFullName,
 				uuid,
+				instanceUuid,
+				vmPathName,
 				version,
 				template,
 				flags,
@@ -371,6 +387,8 @@ namespace ElreRix
 		public string ChangeVersion { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.changeVersion); } }
 		public string GuestFullName { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.guestFullName); } }
 		public string UUID { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.uuid); } }
+		public string InstanceUuid { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.instanceUuid); } }
+		public string VmPathName { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.vmPathName); } }
 		public string Version { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.version); } }
 		public bool Template { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<bool>(VirtualMachineObject, PropertyPaths.template); } }
 		public VirtualMachineFlagInfo Flags { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<VirtualMachineFlagInfo>(VirtualMachineObject, PropertyPaths.flags); } }

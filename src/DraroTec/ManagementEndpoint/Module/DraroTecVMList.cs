@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using RoyalCommon.Server.DraroTec;
 using ElreRix;
+using DraroTec.ManagementEndpoint.Module.VMware;
 
 namespace DraroTec.ManagementEndpoint.Module
 {
@@ -10,8 +11,9 @@ namespace DraroTec.ManagementEndpoint.Module
 	/// Returns one row per listed VM with its ID, an empty Password column, its power state and the
 	/// client IP.
 	/// </summary>
-	class VmListCommand : RalteBexModuleCommand
+	class DraroTecVMList : DraroTecCloudHostType
 	{
+		private static readonly string ParameterVmwareIp = "vmware_ip";
 		private static readonly string ParameterPassword = "Password";
 		private static readonly string ParameterVirtualMachineNames = "VirtualMachineNames";
 
@@ -20,8 +22,9 @@ namespace DraroTec.ManagementEndpoint.Module
 			get { return "vlist"; }
 		}
 
-		public VmListCommand()
+		public DraroTecVMList()
 		{
+			Arguments.Add(new RalteBexModuleCommandArgument(ParameterVmwareIp, "IP address of VMware vCenter Server", false, "", true));
 			Arguments.Add(new RalteBexModuleCommandArgument(ParameterVirtualMachineNames, "Semicolon-separated list of virtual machine IDs", true, "", true));
 			Arguments.Add(new RalteBexModuleCommandArgument(ParameterPassword, "Password", true, "", true));
 		}
@@ -33,8 +36,6 @@ namespace DraroTec.ManagementEndpoint.Module
 			string password = String.Empty;
 			string virtualMachineNames = string.Empty;
 
-			LoadConnectionSettings(request.Parameters);
-
 			foreach (RalteBexModuleCommandArgument arg in Arguments)
 			{
 				if (arg.Name == ParameterVirtualMachineNames)
@@ -45,19 +46,19 @@ namespace DraroTec.ManagementEndpoint.Module
 
 			// Columns must be declared before Execute appends rows, and in the same order as the
 			// row arrays: ID, Password, PowerState, IP.
-			responseBuilder.Append("ID", "ID", typeof(string), false, false);
-			responseBuilder.Append("Password", "Password", typeof(string), false, false);
-			responseBuilder.Append("PowerState", "PowerState", typeof(string), false, false);
-			responseBuilder.Append("IP", "IP", typeof(string), true, false);
+			responseBuilder.AddFieldTitle("ID", "ID", typeof(string), false, false, false);
+			responseBuilder.AddFieldTitle("Password", "Password", typeof(string), false, false, false);
+			responseBuilder.AddFieldTitle("PowerState", "PowerState", typeof(string), false, false, false);
+			responseBuilder.AddFieldTitle("IP", "IP", typeof(string), true, false, false);
 
-			VmListCommand.Execute(request, responseBuilder, connectionString, vmwareConnectionId, vmwareUseCache, password, virtualMachineNames);
+			Execute(request, responseBuilder, VMwareHost, VMwarePort, password, virtualMachineNames);
 		}
 
-		private static void Execute(DraroTecRequest request, ResponseBuilder responseBuilder, string connectionString, int connectionId, bool useCache, string password, string virtualMachineNames)
+		private void Execute(DraroTecRequest request, ResponseBuilder responseBuilder, string vmware_ip, int vmware_port, string password, string virtualMachineNames)
 		{
 			try
 			{
-				var vmService = ElreRixService.GetConnection(connectionString, connectionId, request, useCache);
+				var vmService = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
 				ElreRixVirtualMachine[] vms = vmService.GetVirtualMachines();
 
 				List<string> vmNames;
@@ -67,24 +68,20 @@ namespace DraroTec.ManagementEndpoint.Module
 				{
 					foreach (ElreRixVirtualMachine vm in vms)
 					{
-						if (vmNames.Contains(vm.ManagedObjectReference.Value))
+						if (vmNames.Contains(vm.MoRef.Value))
 						{
-							// The power state is read through the service with the password rather
-							// than from the VM object, so every row gets the result of the same
-							// call.
-							string powerState = vmService.GetPowerState(password);
+							string powerState = vm.Runtime.PowerState.ToString();
 							// The IP column holds the requesting client's address, not the VM's.
-							responseBuilder.AppendRow(new object[] { vm.ManagedObjectReference.Value, string.Empty, powerState, request.ClientIP });
+							responseBuilder.AddFieldData(new object[] { vm.MoRef.Value, string.Empty, powerState, request.ClientIP });
 						}
 					}
 				}
 
-				// Unlike the power commands, the password is passed to Disconnect here.
-				vmService.Disconnect(password);
+				vmService.Logout();
 			}
 			catch (Exception vmwex)
 			{
-				if ((vmwex.Message == VmwareErrorStrings.ConnectionLost) && (vmwex.InnerException != null))
+				if ((vmwex.Message == "CSM.REQUEST.FILTER") && (vmwex.InnerException != null))
 				{
 					throw vmwex.InnerException;
 				}
