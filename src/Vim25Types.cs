@@ -22,59 +22,52 @@ public class ManagedObjectReference
 [XmlType(Namespace = "urn:vim25")]
 public class DynamicProperty
 {
-    [XmlElement(Order = 0)]
     public string name { get; set; }
 
-    [XmlElement(Order = 1)]
     public object val { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class ObjectContent
 {
-    [XmlElement(Order = 0)]
     public ManagedObjectReference obj { get; set; }
 
-    [XmlElement("propSet", Order = 1)]
+    [XmlElement("propSet")]
     public DynamicProperty[] propSet { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class PropertyFilterSpec
 {
-    [XmlElement("propSet", Order = 0)]
+    [XmlElement("propSet")]
     public PropertySpec[] propSet { get; set; }
 
-    [XmlElement("objectSet", Order = 1)]
+    [XmlElement("objectSet")]
     public ObjectSpec[] objectSet { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class PropertySpec
 {
-    [XmlElement(Order = 0)]
     public string type { get; set; }
 
-    [XmlElement(Order = 1)]
     public bool all { get; set; }
 
     [XmlIgnore]
     public bool allSpecified { get; set; }
 
-    [XmlElement("pathSet", Order = 2)]
+    [XmlElement("pathSet")]
     public string[] pathSet { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class ObjectSpec
 {
-    [XmlElement(Order = 0)]
     public ManagedObjectReference obj { get; set; }
 
-    [XmlElement(Order = 1)]
     public bool skip { get; set; }
 
-    [XmlElement("selectSet", Order = 2)]
+    [XmlElement("selectSet")]
     public SelectionSpec[] selectSet { get; set; }
 }
 
@@ -82,55 +75,43 @@ public class ObjectSpec
 [XmlType(Namespace = "urn:vim25")]
 public class SelectionSpec
 {
-    [XmlElement(Order = 0)]
     public string name { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class TraversalSpec : SelectionSpec
 {
-    [XmlElement(Order = 0)]
     public string type { get; set; }
 
-    [XmlElement(Order = 1)]
     public string path { get; set; }
 
-    [XmlElement(Order = 2)]
     public bool skip { get; set; }
 
-    [XmlElement("selectSet", Order = 3)]
+    [XmlElement("selectSet")]
     public SelectionSpec[] selectSet { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class ServiceContent
 {
-    [XmlElement(Order = 0)]
     public ManagedObjectReference rootFolder { get; set; }
 
-    [XmlElement(Order = 1)]
     public ManagedObjectReference propertyCollector { get; set; }
 
-    [XmlElement(Order = 2)]
     public AboutInfo about { get; set; }
 
-    [XmlElement(Order = 3)]
     public ManagedObjectReference sessionManager { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class AboutInfo
 {
-    [XmlElement(Order = 0)]
     public string name { get; set; }
 
-    [XmlElement(Order = 1)]
     public string version { get; set; }
 
-    [XmlElement(Order = 2)]
     public string build { get; set; }
 
-    [XmlElement(Order = 3)]
     public string apiVersion { get; set; }
 }
 
@@ -140,13 +121,10 @@ public class UserSession { }
 [XmlType(Namespace = "urn:vim25")]
 public class TaskInfo
 {
-    [XmlElement(Order = 0)]
     public TaskInfoState state { get; set; }
 
-    [XmlElement(Order = 1)]
     public LocalizedMethodFault error { get; set; }
 
-    [XmlElement(Order = 2)]
     public object result { get; set; }
 }
 
@@ -156,10 +134,8 @@ public enum TaskInfoState { queued, running, success, error }
 [XmlType(Namespace = "urn:vim25")]
 public class LocalizedMethodFault
 {
-    [XmlElement(Order = 0)]
     public MethodFault fault { get; set; }
 
-    [XmlElement(Order = 1)]
     public string localizedMessage { get; set; }
 }
 
@@ -167,17 +143,15 @@ public class LocalizedMethodFault
 [XmlType(Namespace = "urn:vim25")]
 public class MethodFault
 {
-    [XmlElement("faultMessage", Order = 0)]
+    [XmlElement("faultMessage")]
     public LocalizableMessage[] faultMessage { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class LocalizableMessage
 {
-    [XmlElement(Order = 0)]
     public string key { get; set; }
 
-    [XmlElement(Order = 1)]
     public string message { get; set; }
 }
 
@@ -240,157 +214,146 @@ public class AnswerFileUpdateFailure { }
 [XmlType(Namespace = "urn:vim25")]
 public class OptionValue
 {
-    [XmlElement(Order = 0)]
     public string key { get; set; }
 
-    [XmlElement(Order = 1)]
     public object value { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class VirtualMachineConfigSpec
 {
-    [XmlElement(Order = 0)]
     public string name { get; set; }
 
-    [XmlElement(Order = 1)]
     public string annotation { get; set; }
 
-    [XmlElement(Order = 2)]
     public VirtualMachineFileInfo files { get; set; }
 
-    [XmlElement(Order = 3)]
     public int numCPUs { get; set; }
 
     [XmlIgnore]
     public bool numCPUsSpecified { get; set; }
 
-    [XmlElement(Order = 4)]
     public long memoryMB { get; set; }
 
     [XmlIgnore]
     public bool memoryMBSpecified { get; set; }
+
+    [XmlElement("extraConfig")]
+    public OptionValue[] extraConfig { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class VirtualMachineFileInfo
 {
-    [XmlElement(Order = 0)]
     public string vmPathName { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class VirtualMachineTicket
 {
-    [XmlElement(Order = 0)]
     public string sslThumbprint { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class HostServiceInfo
 {
-    [XmlElement("service", Order = 0)]
+    [XmlElement("service")]
     public HostService[] service { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class HostService
 {
-    [XmlElement(Order = 0)]
     public string key { get; set; }
 
-    [XmlElement(Order = 1)]
     public bool running { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class HostNetworkInfo
 {
-    [XmlElement("vnic", Order = 0)]
+    [XmlElement("vnic")]
     public HostVirtualNic[] Vnic { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class HostVirtualNic
 {
-    [XmlElement("spec", Order = 0)]
+    [XmlElement("spec")]
     public HostVirtualNicSpec Spec { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class HostVirtualNicSpec
 {
-    [XmlElement("ip", Order = 0)]
+    [XmlElement("ip")]
     public HostIpConfig Ip { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class HostIpConfig
 {
-    [XmlElement("ipAddress", Order = 0)]
+    [XmlElement("ipAddress")]
     public string IpAddress { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class GuestNicInfo
 {
-    [XmlElement("ipAddress", Order = 0)]
+    [XmlElement("ipAddress")]
     public string[] IpAddress { get; set; }
 
-    [XmlElement("dnsConfig", Order = 1)]
+    [XmlElement("dnsConfig")]
     public NetDnsConfigInfo DnsConfig { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class NetDnsConfigInfo
 {
-    [XmlElement("dhcp", Order = 0)]
+    [XmlElement("dhcp")]
     public bool Dhcp { get; set; }
 
-    [XmlElement("ipAddress", Order = 1)]
+    [XmlElement("ipAddress")]
     public string[] IpAddress { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class VirtualMachineSnapshotTree
 {
-    [XmlElement("childSnapshotList", Order = 0)]
+    [XmlElement("childSnapshotList")]
     public VirtualMachineSnapshotTree[] childSnapshotList { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class VirtualMachineUsageOnDatastore
 {
-    [XmlElement(Order = 0)]
     public long committed { get; set; }
 
-    [XmlElement(Order = 1)]
     public long uncommitted { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class VirtualMachineQuickStats
 {
-    [XmlElement("overallCpuUsage", Order = 0)]
+    [XmlElement("overallCpuUsage")]
     public int OverallCpuUsage { get; set; }
 
-    [XmlElement("overallCpuDemand", Order = 1)]
+    [XmlElement("overallCpuDemand")]
     public int OverallCpuDemand { get; set; }
 
-    [XmlElement("guestMemoryUsage", Order = 2)]
+    [XmlElement("guestMemoryUsage")]
     public int GuestMemoryUsage { get; set; }
 
-    [XmlElement("hostMemoryUsage", Order = 3)]
+    [XmlElement("hostMemoryUsage")]
     public int HostMemoryUsage { get; set; }
 
-    [XmlElement("uptimeSeconds", Order = 4)]
+    [XmlElement("uptimeSeconds")]
     public int UptimeSeconds { get; set; }
 }
 
 [XmlType(Namespace = "urn:vim25")]
 public class VirtualMachineGuestSummary
 {
-    [XmlElement(Order = 0)]
     public string ipAddress { get; set; }
 }
 

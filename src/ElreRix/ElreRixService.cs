@@ -408,11 +408,12 @@ namespace ElreRix
         }
 
         /// <summary>
-        /// Change annotation of the virtual machine
+        /// Change annotation of the virtual machine; the "annotation" option of its extra
+        /// configuration, which the machine list reads, takes the same text.
         /// </summary>
         public void ChangeAnnotation(ManagedObjectReference virtualMachine, string annotation)
         {
-            var spec = new VirtualMachineConfigSpec() { annotation = annotation };
+            var spec = new VirtualMachineConfigSpec() { annotation = annotation, extraConfig = new[] { new OptionValue { key = "annotation", value = annotation } } };
             ChangeVirtualMachineConfig(virtualMachine, spec);
         }
 
