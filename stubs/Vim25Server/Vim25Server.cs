@@ -453,12 +453,12 @@ public sealed class Vim25Server
 
     JsonNode SetPowerState(string vm, string newState, params string[] allowedFrom)
     {
-        var runtime = Child(Entity(vm, "VirtualMachine"), "runtime");
+        var entity = Entity(vm, "VirtualMachine");
+        var runtime = Child(entity, "runtime");
         var state = (string)runtime["powerState"] ?? "poweredOff";
         if (!allowedFrom.Contains(state))
             throw new VimFault("InvalidPowerState", $"The attempted operation cannot be performed in the current state ({state}).");
         runtime["powerState"] = newState;
-        var entity = Entity(vm);
         if (entity["summary"]?["runtime"] is JsonObject summaryRuntime)
             summaryRuntime["powerState"] = newState;
         if (entity["summary"]?["quickStats"] is JsonObject quickStats)
