@@ -125,7 +125,7 @@ public class ModuleTests : IAsyncLifetime
         var response = Run("vlist", "VirtualMachineNames=vm-102;vm-104;vm-999", "Password=p");
 
         Assert.Equal(new[] { "ID", "Password", "PowerState", "IP" }, response.Titles.Select(t => t.Name));
-        Assert.Equal(new[] { "vm-102:poweredOff", "vm-104:suspended" }, response.Rows.Select(r => $"{r[0]}:{r[2]}"));
+        Assert.Equal(new[] { "vm-102:poweredOff:127.0.0.1", "vm-104:suspended:127.0.0.1" }, response.Rows.Select(r => $"{r[0]}:{r[2]}:{r[3]}"));
     }
 
     [Fact]

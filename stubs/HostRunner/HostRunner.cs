@@ -1,12 +1,14 @@
 // Stand-in for the host server's runner: it does the host's part and no more. It loads the built
 // module assembly, creates ModuleVMware, lists its ID, version and commands, or runs one command
 // with key=value parameters (Offset, Limit and KeyID set the request's own fields) and prints the
-// response's columns, rows and TotalCount.
+// response's columns, rows and TotalCount. It calls the module from this machine, so the request's
+// client address is the loopback address, as a host sets it for a local caller.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
 using DraroTec.ManagementEndpoint.Module;
 using RoyalCommon.Server.DraroTec;
@@ -28,7 +30,7 @@ public static class HostRunner
     {
         var command = module.Commands.FirstOrDefault(c => c.Name == commandName)
             ?? throw new ArgumentException($"The module has no command '{commandName}'.");
-        var request = new DraroTecRequest();
+        var request = new DraroTecRequest { ClientIP = IPAddress.Loopback.ToString() };
         foreach (var parameter in parameters)
         {
             var split = parameter.IndexOf('=');
