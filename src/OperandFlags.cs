@@ -1,3 +1,5 @@
+using System;
+
 [Flags]
 internal enum OperandFlags
 {

@@ -1,11 +1,12 @@
 using System;
 using System.Linq;
-using CytaTro.Server.DraroTec;
+using RoyalCommon.Server.DraroTec;
 using DraroTec.ManagementEndpoint.Module;
+using DraroTec.ManagementEndpoint.Module.VMware;
 
 namespace ElreRix
 {
-    class ElreRixHostSshServiceModuleCommandHandler : RalteBexModuleCommandHandler
+    class ElreRixHostSshServiceModuleCommandHandler : DraroTecCloudHostType
     {
         private const string HostMoRefCommandArgName = "Host_MoRef";
         private const string ActionCommandArgName = "Action";
@@ -14,22 +15,21 @@ namespace ElreRix
 
         public ElreRixHostSshServiceModuleCommandHandler()
         {
-            this.arguments.Add(new RalteBexModuleCommandArgument(HostMoRefCommandArgName, "", true, "", true));
-            this.arguments.Add(new RalteBexModuleCommandArgument(ActionCommandArgName, "", true, "", true));
+            this.Arguments.Add(new RalteBexModuleCommandArgument("vmware_ip", "IP address of VMware vCenter Server", false, "", true));
+            this.Arguments.Add(new RalteBexModuleCommandArgument(HostMoRefCommandArgName, "", true, "", true));
+            this.Arguments.Add(new RalteBexModuleCommandArgument(ActionCommandArgName, "", true, "", true));
         }
 
         public override void HandleRequest(DraroTecRequest request, ResponseBuilder response)
         {
-            initialize(request, response);
+            base.HandleRequest(request, response);
 
-            this.readModuleCommandStartArguments(request.getProperties());
-
-            string hostId = this.arguments
-                .First(arg => arg.name == ElreRixHostModuleCommandHandler.HOST_MOREF_COMMAND_ARG_NAME)
-                .GetResolvedValue(request.getProperties());
-            string actionString = this.arguments
-                .First(arg => arg.name == "Action")
-                .GetResolvedValue(request.getProperties());
+            string hostId = this.Arguments
+                .First(arg => arg.Name == HostMoRefCommandArgName)
+                .GetValue(request.Parameters);
+            string actionString = this.Arguments
+                .First(arg => arg.Name == "Action")
+                .GetValue(request.Parameters);
 
             if (actionString != "start" && actionString != "stop")
             {
@@ -37,17 +37,12 @@ namespace ElreRix
             }
 
             // connect to the vCenter/ESX
-            ElreRixService service = connect(
-                user: moduleCommandStartArgumentUser,
-                password: moduleCommandStartArgumentPassword,
-                request: request,
-                ignoreVMwareServerCertificateError: moduleCommandStartArgumentIgnoreVMwareServerCertificateError
-            );
+            ElreRixService service = Connect(VMwareHost, VMwarePort, request, ConnectionTimeout);
 
             try
             {
                 // find the host
-                var host = service.GetHostSystems().FirstOrDefault(item => string.Equals(item.ManagedEntity.managedObjectReference.Value, hostId, StringComparison.OrdinalIgnoreCase));
+                var host = service.GetHostSystems().FirstOrDefault(item => string.Equals(item.MoRef.Value, hostId, StringComparison.OrdinalIgnoreCase));
                 if (host == null)
                 {
                     throw new Exception("The host could not be found");
@@ -64,11 +59,12 @@ namespace ElreRix
                     service.ChangeHostSshService(host, actionString == "start");
                 }
 
-                response.setErrorCode(0);
+                response.AddFieldTitle("RESULT", "Result", typeof(int), false, false, false);
+                response.AddFieldData(new object[] { 0 });
             }
             finally
             {
-                service.Logout("Leaving");
+                service.Logout();
             }
         }
     }

@@ -57,6 +57,14 @@ namespace DraroTec.ManagementEndpoint.Module
                 throw new ArgumentException($"The argument '{Name}' is mandatory.", Name);
             return DefaultValue;
         }
+
+        /// <summary>
+        /// The same, read from the request's parameters.
+        /// </summary>
+        public string GetValue(DraroTecRequest request)
+        {
+            return GetValue(request.Parameters);
+        }
     }
 
     public class ManagementCommandException : Exception

@@ -76,7 +76,7 @@ namespace DraroTec.ManagementEndpoint.Module
 								switch (newState)
 								{
 									// Power-on here targets the VM's current host, unlike
-									// VmPowerOnCommand, which passes a password.
+									// VmPowerOnCommand, which lets the server choose the host.
 									case "on":
 										vmService.PowerOnVM(mor, vm.Runtime.Host);
 										responseBuilder.AddFieldData(new object[] { 0 });

@@ -3,15 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using RoyalCommon.Server.DraroTec;
 using ElreRix;
+using DraroTec.ManagementEndpoint.Module.VMware;
 
 namespace DraroTec.ManagementEndpoint.Module
 {
 	/// <summary>
-	/// Powers on every listed VM that the vSphere connection reports, passing the supplied password
-	/// with each power-on call.
+	/// Powers on every listed VM that the vSphere connection reports, on the host the server
+	/// chooses.
 	/// </summary>
-	class VmPowerOnCommand : RalteBexModuleCommand
+	class VmPowerOnCommand : DraroTecCloudHostType
 	{
+		private static readonly string ParameterVmwareIp = "vmware_ip";
 		private static readonly string ParameterPassword = "Password";
 		private static readonly string ParameterVirtualMachineNames = "VirtualMachineNames";
 
@@ -22,6 +24,7 @@ namespace DraroTec.ManagementEndpoint.Module
 
 		public VmPowerOnCommand()
 		{
+			Arguments.Add(new RalteBexModuleCommandArgument(ParameterVmwareIp, "IP address of VMware vCenter Server", false, "", true));
 			Arguments.Add(new RalteBexModuleCommandArgument(ParameterVirtualMachineNames, "Semicolon-separated list of virtual machine IDs", true, "", true));
 			Arguments.Add(new RalteBexModuleCommandArgument(ParameterPassword, "Password", true, "", true));
 		}
@@ -33,8 +36,6 @@ namespace DraroTec.ManagementEndpoint.Module
 			string password = string.Empty;
 			string virtualMachineNames = string.Empty;
 
-			LoadConnectionSettings(request.Parameters);
-
 			// Arguments are matched by name, so the order they were added in the constructor does
 			// not matter; an argument not in the request keeps its empty default.
 			foreach (RalteBexModuleCommandArgument arg in Arguments)
@@ -45,19 +46,19 @@ namespace DraroTec.ManagementEndpoint.Module
 					password = arg.GetValue(request.Parameters);
 			}
 
-			// connectionString, vmwareConnectionId and vmwareUseCache are the fields filled by
-			// LoadConnectionSettings above, so that call must come first.
-			VmPowerOnCommand.Execute(request, responseBuilder, connectionString, vmwareConnectionId, vmwareUseCache, password, virtualMachineNames);
+			// VMwareHost and VMwarePort are the fields filled by base.HandleRequest above, so that
+			// call must come first.
+			Execute(request, responseBuilder, VMwareHost, VMwarePort, password, virtualMachineNames);
 		}
 
-		private static void Execute(DraroTecRequest request, ResponseBuilder responseBuilder, string connectionString, int connectionId, bool useCache, string password, string virtualMachineNames)
+		private void Execute(DraroTecRequest request, ResponseBuilder responseBuilder, string vmware_ip, int vmware_port, string password, string virtualMachineNames)
 		{
 			if (responseBuilder == null)
 				throw new ArgumentNullException("responseBuilder");
 
 			try
 			{
-				var vmService = ElreRixService.GetConnection(connectionString, connectionId, request, useCache);
+				var vmService = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
 				ElreRixVirtualMachine[] vms = vmService.GetVirtualMachines();
 
 				List<string> vmNames;
@@ -71,21 +72,21 @@ namespace DraroTec.ManagementEndpoint.Module
 				{
 					foreach (ElreRixVirtualMachine vm in vms)
 					{
-						if (vmNames.Contains(vm.ManagedObjectReference.Value))
+						if (vmNames.Contains(vm.MoRef.Value))
 						{
-							vmService.PowerOn(vm.ManagedObjectReference, password);
+							vmService.PowerOnVM(vm.MoRef, null);
 						}
 					}
 				}
 
-				// Disconnect only runs on success; any exception skips it.
-				vmService.Disconnect("");
+				// Logout only runs on success; any exception skips it.
+				vmService.Logout();
 			}
 			catch (Exception vmwex)
 			{
 				// A lost-connection wrapper is unwrapped so callers see the underlying error;
 				// anything else is rethrown with its stack trace intact.
-				if ((vmwex.Message == VmwareErrorStrings.ConnectionLost) && (vmwex.InnerException != null))
+				if ((vmwex.Message == "CSM.REQUEST.FILTER") && (vmwex.InnerException != null))
 				{
 					throw vmwex.InnerException;
 				}

@@ -1,6 +1,4 @@
-using DraroTec.ManagementEndpoint.Modules;
 using DraroTec.ManagementEndpoint.Module.VMware;
-using DallaRex.SecurityInterface;
 
 namespace DraroTec.ManagementEndpoint.Module.VMware
 {

@@ -1,4 +1,3 @@
-using CytaTro.Server.DraroTec;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,3 @@
-using RoyalCommon.Exceptions;
 using RoyalCommon.Server.DraroTec;
 using DraroTec.ManagementEndpoint.Module;
 using System;

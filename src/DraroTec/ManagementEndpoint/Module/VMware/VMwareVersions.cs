@@ -131,16 +131,16 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                     continue;
                 }
 
-                // The first valid line of the file is marked Preview.
+                // The first valid line of the file is marked Current.
                 if (!newVersions.Any())
                 {
-                    version.Preview = true;
+                    version.Current = true;
                 }
 
-                // Keeps the first entry per image name; later duplicates are dropped.
-                if (!newVersions.ContainsKey(version.Imagename))
+                // Keeps the first entry per key (Number); later duplicates are dropped.
+                if (!newVersions.ContainsKey(version.Number))
                 {
-                    newVersions.Add(version.Imagename, version);
+                    newVersions.Add(version.Number, version);
                 }
             }
 
