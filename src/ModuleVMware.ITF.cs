@@ -116,7 +116,7 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
             "vm-1001", "sample-uuid-1", "sample-instance-uuid-1", "sample-file", "sample-uptime-1", "sample-os-type-1", "sample-cpu-1", "sample-memory",
             "sample-power-state", 20, 621, 21, 597, 3, 18425643720L, 18425643720L, "sample-image-1", "sample-parent-1", "sample-description-1",
             "sample-tag-1", 0, "sample-pool-1", "sample-pool-status-1", "sample-pool-memory", "vm-1001", "sample-datacenter-1", "sample-datastore-1",
-            "sample-datastore-1", request.KeyID,
+            "sample-datastore-1", "", request.KeyID,
         });
         response.AddFieldData(new object[]
         {
@@ -124,7 +124,7 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
             "vm-1002", "sample-uuid-2", "sample-instance-uuid-2", "sample-file", "sample-uptime-2", "sample-os-type-2", "sample-cpu-2", "sample-memory",
             "sample-power-state", 0, 375, 4, 352, 0, 38831471357L, 21669427143L, "", "sample-hardware-2", "",
             "", 1, "sample-pool-2", "sample-pool-status-2", "sample-pool-memory", "sample-vapp-2", "sample-datacenter-2", "sample-datastore-2",
-            "sample-datastore-2", request.KeyID,
+            "sample-datastore-2", "", request.KeyID,
         });
         return 2;
     }
@@ -143,9 +143,10 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
         string vm_folder = default;
         string vm_parent = default;
         string vm_datastore_list = default;
+        ElreRixService vmvs_service = null;
         try
         {
-            ElreRixService vmvs_service = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
+            vmvs_service = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
             var vm_datacenters = vmvs_service.GetDatacenters();
             var vm_folders = vmvs_service.GetFolders();
             var vm_hosts = vmvs_service.GetHostSystems();
@@ -582,8 +583,6 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
                     vm_skipped++;
                 }
             }
-
-            vmvs_service.Logout();
         }
         catch (Exception ex)
         {
@@ -598,6 +597,10 @@ internal class DraroTecCloudHostList : DraroTecCloudHostType
             }
 
             throw;
+        }
+        finally
+        {
+            vmvs_service?.Logout();
         }
 
         return vm_count;

@@ -251,6 +251,8 @@ public class VirtualMachineFileInfo
 [XmlType(Namespace = "urn:vim25")]
 public class VirtualMachineTicket
 {
+    public string ticket { get; set; }
+
     public string sslThumbprint { get; set; }
 }
 

@@ -89,9 +89,11 @@ public class ModuleTests : IAsyncLifetime
     [Fact]
     public void ListGivesSampleRowsWithoutConnecting()
     {
-        var response = HostRunner.Run(Module, "list", new[] { "cloudhost_token=true" });
+        var response = HostRunner.Run(Module, "list", new[] { "cloudhost_token=true", "KeyID=k1" });
 
         Assert.Equal(new[] { "sample-vm-1", "sample-vm-2" }, response.Rows.Select(r => r[0]));
+        Assert.All(response.Rows, r => Assert.Equal(response.Titles.Count, r.Length));
+        Assert.Equal("k1", Row(response, "sample-vm-1")["KEYID"]);
         Assert.Equal(2, response.TotalCount);
     }
 

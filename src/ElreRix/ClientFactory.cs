@@ -225,7 +225,7 @@ namespace ElreRix
 
         private CustomBinding CreateBinding(string schemeAndPort)
         {
-            return CreateBinding(Timeout > 0 ? TimeSpan.FromMilliseconds(Timeout) : TimeSpan.MaxValue, UseSystemProxy, schemeAndPort);
+            return CreateBinding(Timeout > 0 ? TimeSpan.FromMilliseconds(Timeout) : (TimeSpan?)null, UseSystemProxy, schemeAndPort);
         }
 
         /// <summary>

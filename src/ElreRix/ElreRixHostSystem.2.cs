@@ -27,6 +27,7 @@ namespace ElreRix
 				datastoreBrowser,
 				network,
 				"hardware",
+				serviceSystem,
 				vm,
 			};
 		}

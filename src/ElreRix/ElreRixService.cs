@@ -183,17 +183,22 @@ namespace ElreRix
         {
             var sessionManager = _serviceContent.sessionManager;
 
-            _client.Logout(sessionManager);
-
-            ICommunicationObject comObject = _client as ICommunicationObject;
-            if (comObject != null)
+            try
             {
-                comObject.Close();
+                _client.Logout(sessionManager);
             }
+            finally
+            {
+                ICommunicationObject comObject = _client as ICommunicationObject;
+                if (comObject != null)
+                {
+                    comObject.Close();
+                }
 
-            _client = null;
-            _serviceContent = null;
-            _serviceInstance = null;
+                _client = null;
+                _serviceContent = null;
+                _serviceInstance = null;
+            }
         }
 
         private ObjectContent[] RetrievePropertiesInternal(string rootType, string[] properties)
@@ -356,20 +361,20 @@ namespace ElreRix
 
         public void ChangeHostSshService(ElreRixHostSystem host, bool start)
         {
-            ManagedObjectReference hostReference = host?.MoRef;
+            ManagedObjectReference serviceSystemReference = host?.ServiceSystem;
 
-            if (hostReference == null)
+            if (serviceSystemReference == null)
             {
-                throw new Exception("Host system reference is missing.");
+                throw new Exception("Host service system reference is missing.");
             }
 
             if (start)
             {
-                _client.StartService(hostReference, "ssh");
+                _client.StartService(serviceSystemReference, "ssh");
             }
             else
             {
-                _client.StopService(hostReference, "ssh");
+                _client.StopService(serviceSystemReference, "ssh");
             }
         }
 
@@ -398,9 +403,9 @@ namespace ElreRix
             else
             {
                 var ticket = _client.AcquireTicket(_serviceContent.sessionManager, ticketType);
-                if (ticket != null && ticket.sslThumbprint != null)
+                if (ticket != null && ticket.ticket != null)
                 {
-                    result = ticket.sslThumbprint;
+                    result = ticket.ticket;
                 }
             }
 

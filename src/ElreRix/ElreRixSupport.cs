@@ -285,9 +285,10 @@ namespace ElreRix
 							// arrayValue as is deserialized does get an attribute "Type" with the type name
 							// Nothing further is tested here, just try to parse the enumeration
 							var typeName = attr.Value;
-							// If Type.GetType cannot resolve the name, the value is not parsed and
-							// default(T) is returned.
-							var type = Type.GetType(typeName);
+							// The server sends the plain type name, which names T itself; any other
+							// name that Type.GetType cannot resolve is not parsed, and default(T) is
+							// returned.
+							var type = typeName == resultType.Name ? resultType : Type.GetType(typeName);
 							if (type != null)
 							{
 								var txtValue = text.Value;

@@ -55,9 +55,10 @@ namespace DraroTec.ManagementEndpoint.Module
 			ElreRixVirtualMachine[] vms = null;
 			List<string> vmNames;
 
+			ElreRixService vmService = null;
 			try
 			{
-				ElreRixService vmService = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
+				vmService = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
 				vms = vmService.GetVirtualMachines();
 
 				{
@@ -122,8 +123,6 @@ namespace DraroTec.ManagementEndpoint.Module
 						}
 					}
 				}
-
-				vmService.Logout();
 			}
 			catch(Exception vmwex)
 			{
@@ -135,6 +134,10 @@ namespace DraroTec.ManagementEndpoint.Module
 				{
 					throw;
 				}
+			}
+			finally
+			{
+				vmService?.Logout();
 			}
 		}
 	}

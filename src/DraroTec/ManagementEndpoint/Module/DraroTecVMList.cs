@@ -56,9 +56,10 @@ namespace DraroTec.ManagementEndpoint.Module
 
 		private void Execute(DraroTecRequest request, ResponseBuilder responseBuilder, string vmware_ip, int vmware_port, string password, string virtualMachineNames)
 		{
+			ElreRixService vmService = null;
 			try
 			{
-				var vmService = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
+				vmService = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
 				ElreRixVirtualMachine[] vms = vmService.GetVirtualMachines();
 
 				List<string> vmNames;
@@ -76,8 +77,6 @@ namespace DraroTec.ManagementEndpoint.Module
 						}
 					}
 				}
-
-				vmService.Logout();
 			}
 			catch (Exception vmwex)
 			{
@@ -89,6 +88,10 @@ namespace DraroTec.ManagementEndpoint.Module
 				{
 					throw;
 				}
+			}
+			finally
+			{
+				vmService?.Logout();
 			}
 		}
 	}

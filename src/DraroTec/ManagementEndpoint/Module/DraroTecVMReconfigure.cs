@@ -63,10 +63,11 @@ namespace DraroTec.ManagementEndpoint.Module
                 throw new Exception("handler.HandleRequest must set a response");
             }
 
+            ElreRixService service = null;
             try
             {
                 {
-                    ElreRixService service = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
+                    service = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
 
                     ElreRixVirtualMachine[] virtualMachines = service.GetVirtualMachines();
                     List<string> vmIDs = annotationCommandArgAnnotations.Split(';', StringSplitOptions.None).ToList();
@@ -81,13 +82,11 @@ namespace DraroTec.ManagementEndpoint.Module
                             }
                         }
                     }
-
-                    service.Logout();
                 }
             }
             catch (Exception ex)
             {
-                if (ex.Message == "System.Net.WebException")
+                if (ex is System.Net.WebException)
                 {
                     if (ex.InnerException != null)
                     {
@@ -96,6 +95,10 @@ namespace DraroTec.ManagementEndpoint.Module
                 }
 
                 throw;
+            }
+            finally
+            {
+                service?.Logout();
             }
         }
     }

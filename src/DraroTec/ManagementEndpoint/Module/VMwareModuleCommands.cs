@@ -56,9 +56,10 @@ namespace DraroTec.ManagementEndpoint.Module
 			if (responseBuilder == null)
 				throw new ArgumentNullException("responseBuilder");
 
+			ElreRixService vmService = null;
 			try
 			{
-				var vmService = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
+				vmService = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
 				ElreRixVirtualMachine[] vms = vmService.GetVirtualMachines();
 
 				List<string> vmNames;
@@ -67,7 +68,7 @@ namespace DraroTec.ManagementEndpoint.Module
 				// empty entry that matches nothing.
 				vmNames = virtualMachineNames.Split(';').ToList();
 
-				// A null VM array is treated as no machines; the connection is still disconnected.
+				// A null VM array is treated as no machines.
 				if (vms != null)
 				{
 					foreach (ElreRixVirtualMachine vm in vms)
@@ -78,9 +79,6 @@ namespace DraroTec.ManagementEndpoint.Module
 						}
 					}
 				}
-
-				// Logout only runs on success; any exception skips it.
-				vmService.Logout();
 			}
 			catch (Exception vmwex)
 			{
@@ -94,6 +92,11 @@ namespace DraroTec.ManagementEndpoint.Module
 				{
 					throw;
 				}
+			}
+			finally
+			{
+				// Logout runs whether the power-on succeeded or threw.
+				vmService?.Logout();
 			}
 		}
 	}

@@ -6,14 +6,14 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
     {
         private int GetSnapshotCounter(object vm)
         {
-            var snapshotCount = 1;
+            var snapshotCount = 0;
 
             dynamic parentPlugin = vm;
             dynamic item = null;
 
             if (parentPlugin.snapshot != null)
             {
-                item = parentPlugin.snapshot.currentSnapshot;
+                item = parentPlugin.snapshot.rootSnapshotList;
             }
 
             return snapshotCount + GetChilds(item);
@@ -21,25 +21,25 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 
         /// <summary>
         /// The list is dynamic, so it must have a Length and be enumerable, and each item needs a
-        /// childSnapshot member, all resolved at runtime.
+        /// childSnapshotList member, all resolved at runtime.
         /// </summary>
         private int GetChilds(object list)
         {
             dynamic archiveProvider = list;
-            int snapshotCounter = 1;
+            int snapshotCounter = 0;
 
-            // A null list still counts as 1, so every leaf item adds 1 to its parent's total.
+            // A null list holds no snapshots.
             if (archiveProvider == null)
             {
-                return 1;
+                return 0;
             }
 
             foreach (var item in archiveProvider)
             {
-                snapshotCounter = snapshotCounter + GetChilds(item.childSnapshot);
+                snapshotCounter = snapshotCounter + GetChilds(item.childSnapshotList);
             }
 
-            // For example, a list of two leaf items gives 2 + (1 + 1 + 1) = 5.
+            // For example, a list of two leaf items gives 2 + (0 + 0) = 2.
             return archiveProvider.Length + snapshotCounter;
         }
     }

@@ -46,9 +46,11 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                 }
                 else if(argument.Name == IgnoreCertificateErrorsArgumentName)
                 {
-                    // A value that does not parse leaves the field false; the argument default "1"
-                    // does not parse as a Boolean, so it also yields false.
-                    Boolean.TryParse(argument.GetValue(request.Parameters), out IgnoreCertificateErrors);
+                    // Besides true and false, "1" and "0" are read, the form of the argument
+                    // default "1"; any other value leaves the field false.
+                    var ignoreCertificateErrors = argument.GetValue(request.Parameters);
+                    if (!Boolean.TryParse(ignoreCertificateErrors, out IgnoreCertificateErrors))
+                        IgnoreCertificateErrors = ignoreCertificateErrors == "1";
                 }
             }
         }
