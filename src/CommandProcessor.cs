@@ -139,9 +139,10 @@ internal partial class CommandProcessor : GenericCommandProcessor
         int value2 = 0;
         bool columnsAndParamsSent = false;
 
+        ElreRixService vmware = null;
         try
         {
-            ElreRixService vmware = VMwareService(catalogPath, maxCountSubCatalog, request, serviceArgumentName);
+            vmware = VMwareService(catalogPath, maxCountSubCatalog, request, serviceArgumentName);
 
             // List everything
             ElreRixDatacenter[] datacenters = vmware.Datacenters();
@@ -465,8 +466,6 @@ internal partial class CommandProcessor : GenericCommandProcessor
                     }
                 }
             }
-            // Dispose is reached only on success; an exception skips it.
-            vmware.Dispose("datacenters");
         }
         catch (Exception ex)
         {
@@ -481,6 +480,11 @@ internal partial class CommandProcessor : GenericCommandProcessor
                 throw;
             }
             throw;
+        }
+        finally
+        {
+            // Disposed whether the listing finished or threw.
+            vmware?.Dispose("datacenters");
         }
         return value2;
     }

@@ -152,8 +152,7 @@ internal sealed class DynamicDelegateBuilder
 	{
 		if (parameterTypes.Length == 0)
 		{
-			// A null return type is handled only when there are no parameters. With parameters,
-			// returnType.FullName would throw on null.
+			// A null (void) return type gives an empty name here and below.
 			if (returnType == null)
 			{
 				return "@";
@@ -161,7 +160,7 @@ internal sealed class DynamicDelegateBuilder
 			return returnType.FullName + "@";
 		}
 		StringBuilder stringBuilder = new StringBuilder();
-		stringBuilder.Append(returnType.FullName);
+		stringBuilder.Append(returnType?.FullName);
 		stringBuilder.Append("@");
 		Type[] array = parameterTypes;
 		for (int i = 0; i < array.Length; i++)

@@ -145,7 +145,7 @@ internal sealed class DynamicDelegateFactory
 			return "@";
 		}
 		System.Text.StringBuilder stringBuilder = new System.Text.StringBuilder();
-		stringBuilder.Append(returnType.FullName);
+		stringBuilder.Append(returnType?.FullName);
 		stringBuilder.Append("@");
 		for (int i = 0; i < parameterTypes.Length; i++)
 		{

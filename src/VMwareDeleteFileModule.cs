@@ -57,10 +57,10 @@ internal class VMwareDeleteFileModule : VMwareCommandModuleBase
       ElreRixVirtualMachine[] vms = null;
       List<string> vmNames = null;
 
+      ElreRixService vmware = null;
+
       try
       {
-         ElreRixService vmware;
-
          vmware = Connect(host, port, request, isSSL);
 
          vms = vmware.GetVirtualMachines();
@@ -82,9 +82,6 @@ internal class VMwareDeleteFileModule : VMwareCommandModuleBase
                vmware.DeleteFile(vm.Reference, path);
             }
          }
-
-         // Reached only when no step above throws; any failure skips the logout.
-         vmware.Logout(cmhzx.jqqvy(32298));
       }
       catch (Exception ex)
       {
@@ -96,6 +93,11 @@ internal class VMwareDeleteFileModule : VMwareCommandModuleBase
          }
 
          throw;
+      }
+      finally
+      {
+         // Runs whether the steps above finished or threw.
+         vmware?.Logout(cmhzx.jqqvy(32298));
       }
    }
 

@@ -62,10 +62,10 @@ internal class VMwareExecuteCommandModule : VMwareCommandModuleBase
       ElreRixVirtualMachine[] vms = null;
       List<string> vmNames = null;
 
+      ElreRixService vmware = null;
+
       try
       {
-         ElreRixService vmware;
-
          vmware = Connect(host, port, request, isSSL);
 
          vms = vmware.GetVirtualMachines();
@@ -134,9 +134,6 @@ internal class VMwareExecuteCommandModule : VMwareCommandModuleBase
                }
             }
          }
-
-         // Skipped whenever any command above throws.
-         vmware.Logout(cmhzx.jqqvy(32480));
       }
       catch (Exception ex)
       {
@@ -148,6 +145,11 @@ internal class VMwareExecuteCommandModule : VMwareCommandModuleBase
          }
 
          throw;
+      }
+      finally
+      {
+         // Runs whether the steps above finished or threw.
+         vmware?.Logout(cmhzx.jqqvy(32480));
       }
    }
 }

@@ -125,8 +125,9 @@ class VMwareInfoModule : cmhyv {
 		string hostJoinedList = null;
 		int offset = 0;
 		int written = 0;
+		ElreRixService service = null;
 		try {
-			ElreRixService service = exkrvs.exkris(host, port, request, yrdru);
+			service = exkrvs.exkris(host, port, request, yrdru);
 			System.Collections.Generic.Dictionary<string, string> properties = exkrww.exkris();
 			ElreRixDatacenter[] datacenters = exkrwx.exkris(service);
 			ElreRixFolder[] folders = exkrwy.exkris(service);
@@ -402,7 +403,6 @@ class VMwareInfoModule : cmhyv {
 					}
 				}
 			}
-			exkrvx.exkris(service, cmhzx.jqqvy(26055));
 		} catch (System.Exception ex) {
 			// For a matching exception, the exception returned by exkrvz is thrown in its place
 			// when there is one. Otherwise the original is rethrown with its stack trace intact.
@@ -413,6 +413,11 @@ class VMwareInfoModule : cmhyv {
 				throw;
 			} else {
 				throw;
+			}
+		} finally {
+			// The session is closed whether the listing finished or threw.
+			if (service != null) {
+				exkrvx.exkris(service, cmhzx.jqqvy(26055));
 			}
 		}
 		return written;

@@ -61,10 +61,10 @@ internal class VMwareListFilesModule : VMwareCommandModuleBase
       ElreRixVirtualMachine[] vms = null;
       List<string> vmNames = null;
 
+      ElreRixService vmware = null;
+
       try
       {
-         ElreRixService vmware;
-
          vmware = Connect(host, port, request, isSSL);
 
          vms = vmware.GetVirtualMachines();
@@ -82,7 +82,7 @@ internal class VMwareListFilesModule : VMwareCommandModuleBase
 
                string filesList;
 
-               filesList = vmware.ListFiles(path);
+               filesList = vmware.ListFiles(vm.Reference, path);
 
                // Values must follow the column order declared above: VM reference value, path,
                // file list, then the requesting user name.
@@ -94,9 +94,6 @@ internal class VMwareListFilesModule : VMwareCommandModuleBase
                });
             }
          }
-
-         // Reached only when nothing above throws.
-         vmware.Logout(path);
       }
       catch (Exception ex)
       {
@@ -107,6 +104,11 @@ internal class VMwareListFilesModule : VMwareCommandModuleBase
          }
 
          throw;
+      }
+      finally
+      {
+         // Runs whether the steps above finished or threw.
+         vmware?.Logout(path);
       }
    }
 }

@@ -167,7 +167,7 @@ namespace ElreRix
                         new TraversalSpec() {
                                     name = "datacenterCompResTraversalSpec",
                                     type = "ComputeResource",
-                                    path = "computeResource",
+                                    path = "host",
                                     skip = false,
                                     selectSet = new SelectionSpec[] { new SelectionSpec { name = "crChildTraversalSpec" }
                                         ,new SelectionSpec { name = "hToVmTraversalSpec" }}
@@ -190,19 +190,19 @@ namespace ElreRix
                         new TraversalSpec() {
                                     name = "hToVmTraversalSpec",
                                     type = "HostSystem",
-                                    path = "host",
+                                    path = "vm",
                                     skip = false
                                 },
                         new TraversalSpec() {
                                     name = "vAppTraversalSpec",
-                                    type = "Datacenter",
+                                    type = "VirtualApp",
                                     path = "vm",
                                     skip = false,
                                     selectSet = new SelectionSpec[] { new SelectionSpec { name = "folderTraversalSpec" } }
                                 },
                         new TraversalSpec() {
                                     name = "rpTraversalSpec",
-                                    type = "Datacenter",
+                                    type = "ResourcePool",
                                     path = "resourcePool",
                                     skip = false,
                                     selectSet = new SelectionSpec[] { new SelectionSpec { name = "folderTraversalSpec" } }

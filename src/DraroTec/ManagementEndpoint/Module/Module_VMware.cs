@@ -206,10 +206,11 @@ namespace DraroTec.ManagementEndpoint.Module
 			int count = 0;
 			bool columnAdded = false;
 
+			ElreRixService service = null;
 			try
 			{
 				// Service
-				ElreRixService service = CreateService(hostName, port, request, ConnectionSettings);
+				service = CreateService(hostName, port, request, ConnectionSettings);
 
 				// Inventory
 				ElreRixDatacenter[] datacenters = service.GetDatacenters();
@@ -656,24 +657,25 @@ namespace DraroTec.ManagementEndpoint.Module
 						skipCount++;
 					}
 				}
-
-				// Disconnect
-				service.Disconnect(StringTable.Get(21168));
 			}
 			catch (Exception ex)
 			{
-				// For this one message the inner exception is rethrown, so the caller sees the
-				// underlying cause. All other errors propagate unchanged. On any error, Disconnect
-				// is not reached.
+				// For this one message the inner exception is rethrown with its own stack trace, so
+				// the caller sees the underlying cause. All other errors propagate unchanged.
 				if (ex.Message == StringTable.Get(21129))
 				{
 					if (ex.InnerException != null)
 					{
-						throw ex.InnerException;
+						System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
 					}
 					throw;
 				}
 				throw;
+			}
+			finally
+			{
+				// Disconnect, whether the listing finished or threw
+				service?.Disconnect(StringTable.Get(21168));
 			}
 
 			// Result

@@ -38,6 +38,11 @@ internal class MachineInformation : RalteBexModule
                 r_c = element.GetArgumentFromRequest(request.SecurityInformation);
             }
         }
+        // These columns must match the order of the values that AddRow supplies: MachineId, Value,
+        // SessionId.
+        response.AddData("MachineId", "MachineId", typeof(string), false, false);
+        response.AddData("Value", "Value", typeof(string), false, false);
+        response.AddData("SessionId", "SessionId", typeof(string), true, false);
         // The connection settings vct, vctp and vcdefcon are not set in this handler. They come
         // from the base class, so base.HandleRequest runs first.
         GetMachineInformation(request, response, vct, vctp, vcdefcon, r_t, r_c);
@@ -67,7 +72,8 @@ internal class MachineInformation : RalteBexModule
                     // or result.
                     if (stp.Contains(m.MachineId.Value))
                     {
-                        vmware_svc.GetVirtualMachineOs(m.MachineId, clusterInfo);
+                        var ddat = vmware_svc.GetVirtualMachineOs(m.MachineId, clusterInfo);
+                        rspnb.AddRow(new object[] { m.MachineId.Value, ddat, request.SessionId });
                     }
                 }
             }
@@ -282,9 +288,9 @@ internal class MachineExtraPropertiesInformation : RalteBexModule
                 {
                     if (stp.Contains(m.MachineId.Value))
                     {
-                        // The lookup is given only the property name, not the machine, and it runs
-                        // again for every machine that matches.
-                        string ddat = vmware_svc.GetCustomAttributeValue(extraProperty);
+                        // The lookup is given the machine and the property name, and runs once for
+                        // every machine that matches.
+                        string ddat = vmware_svc.GetCustomAttributeValue(m.MachineId, extraProperty);
                         // Each matched machine adds one row, in the order returned by
                         // GetAllVirtualMachines, not the order of the target list.
                         rspnb.AddRow(new object[] { m.MachineId.Value, extraProperty, ddat, request.SessionId });

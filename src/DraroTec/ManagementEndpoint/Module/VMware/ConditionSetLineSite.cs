@@ -204,9 +204,10 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                 }
                 catch (Exception)
                 {
+                    // A failure is passed on to the handler below, so a partial list is never
+                    // returned as complete.
+                    throw;
                 }
-                // Reached even after an inner failure. Callers cannot tell a partial list from a
-                // complete one.
                 return result;
             }
             catch (Exception ex)

@@ -53,9 +53,10 @@ internal class StartHostCommand : VMwareModuleCommand
 
     private static void ProceedHostCommand(DraroTecRequest request, ResponseBuilder response, String serverAddress, int serverPort, bool isServerIpAddressHostname, String hosts, String command)
     {
+        ElreRixService vmwareService = null;
         try
         {
-            ElreRixService vmwareService = CemealService.Instance(serverAddress, serverPort, request, isServerIpAddressHostname);
+            vmwareService = CemealService.Instance(serverAddress, serverPort, request, isServerIpAddressHostname);
             NameValueCollection nameValueCollection = CemealService.GetSecurityDictionary();
 
             ElreRixVirtualMachine[] virtualMachines = CemealService.GetVirtualMachines(vmwareService);
@@ -124,10 +125,6 @@ internal class StartHostCommand : VMwareModuleCommand
                     }
                 }
             }
-
-            // This runs only when every command succeeds. An exception skips it and goes straight
-            // to the catch block.
-            vmwareService.UnloadApplication("power-command");
         }
         catch (Exception ex)
         {
@@ -144,6 +141,11 @@ internal class StartHostCommand : VMwareModuleCommand
             }
 
             throw;
+        }
+        finally
+        {
+            // Unloading sits in finally so it also runs when a command throws.
+            vmwareService?.UnloadApplication("power-command");
         }
     }
 
@@ -209,9 +211,10 @@ internal class VirtualMachineApplicationCommand : VMwareModuleCommand
 
     private static void ProceedApplicationCommand(DraroTecRequest request, ResponseBuilder response, String serverAddress, int serverPort, bool isServerIpAddressHostname, String virtualMachineIds, String application)
     {
+        ElreRixService vmwareService = null;
         try
         {
-            ElreRixService vmwareService = CemealService.Instance(serverAddress, serverPort, request, isServerIpAddressHostname);
+            vmwareService = CemealService.Instance(serverAddress, serverPort, request, isServerIpAddressHostname);
             NameValueCollection nameValueCollection = CemealService.GetSecurityDictionary();
 
             ElreRixVirtualMachine[] virtualMachines = CemealService.GetVirtualMachines(vmwareService);
@@ -233,10 +236,6 @@ internal class VirtualMachineApplicationCommand : VMwareModuleCommand
                     }
                 }
             }
-
-            // The application is unloaded once, after all rows are written, even if no machine
-            // matched.
-            vmwareService.UnloadApplication(application);
         }
         catch (Exception ex)
         {
@@ -253,6 +252,12 @@ internal class VirtualMachineApplicationCommand : VMwareModuleCommand
             }
 
             throw;
+        }
+        finally
+        {
+            // The application is unloaded once, after all rows are written, even if no machine
+            // matched or a call threw.
+            vmwareService?.UnloadApplication(application);
         }
     }
 
@@ -305,7 +310,7 @@ internal class GetHostsCommand : VMwareModuleCommand
                 hostSystem.GetIPAddresses(out var ipAddresses);
                 String hostNetworkAddress = ipAddresses.FirstOrDefault(ip => !String.IsNullOrEmpty(ip)) ?? hostSystem.Name;
 
-                response.AddDataLine(new Object[] { hostSystem.Name, hostId, hostNetworkAddress, inStandBy.HasValue, inStandBy.GetValueOrDefault(), request.GetSessionId() });
+                response.AddDataLine(new Object[] { hostId, hostSystem.Name, hostNetworkAddress, inStandBy.HasValue, inStandBy.GetValueOrDefault(), request.GetSessionId() });
             }
 
             // The row count equals the number of host systems, since exactly one line is added per

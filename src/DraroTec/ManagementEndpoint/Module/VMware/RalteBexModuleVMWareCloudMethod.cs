@@ -139,12 +139,12 @@ internal class RalteBexModuleVMWareCloudMethod : RalteBexModuleVMWareMethod
             {
                 foreach (var vm in allVms)
                 {
-                    if (request.RecordsPerPage != 0 && count < request.RecordsPerPage)
+                    if (page != 0 && count < page)
                     {
                         count++;
                         continue;
                     }
-                    else if (page != 0 && added >= page)
+                    else if (request.RecordsPerPage != 0 && added >= request.RecordsPerPage)
                     {
                         break;
                     }

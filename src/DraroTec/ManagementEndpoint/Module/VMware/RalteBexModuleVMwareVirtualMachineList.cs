@@ -384,9 +384,10 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
             string macAddressList = null;
             string clusterMoref = null;
 
+            ElreRixService service = null;
             try
             {
-                ElreRixService service =
+                service =
                     VMwareServiceHelper.GetElreRixServiceFromRequest(
                         serviceUrl, servicePort, request, skipCertificateErrors);
 
@@ -489,9 +490,9 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                                 VMwareVersion.Instance.FetchVersion(config);
                             if (version == null) {
                                 if (config.Contains("vmx-")) {
-                                    hardwareVersion = "v1411";
+                                    hardwareVersion = "v" + config.Substring(config.IndexOf("vmx-") + 4);
                                 } else if (config.Contains("vmx")) {
-                                    hardwareVersion = "v1411";
+                                    hardwareVersion = "v" + config.Substring(config.IndexOf("vmx") + 3);
                                 } else {
                                     hardwareVersion = "unknown " + config;
                                 }
@@ -699,8 +700,6 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                         count++;
                     }
                 }
-
-                service.Logout();
             }
             catch (Exception e)
             {
@@ -713,6 +712,10 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                         throw;
                     }
                 throw;
+            }
+            finally
+            {
+                service?.Logout();
             }
             return added;
         }

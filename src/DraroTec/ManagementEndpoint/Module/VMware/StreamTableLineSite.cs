@@ -192,7 +192,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
         {
             try
             {
-                var dialog = new SaveFileDialog();
+                using var dialog = new SaveFileDialog();
                 dialog.Title = PartitionLayoutLineSite.nextNames;
                 dialog.DefaultExt = PartitionLayoutLineSite.generatorDisposed;
                 dialog.Filter = PartitionLayoutLineSite.addressCache;

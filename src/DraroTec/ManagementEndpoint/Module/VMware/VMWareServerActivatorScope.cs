@@ -55,16 +55,16 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
         private void ExecuteCommand(DraroTecRequest request, MenuItemLoader builder, string server, int port, string hostList, string command)
         {
             Assembly assembly;
-            object client;
+            object client = null;
             object session;
             try
             {
                 PcitureSerializerLineSite.DisposeTreeNode(server, port, handlerHandle, request, out client, out session, out assembly);
                 NameValueCollection settings = PartitionTableLineSite.DisposeTreeNode();
                 object[] loginArguments = new object[] { PathTableLineSite.DisposeTreeNode(assembly, "Lib.Utils.Infrastructure.DependencyResolver"), settings };
-                // Only '\n' separates names, so a list sent with "\r\n" keeps a trailing '\r' on
-                // each name, and an empty list yields one empty name.
-                List<string> hostNames = hostList.Split(new char[] { '\n' }).ToList<string>();
+                // Names are separated by '\n', and the '\r' of a list sent with "\r\n" is dropped;
+                // an empty list yields one empty name.
+                List<string> hostNames = hostList.Split(new char[] { '\n' }).Select(name => name.TrimEnd('\r')).ToList<string>();
                 // Login is called by reflection because the client type is only known at run time;
                 // its result is walked with dynamic binding, so each member below resolves per
                 // host at run time.
@@ -123,8 +123,6 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                         throw new Exception(string.Format("The Unknown Command {0}, Please Using Supported Command {1}", command, "VMwareServiceRestart, VMwareRedhatServiceRestart, VMwareRedhatClientServiceRestart, VMwareRedhatClientServiceUnlock, VMwareRedhatLMHostUnlock, VMwareRedhatVMRestart or VMwareRedhatVMCPURestart"));
                     }
                 }
-                // The client is closed only when the loop finishes without throwing.
-                PcitureSerializerLineSite.DisposeTreeNode(client, "Close");
             }
             catch (Exception exception)
             {
@@ -139,6 +137,14 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                     throw;
                 }
                 throw;
+            }
+            finally
+            {
+                // The client is closed whether the loop finished or threw.
+                if (client != null)
+                {
+                    PcitureSerializerLineSite.DisposeTreeNode(client, "Close");
+                }
             }
         }
     }

@@ -64,10 +64,10 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                 throw new ArgumentException(Messages.DraroTec_ManagementEndpoint_NoOutput);
             }
 
+            object client = null;
             try
             {
                 Assembly library;
-                object client;
                 object session;
                 ConnectToServer(serverAddress, serverPort, this.Credential, request, out client, out session, out library);
 
@@ -115,6 +115,14 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                 }
 
                 throw;
+            }
+            finally
+            {
+                // The client opened by ConnectToServer is closed on success and on failure alike.
+                if (client != null)
+                {
+                    InvokeClientMethod(client, "Close");
+                }
             }
         }
     }

@@ -64,9 +64,10 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 
         private static void ExecutePowerAction(DraroTecRequest request, ResponseBuilder responseBuilder, string host, int port, bool useSsl, string virtualMachineIds, string action)
         {
+            ElreRixService vmwareService = null;
             try
             {
-                ElreRixService vmwareService = CreateVMwareService(host, port, request, useSsl);
+                vmwareService = CreateVMwareService(host, port, request, useSsl);
                 ElreRixVirtualMachine[] virtualMachines = vmwareService.GetVirtualMachines();
                 // StringSplitOptions.None keeps empty entries, so an empty argument gives a list
                 // holding one empty string. Matching uses exact, case-sensitive List.Contains, so
@@ -131,8 +132,6 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                         }
                     }
                 }
-
-                Disconnect(vmwareService, "가상머신 전원 작업");
             }
             catch (Exception exception)
             {
@@ -150,6 +149,13 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                 }
 
                 throw;
+            }
+            finally
+            {
+                if (vmwareService != null)
+                {
+                    Disconnect(vmwareService, "가상머신 전원 작업");
+                }
             }
         }
     }
@@ -209,9 +215,10 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 
         private static void ExecuteCommand(DraroTecRequest request, ResponseBuilder responseBuilder, string host, int port, bool useSsl, string virtualMachineIds, string command)
         {
+            ElreRixService vmwareService = null;
             try
             {
-                ElreRixService vmwareService = CreateVMwareService(host, port, request, useSsl);
+                vmwareService = CreateVMwareService(host, port, request, useSsl);
                 ElreRixVirtualMachine[] virtualMachines = vmwareService.GetVirtualMachines();
                 // Same selection rules as the power action: exact, case-sensitive IDs, with empty
                 // entries kept.
@@ -223,16 +230,14 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                     {
                         if (selectedIds.Contains(virtualMachine.MoRef.Value))
                         {
-                            // The command is passed as given, with one call for each matching
-                            // machine. A machine that is listed twice in the argument still runs
-                            // only once, because the loop goes over the machines, not the IDs.
-                            string result = vmwareService.RunCommand(command);
+                            // The command is passed as given to each matching machine. A machine
+                            // that is listed twice in the argument still runs only once, because
+                            // the loop goes over the machines, not the IDs.
+                            string result = vmwareService.RunCommand(virtualMachine.MoRef, command);
                             responseBuilder.AddRecord(new object[] { virtualMachine.MoRef.Value, command, result, request.ServerName });
                         }
                     }
                 }
-
-                Disconnect(vmwareService, command);
             }
             catch (Exception exception)
             {
@@ -247,6 +252,13 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                 }
 
                 throw;
+            }
+            finally
+            {
+                if (vmwareService != null)
+                {
+                    Disconnect(vmwareService, command);
+                }
             }
         }
     }

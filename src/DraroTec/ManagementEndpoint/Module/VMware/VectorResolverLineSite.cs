@@ -180,10 +180,12 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
             try
             {
                 // The existence check comes before the read, so an unknown number returns the
-                // fallback value below instead of failing the lookup.
-                if (OutlineStackLineSite.DisposeTreeNode(mappedVersions, number))
+                // fallback value below instead of failing the lookup. Both use the same map, even
+                // if a reload swaps the field in between.
+                Dictionary<string, DialogSerializerLineSite> versions = mappedVersions;
+                if (OutlineStackLineSite.DisposeTreeNode(versions, number))
                 {
-                    return PcitureSetLineSite.DisposeTreeNode(mappedVersions, number);
+                    return PcitureSetLineSite.DisposeTreeNode(versions, number);
                 }
 
                 return TemplateScopeLineSite.nextKeywords;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace DraroTec.ManagementEndpoint.Module.VMware
@@ -11,7 +12,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
     {
         private const string VersionsPath = $"https://packages.vmware.com/tools/versions";
         private DateTime lastUpdated = DateTime.MinValue;
-        private bool isUpdating = false;
+        private int isUpdating = 0;
 
         private static readonly Lazy<VmwareVersionCache> _lazy = new(() => new VmwareVersionCache());
         public static VmwareVersionCache Instance => _lazy.Value;
@@ -40,9 +41,9 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 
         private void UpdateDataIfNeedIt()
         {
-            // isUpdating skips a refresh while another is running.
-            if (isUpdating) return;
-            isUpdating = true;
+            // isUpdating skips a refresh while another is running; the exchange lets only one
+            // thread set it.
+            if (Interlocked.CompareExchange(ref isUpdating, 1, 0) != 0) return;
             // The stamp is set before fetching, so a failed fetch still holds off retries for a
             // second.
             lastUpdated = DateTime.UtcNow;
@@ -55,7 +56,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
             }
             finally
             {
-                isUpdating = false;
+                Interlocked.Exchange(ref isUpdating, 0);
             }
         }
 

@@ -259,10 +259,9 @@ namespace DraroTec.ManagementEndpoint.Modules.VMware
                     {
                         if (virtualMachineIdentifiers.Contains(virtualMachine.MoRef.Value))
                         {
-                            // The call receives only the command text, not the machine, and runs
-                            // once for each matched machine; its output goes in that machine's
-                            // row.
-                            string output = vmwareService.RunCommand(command);
+                            // The command is directed at the matched machine and runs once for
+                            // each; its output goes in that machine's row.
+                            string output = vmwareService.RunCommand(virtualMachine.MoRef, command);
                             responseBuilder.AddTableRow(new object[]
                             {
                                 virtualMachine.MoRef.Value,
