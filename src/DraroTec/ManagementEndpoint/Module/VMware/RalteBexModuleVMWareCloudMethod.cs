@@ -119,9 +119,10 @@ internal class RalteBexModuleVMWareCloudMethod : RalteBexModuleVMWareMethod
         int count = 0;
         int added = 0;
 
+        ElreRixService vmware = null;
         try
         {
-            var vmware = GetVMwareService(filter, position, request, ConnectionParameter);
+            vmware = GetVMwareService(filter, position, request, ConnectionParameter);
 
             var allDatacenters = vmware.GetDatacenters();
             var allFolders = vmware.GetFolders();
@@ -430,7 +431,6 @@ internal class RalteBexModuleVMWareCloudMethod : RalteBexModuleVMWareMethod
                     ++count;
                 }
             }
-            vmware.Disconnect("user_requested");
         }
         catch (Exception ex)
         {
@@ -443,6 +443,10 @@ internal class RalteBexModuleVMWareCloudMethod : RalteBexModuleVMWareMethod
                 throw;
             }
             throw;
+        }
+        finally
+        {
+            vmware?.Disconnect("user_requested");
         }
         return added;
     }
