@@ -1,6 +1,4 @@
 using System;
-using System.Net.Http;
-using System.Net.Http.Headers;
 
 namespace DraroTec.ManagementEndpoint.Module.VMware
 {

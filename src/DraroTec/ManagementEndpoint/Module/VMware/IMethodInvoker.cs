@@ -1,5 +1,3 @@
-using System.Net.Security;
-
 namespace DraroTec.ManagementEndpoint.Module.VMware
 {
     internal interface IMethodInvoker

@@ -1,7 +1,3 @@
-using System;
-using System.Net.Security;
-using System.Xml.Serialization;
-
 namespace DraroTec.ManagementEndpoint.Module.VMware
 {
     public class ModuleVMware : RalteBexModuleBase

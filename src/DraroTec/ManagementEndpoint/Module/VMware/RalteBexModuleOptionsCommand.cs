@@ -1,8 +1,5 @@
 using System;
-using System.Reflection;
-using RoyalCommon;
 using RoyalCommon.Server.DraroTec;
-using DraroTec.ManagementEndpoint.Module;
 
 namespace DraroTec.ManagementEndpoint.Module.VMware
 {

@@ -1,6 +1,5 @@
 using System;
 using RoyalCommon.Server.DraroTec;
-using DraroTec.ManagementEndpoint.Module;
 
 namespace DraroTec.ManagementEndpoint.Module.VMware
 {

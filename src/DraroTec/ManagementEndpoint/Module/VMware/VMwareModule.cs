@@ -1,7 +1,5 @@
 using RoyalCommon.Server.DraroTec;
-using DraroTec.ManagementEndpoint.Module;
 using System;
-using System.Xml.Serialization;
 
 namespace DraroTec.ManagementEndpoint.Module.VMware
 {

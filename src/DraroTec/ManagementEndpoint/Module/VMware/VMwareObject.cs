@@ -1,5 +1,3 @@
-using System;
-
 namespace DraroTec.ManagementEndpoint.Module.VMware
 {
     /// <summary>
