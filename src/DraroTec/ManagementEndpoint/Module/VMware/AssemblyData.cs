@@ -1,6 +1,6 @@
 namespace DraroTec.ManagementEndpoint.Module.VMware
 {
-    internal sealed class FunctionQueueEditorTable
+    internal sealed class AssemblyData
     {
         /// <summary>
         /// This holds the caller's array reference, not a copy, so later changes by the caller show
@@ -8,9 +8,9 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
         /// </summary>
         internal byte[] data;
 
-        internal FunctionQueueEditorTable(byte[] Assembly)
+        internal AssemblyData(byte[] assembly)
         {
-            this.data = Assembly;
+            this.data = assembly;
         }
 
     }

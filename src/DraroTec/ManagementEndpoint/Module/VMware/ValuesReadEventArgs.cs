@@ -1,17 +1,15 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
-using Microsoft.Win32;
 
 namespace DraroTec.ManagementEndpoint.Module.VMware
 {
-    internal sealed class DialogDesignerLineSite : EventArgs
+    internal sealed class ValuesReadEventArgs : EventArgs
     {
         internal Dictionary<string, string> values;
         internal Exception error;
 
 
-        internal DialogDesignerLineSite(Dictionary<string, string> values, Exception error)
+        internal ValuesReadEventArgs(Dictionary<string, string> values, Exception error)
         {
             this.values = values;
             this.error = error;

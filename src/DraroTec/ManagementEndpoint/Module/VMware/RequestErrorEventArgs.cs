@@ -7,13 +7,13 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
     /// Event data pairing a web request with the error raised while processing it; both are fixed
     /// at construction and exposed read-only.
     /// </summary>
-    internal sealed class StubManagerLineSite : EventArgs
+    internal sealed class RequestErrorEventArgs : EventArgs
     {
         internal HttpWebRequest request;
 
         internal Exception exception;
 
-        internal StubManagerLineSite(HttpWebRequest request, Exception exception)
+        internal RequestErrorEventArgs(HttpWebRequest request, Exception exception)
         {
             this.request = request;
             this.exception = exception;
