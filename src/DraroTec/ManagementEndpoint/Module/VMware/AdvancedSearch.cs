@@ -1,22 +1,18 @@
-using DraroTec.ManagementEndpoint.Module.VMware;
-
 namespace DraroTec.ManagementEndpoint.Module.VMware
 {
     internal sealed partial class AdvancedSearch
     {
         private int GetSnapshotCounter(object vm)
         {
-            var snapshotCount = 0;
+            dynamic machine = vm;
+            dynamic rootSnapshots = null;
 
-            dynamic parentPlugin = vm;
-            dynamic item = null;
-
-            if (parentPlugin.snapshot != null)
+            if (machine.snapshot != null)
             {
-                item = parentPlugin.snapshot.rootSnapshotList;
+                rootSnapshots = machine.snapshot.rootSnapshotList;
             }
 
-            return snapshotCount + GetChilds(item);
+            return GetChilds(rootSnapshots);
         }
 
         /// <summary>
@@ -25,22 +21,22 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
         /// </summary>
         private int GetChilds(object list)
         {
-            dynamic archiveProvider = list;
+            dynamic snapshots = list;
             int snapshotCounter = 0;
 
             // A null list holds no snapshots.
-            if (archiveProvider == null)
+            if (snapshots == null)
             {
                 return 0;
             }
 
-            foreach (var item in archiveProvider)
+            foreach (var item in snapshots)
             {
                 snapshotCounter = snapshotCounter + GetChilds(item.childSnapshotList);
             }
 
             // For example, a list of two leaf items gives 2 + (0 + 0) = 2.
-            return archiveProvider.Length + snapshotCounter;
+            return snapshots.Length + snapshotCounter;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 {
     internal sealed class VmwareVersionCache
     {
-        private const string VersionsPath = $"https://packages.vmware.com/tools/versions";
+        private const string VersionsPath = "https://packages.vmware.com/tools/versions";
         private DateTime lastUpdated = DateTime.MinValue;
         private int isUpdating = 0;
 
@@ -65,8 +65,8 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
             try
             {
                 var request = WebRequest.Create(VersionsPath);
-                using var resultStream = (HttpWebResponse)request.GetResponse();
-                using (var textReader = new StreamReader(resultStream.GetResponseStream()))
+                using var response = (HttpWebResponse)request.GetResponse();
+                using (var textReader = new StreamReader(response.GetResponseStream()))
                 {
                     ExtractTextData(textReader);
                 }
@@ -135,9 +135,9 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                 return false;
             }
 
-            var sparateBySyaceElements = line.Split([' '], StringSplitOptions.RemoveEmptyEntries);
+            var spaceSeparatedElements = line.Split([' '], StringSplitOptions.RemoveEmptyEntries);
             var elements = new List<string>();
-            foreach (var element in sparateBySyaceElements)
+            foreach (var element in spaceSeparatedElements)
             {
                 // The "(*)" marker is stripped so it is not counted as a column.
                 var elementPrintable = element.Replace("(*)", string.Empty).Trim();
