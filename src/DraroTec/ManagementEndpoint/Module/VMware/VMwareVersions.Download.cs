@@ -1,6 +1,0 @@
-namespace DraroTec.ManagementEndpoint.Module.VMware
-{
-    internal sealed partial class VMwareVersions
-    {
-    }
-}
