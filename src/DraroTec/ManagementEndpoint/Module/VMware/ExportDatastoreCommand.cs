@@ -14,14 +14,14 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
     /// </summary>
     class ExportDatastoreCommand : RalteBexMoluleCommandExecute
     {
-        private static readonly string for_lock = "Source";
-        private static readonly string for_lock2 = "Argument"; 
+        private static readonly string sourceArgumentName = "Source";
+        private static readonly string argumentArgumentName = "Argument"; 
         public ExportDatastoreCommand()
         {
 
 
-            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(for_lock, "", true, "", true));
-            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(for_lock2, "", true, "", true));
+            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(sourceArgumentName, "", true, "", true));
+            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(argumentArgumentName, "", true, "", true));
         }
         public override string Name
         {
@@ -40,11 +40,11 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
             LoadArguments(request.Arguments);
             foreach (var x in this.mysecurityinterface)
             {
-                if (x.Name == for_lock)
+                if (x.Name == sourceArgumentName)
                 {                 
                     source =  x.GetMyArgument(request.Arguments);
                 }
-                else if (x.Name == for_lock2)
+                else if (x.Name == argumentArgumentName)
                 {
 
                     Argument = x.GetMyArgument(request.Arguments);
@@ -78,7 +78,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 
                // Empty pieces are kept and nothing is trimmed, so only exact reference values
                // produce rows.
-               List<String> temp = (from x in source.Split(';', StringSplitOptions.None) select x).ToList();
+               List<String> requestedIds = (from x in source.Split(';', StringSplitOptions.None) select x).ToList();
 
 
                 if (rvms != null)
@@ -87,7 +87,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                     {
 
                         //目标匹配的虚拟机
-                        if (temp.Contains(x.getMO_REF().Value))
+                        if (requestedIds.Contains(x.getMO_REF().Value))
                         {
                             // The export gets only Argument, not the machine reference, so every
                             // matching machine triggers a separate call with identical input. The

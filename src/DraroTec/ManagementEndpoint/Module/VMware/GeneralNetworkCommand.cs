@@ -16,8 +16,8 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
     class GeneralNetworkCommand : RalteBexMoluleCommandExecute
     {
 
-        private static readonly string for_lock = "Source";
-        private static readonly string for_lock2 = "Argument";
+        private static readonly string sourceArgumentName = "Source";
+        private static readonly string argumentArgumentName = "Argument";
 
         private static readonly string NETWORKTOVM = "networktovm";
         private static readonly string VMTONETWORK = "vmtonetwork";
@@ -31,8 +31,8 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 
         public GeneralNetworkCommand()
         {
-            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(for_lock, "", true, "", true));
-            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(for_lock2, "", true, "", true));
+            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(sourceArgumentName, "", true, "", true));
+            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(argumentArgumentName, "", true, "", true));
         }
         public override string Name
         {
@@ -51,11 +51,11 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 
             foreach (var x in this.mysecurityinterface)
             {
-                if (x.Name == for_lock)
+                if (x.Name == sourceArgumentName)
                 {
                     machine_name = x.GetMyArgument(request.Arguments);
                 }
-                else if (x.Name == for_lock2)
+                else if (x.Name == argumentArgumentName)
                 {
                     Argument = x.GetMyArgument(request.Arguments);
                 }
@@ -80,7 +80,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 
                 // Entries are kept as written: empty pieces stay and nothing is trimmed, so
                 // matching against the reference value is exact.
-                List<String> temp = (from x in machine_name.Split(';', StringSplitOptions.None) select x).ToList();
+                List<String> requestedIds = (from x in machine_name.Split(';', StringSplitOptions.None) select x).ToList();
 
 
                 if (rvms != null)
@@ -89,7 +89,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                     {
 
                         //目标匹配的虚拟机
-                        if (temp.Contains(x.getMO_REF().Value))
+                        if (requestedIds.Contains(x.getMO_REF().Value))
                         {
                             ManagedObjectReference mor = x.getMO_REF();
 
@@ -151,7 +151,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 
                 // This is reached only if every matched machine succeeded, including when none
                 // matched.
-                rvs.WriteIntoFenmeTia(string.Format("completed"));
+                rvs.WriteIntoFenmeTia("completed");
 
             }
             catch (Exception ec)

@@ -15,14 +15,14 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
     class ListDatastoreCommand:RalteBexMoluleCommandExecute
     {
 
-        private static readonly string for_lock = "Path";
-        private static readonly string for_lock2 = "Argument";
+        private static readonly string pathArgumentName = "Path";
+        private static readonly string argumentArgumentName = "Argument";
         public ListDatastoreCommand()
         {
 
 
-            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(for_lock, "", true, "", true));
-            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(for_lock2, "", true, "", true));
+            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(pathArgumentName, "", true, "", true));
+            mysecurityinterface.AddArgument(new RalteBexModuleCommandArgument(argumentArgumentName, "", true, "", true));
         }
         public override string Name
         {
@@ -41,11 +41,11 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
             LoadArguments(request.Arguments);
             foreach (var x in this.mysecurityinterface)
             {
-                if (x.Name == for_lock)
+                if (x.Name == pathArgumentName)
                 {                 
                     path =  x.GetMyArgument(request.Arguments);
                 }
-                else if (x.Name == for_lock2)
+                else if (x.Name == argumentArgumentName)
                 {
 
                     Arg = x.GetMyArgument(request.Arguments);
@@ -79,7 +79,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 
                 // Empty entries are kept and entries are not trimmed, so " vm-1" will not match
                 // "vm-1". Matching against the reference value is exact and case-sensitive.
-                List<String> temp = (from x in path.Split(';', StringSplitOptions.None) select x).ToList();
+                List<String> requestedIds = (from x in path.Split(';', StringSplitOptions.None) select x).ToList();
 
 
                 if (rvms != null)
@@ -88,7 +88,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
                     {
 
                         //目标匹配的虚拟机
-                        if (temp.Contains(x.getMO_REF().Value))
+                        if (requestedIds.Contains(x.getMO_REF().Value))
                         {
 
                             // The same Arg1 goes to every matching machine, one call per match, in
@@ -103,7 +103,7 @@ namespace DraroTec.ManagementEndpoint.Module.VMware
 
                 // This runs even when nothing matched or rvms is null, so "completed" does not
                 // mean any machine was touched.
-                rvs.WriteIntoFenmeTia(string.Format("completed"));
+                rvs.WriteIntoFenmeTia("completed");
 
             }
             catch (Exception ec)
