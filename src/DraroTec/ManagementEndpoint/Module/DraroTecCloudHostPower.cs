@@ -53,7 +53,6 @@ namespace DraroTec.ManagementEndpoint.Module
 		private void Execute(DraroTecRequest request, ResponseBuilder responseBuilder, string vmware_ip, int vmware_port, string virtualMachineNames, string newState)
 		{
 			ElreRixVirtualMachine[] vms = null;
-			List<string> vmNames;
 
 			ElreRixService vmService = null;
 			try
@@ -61,64 +60,62 @@ namespace DraroTec.ManagementEndpoint.Module
 				vmService = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
 				vms = vmService.GetVirtualMachines();
 
+				List<string> vmNames = virtualMachineNames.Split(';').ToList();
+
+				if (vms != null)
 				{
-					vmNames = virtualMachineNames.Split(';').ToList();
-
-					if (vms != null)
+					foreach (ElreRixVirtualMachine vm in vms)
 					{
-						foreach (ElreRixVirtualMachine vm in vms)
+						if (vmNames.Contains(vm.MoRef.Value))
 						{
-							if (vmNames.Contains(vm.MoRef.Value))
+							ManagedObjectReference mor = vm.MoRef;
+
+							// State keywords are case-sensitive and must be exactly one of the
+							// cases below.
+							switch (newState)
 							{
-								ManagedObjectReference mor = vm.MoRef;
+								// Power-on here targets the VM's current host, unlike
+								// VmPowerOnCommand, which lets the server choose the host.
+								case "on":
+									vmService.PowerOnVM(mor, vm.Runtime.Host);
+									responseBuilder.AddFieldData(new object[] { 0 });
+									break;
 
-								// State keywords are case-sensitive and must be exactly one of the
-								// cases below.
-								switch (newState)
-								{
-									// Power-on here targets the VM's current host, unlike
-									// VmPowerOnCommand, which lets the server choose the host.
-									case "on":
-										vmService.PowerOnVM(mor, vm.Runtime.Host);
-										responseBuilder.AddFieldData(new object[] { 0 });
-										break;
+								case "off":
+									vmService.PowerOffVM(mor);
+									responseBuilder.AddFieldData(new object[] { 0 });
+									break;
 
-									case "off":
-										vmService.PowerOffVM(mor);
-										responseBuilder.AddFieldData(new object[] { 0 });
-										break;
+								case "susp":
+									vmService.SuspendVM(mor);
+									responseBuilder.AddFieldData(new object[] { 0 });
+									break;
 
-									case "susp":
-										vmService.SuspendVM(mor);
-										responseBuilder.AddFieldData(new object[] { 0 });
-										break;
+								case "shutdown":
+									vmService.ShutdownGuest(mor);
+									responseBuilder.AddFieldData(new object[] { 0 });
+									break;
 
-									case "shutdown":
-										vmService.ShutdownGuest(mor);
-										responseBuilder.AddFieldData(new object[] { 0 });
-										break;
+								case "reboot":
+									vmService.RebootGuest(mor);
+									responseBuilder.AddFieldData(new object[] { 0 });
+									break;
 
-									case "reboot":
-										vmService.RebootGuest(mor);
-										responseBuilder.AddFieldData(new object[] { 0 });
-										break;
+								case "reset":
+									vmService.ResetVM(mor);
+									responseBuilder.AddFieldData(new object[] { 0 });
+									break;
 
-									case "reset":
-										vmService.ResetVM(mor);
-										responseBuilder.AddFieldData(new object[] { 0 });
-										break;
+								case "standby":
+									vmService.StandbyGuest(mor);
+									responseBuilder.AddFieldData(new object[] { 0 });
+									break;
 
-									case "standby":
-										vmService.StandbyGuest(mor);
-										responseBuilder.AddFieldData(new object[] { 0 });
-										break;
-
-									// An unknown state only throws once a listed VM matches, so a
-									// bad state with no matching VMs completes silently; VMs
-									// earlier in the array may already have changed state.
-									default:
-										throw new ManagementCommandException(string.Format("{0} is not a valid state setting", newState));
-								}
+								// An unknown state only throws once a listed VM matches, so a
+								// bad state with no matching VMs completes silently; VMs
+								// earlier in the array may already have changed state.
+								default:
+									throw new ManagementCommandException(string.Format("{0} is not a valid state setting", newState));
 							}
 						}
 					}

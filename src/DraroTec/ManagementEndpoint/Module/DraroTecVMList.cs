@@ -62,8 +62,7 @@ namespace DraroTec.ManagementEndpoint.Module
 				vmService = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
 				ElreRixVirtualMachine[] vms = vmService.GetVirtualMachines();
 
-				List<string> vmNames;
-				vmNames = virtualMachineNames.Split(';').ToList();
+				List<string> vmNames = virtualMachineNames.Split(';').ToList();
 
 				if (vms != null)
 				{

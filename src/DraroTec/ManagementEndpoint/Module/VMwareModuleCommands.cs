@@ -62,11 +62,10 @@ namespace DraroTec.ManagementEndpoint.Module
 				vmService = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
 				ElreRixVirtualMachine[] vms = vmService.GetVirtualMachines();
 
-				List<string> vmNames;
 				// Matching is exact and case-sensitive against the managed object reference value,
 				// not the display name; "vm-1;vm-2" selects two VMs, and an empty input yields one
 				// empty entry that matches nothing.
-				vmNames = virtualMachineNames.Split(';').ToList();
+				List<string> vmNames = virtualMachineNames.Split(';').ToList();
 
 				// A null VM array is treated as no machines.
 				if (vms != null)
