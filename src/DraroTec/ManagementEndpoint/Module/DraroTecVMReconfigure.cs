@@ -9,12 +9,12 @@ namespace DraroTec.ManagementEndpoint.Module
 {
     class DraroTecVMReconfigure : DraroTecCloudHostType
     {
-        private static readonly string AnnotationsCommandArgName;
+        private static readonly string VirtualMachinesCommandArgName;
         private static readonly string AnnotationCommandArgName;
 
         static DraroTecVMReconfigure()
         {
-            AnnotationsCommandArgName = "Virtual_Machines_MoRef";
+            VirtualMachinesCommandArgName = "Virtual_Machines_MoRef";
             AnnotationCommandArgName = "Annotation";
         }
 
@@ -23,7 +23,7 @@ namespace DraroTec.ManagementEndpoint.Module
         public DraroTecVMReconfigure()
         {
             this.Arguments.Add(new RalteBexModuleCommandArgument("vmware_ip", "IP address of VMware vCenter Server", false, "", true));
-            this.Arguments.Add(new RalteBexModuleCommandArgument(AnnotationsCommandArgName, "", true, "", true));
+            this.Arguments.Add(new RalteBexModuleCommandArgument(VirtualMachinesCommandArgName, "", true, "", true));
             this.Arguments.Add(new RalteBexModuleCommandArgument(AnnotationCommandArgName, "", true, "", true));
         }
 
@@ -31,18 +31,18 @@ namespace DraroTec.ManagementEndpoint.Module
         {
             base.HandleRequest(request, response);
 
-            string annotationCommandArgAnnotations = string.Empty;
-            string annotationCommandArgAnnotation = string.Empty;
+            string virtualMachineMoRefs = string.Empty;
+            string annotation = string.Empty;
 
             foreach (RalteBexModuleCommandArgument argument in this.Arguments)
             {
-                if (argument.Name == AnnotationsCommandArgName)
+                if (argument.Name == VirtualMachinesCommandArgName)
                 {
-                    annotationCommandArgAnnotations = argument.GetValue(request.Parameters);
+                    virtualMachineMoRefs = argument.GetValue(request.Parameters);
                 }
                 else if (argument.Name == AnnotationCommandArgName)
                 {
-                    annotationCommandArgAnnotation = argument.GetValue(request.Parameters);
+                    annotation = argument.GetValue(request.Parameters);
                 }
             }
 
@@ -51,12 +51,12 @@ namespace DraroTec.ManagementEndpoint.Module
                 response,
                 VMwareHost,
                 VMwarePort,
-                annotationCommandArgAnnotations,
-                annotationCommandArgAnnotation
+                virtualMachineMoRefs,
+                annotation
             );
         }
 
-        private void ChangeAnnotations(DraroTecRequest request, ResponseBuilder response, string vmware_ip, int vmware_port, string annotationCommandArgAnnotations, string annotationCommandArgAnnotation)
+        private void ChangeAnnotations(DraroTecRequest request, ResponseBuilder response, string vmware_ip, int vmware_port, string virtualMachineMoRefs, string annotation)
         {
             if (response == null)
             {
@@ -66,20 +66,18 @@ namespace DraroTec.ManagementEndpoint.Module
             ElreRixService service = null;
             try
             {
+                service = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
+
+                ElreRixVirtualMachine[] virtualMachines = service.GetVirtualMachines();
+                List<string> vmIDs = virtualMachineMoRefs.Split(';', StringSplitOptions.None).ToList();
+
+                if (virtualMachines != null)
                 {
-                    service = Connect(vmware_ip, vmware_port, request, ConnectionTimeout);
-
-                    ElreRixVirtualMachine[] virtualMachines = service.GetVirtualMachines();
-                    List<string> vmIDs = annotationCommandArgAnnotations.Split(';', StringSplitOptions.None).ToList();
-
-                    if (virtualMachines != null)
+                    foreach (ElreRixVirtualMachine vm in virtualMachines)
                     {
-                        foreach (ElreRixVirtualMachine vm in virtualMachines)
+                        if (vmIDs.Contains(vm.MoRef.Value))
                         {
-                            if (vmIDs.Contains(vm.MoRef.Value))
-                            {
-                                service.ChangeAnnotation(vm.MoRef, annotationCommandArgAnnotation);
-                            }
+                            service.ChangeAnnotation(vm.MoRef, annotation);
                         }
                     }
                 }
