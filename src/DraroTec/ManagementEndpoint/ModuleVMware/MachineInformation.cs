@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
 using System.Linq;
 using RoyalCommon.Server.DraroTec;
 using DraroTec.ManagementEndpoint.Module;
@@ -23,19 +22,19 @@ internal class MachineInformation : RalteBexModule
     {
         // This must run before the fields below are read.
         base.HandleRequest(request, response);
-        string r_t = String.Empty;
-        string r_c = String.Empty;
+        string target = String.Empty;
+        string clusterInfo = String.Empty;
         // The security information is stored on the instance before the arguments are read.
         secopt = request.SecurityInformation;
         foreach (var element in _arguments)
         {
             if (element.Name == ARG_TARGET)
             {
-                r_t = element.GetArgumentFromRequest(request.SecurityInformation);
+                target = element.GetArgumentFromRequest(request.SecurityInformation);
             }
             else if (element.Name == ARG_CLUSTERINFO)
             {
-                r_c = element.GetArgumentFromRequest(request.SecurityInformation);
+                clusterInfo = element.GetArgumentFromRequest(request.SecurityInformation);
             }
         }
         // These columns must match the order of the values that AddRow supplies: MachineId, Value,
@@ -45,35 +44,35 @@ internal class MachineInformation : RalteBexModule
         response.AddData("SessionId", "SessionId", typeof(string), true, false);
         // The connection settings vct, vctp and vcdefcon are not set in this handler. They come
         // from the base class, so base.HandleRequest runs first.
-        GetMachineInformation(request, response, vct, vctp, vcdefcon, r_t, r_c);
+        GetMachineInformation(request, response, vct, vctp, vcdefcon, target, clusterInfo);
     }
 
-    private static void GetMachineInformation(DraroTecRequest request, ResponseBuilder rspnb, string vct, int vctp, bool vcdefcon, string target, string clusterInfo)
+    private static void GetMachineInformation(DraroTecRequest request, ResponseBuilder response, string vct, int vctp, bool vcdefcon, string target, string clusterInfo)
     {
         // Only this module checks the response for null before it connects.
-        if (rspnb is null)
+        if (response is null)
         {
             throw new Exception("Response is null.");
         }
         try
         {
             var vmware_svc = txcon(vct, vctp, request, vcdefcon);
-            var mllst = vmware_svc.GetAllVirtualMachines();
+            var machines = vmware_svc.GetAllVirtualMachines();
             // The list is matched by exact, case-sensitive string equality against each machine
             // id. StringSplitOptions.None keeps empty entries, so "a;;b" yields an empty id, which
             // matches no machine unless one has an empty id. Duplicate ids in the list do not run
             // a machine twice, because the loop walks the machines, not the list.
-            List<string> stp = target.Split(';', StringSplitOptions.None).ToList();
-            if (mllst != null)
+            List<string> targetIds = target.Split(';', StringSplitOptions.None).ToList();
+            if (machines != null)
             {
-                foreach (var m in mllst)
+                foreach (var machine in machines)
                 {
                     // Ids in the target list that match no machine are skipped without any error
                     // or result.
-                    if (stp.Contains(m.MachineId.Value))
+                    if (targetIds.Contains(machine.MachineId.Value))
                     {
-                        var ddat = vmware_svc.GetVirtualMachineOs(m.MachineId, clusterInfo);
-                        rspnb.AddRow(new object[] { m.MachineId.Value, ddat, request.SessionId });
+                        var value = vmware_svc.GetVirtualMachineOs(machine.MachineId, clusterInfo);
+                        response.AddRow(new object[] { machine.MachineId.Value, value, request.SessionId });
                     }
                 }
             }
@@ -118,79 +117,78 @@ internal class MachineAction : RalteBexModule
     override public void HandleRequest(DraroTecRequest request, ResponseBuilder response)
     {
         base.HandleRequest(request, response);
-        string r_t = String.Empty;
-        string r_a = String.Empty;
+        string target = String.Empty;
+        string action = String.Empty;
         secopt = request.SecurityInformation;
         foreach (var element in _arguments)
         {
             if (element.Name == ARG_TARGET)
             {
-                r_t = element.GetArgumentFromRequest(request.SecurityInformation);
+                target = element.GetArgumentFromRequest(request.SecurityInformation);
             }
             else if (element.Name == ARG_ACTION)
             {
-                r_a = element.GetArgumentFromRequest(request.SecurityInformation);
+                action = element.GetArgumentFromRequest(request.SecurityInformation);
             }
         }
-        ExecuteMachineAction(request, response, vct, vctp, vcdefcon, r_t, r_a);
+        ExecuteMachineAction(request, response, vct, vctp, vcdefcon, target, action);
     }
 
-    private static void ExecuteMachineAction(DraroTecRequest request, ResponseBuilder rspnb, string vct, int vctp, bool vcdefcon, string target, string action)
+    private static void ExecuteMachineAction(DraroTecRequest request, ResponseBuilder response, string vct, int vctp, bool vcdefcon, string target, string action)
     {
         try
         {
             var vmware_svc = txcon(vct, vctp, request, vcdefcon);
-            NameValueCollection dat = new NameValueCollection();
-            var mllst = vmware_svc.GetAllVirtualMachines();
+            var machines = vmware_svc.GetAllVirtualMachines();
             // The same exact-match rules apply here: empty entries are kept, and unknown ids are
             // ignored.
-            List<string> stp = target.Split(';', StringSplitOptions.None).ToList();
-            if (mllst != null)
+            List<string> targetIds = target.Split(';', StringSplitOptions.None).ToList();
+            if (machines != null)
             {
-                foreach (var m in mllst)
+                foreach (var machine in machines)
                 {
-                    if (stp.Contains(m.MachineId.Value))
+                    if (targetIds.Contains(machine.MachineId.Value))
                     {
-                        var id = m.MachineId;
+                        var id = machine.MachineId;
                         if (action == ACTION_POWERON)
                         {
                             // Unlike the other actions, power-on also passes the host the machine
                             // currently runs on, taken from its runtime data.
-                            vmware_svc.PowerOnVirtualMachine(id, m.Runtime.Host);
+                            vmware_svc.PowerOnVirtualMachine(id, machine.Runtime.Host);
                             // The code is set once for each machine that is acted on. A failure on
                             // a later machine throws after earlier machines have already changed
                             // power state; those changes are not undone.
-                            rspnb.SetCode(0);
+                            response.SetCode(0);
                         }
                         else if (action == ACTION_POWEROFF)
                         {
                             vmware_svc.PowerOffVirtualMachine(id);
-                            rspnb.SetCode(0);
+                            response.SetCode(0);
                         }
                         else if (action == ACTION_SUSPEND)
                         {
                             vmware_svc.SuspendVirtualMachine(id);
-                            rspnb.SetCode(0);
+                            response.SetCode(0);
                         }
                         else if (action == ACTION_RESET)
                         {
                             vmware_svc.ResetVirtualMachine(id);
-                            rspnb.SetCode(0);
+                            response.SetCode(0);
                         }
                         else if (action == ACTION_SHUTDOWN)
                         {
                             vmware_svc.ShutdownVirtualMachine(id);
-                            rspnb.SetCode(0);
+                            response.SetCode(0);
                         }
                         else if (action == ACTION_REBOOT)
                         {
                             vmware_svc.RebootVirtualMachine(id);
-                            rspnb.SetCode(0);
+                            response.SetCode(0);
                         }
                         else if (action == ACTION_STANDBY)
                         {
                             vmware_svc.StandbyVirtualMachine(id);
-                            rspnb.SetCode(0);
+                            response.SetCode(0);
                         }
                         else
                         {
@@ -250,18 +248,18 @@ internal class MachineExtraPropertiesInformation : RalteBexModule
     override public void HandleRequest(DraroTecRequest request, ResponseBuilder response)
     {
         base.HandleRequest(request, response);
-        string r_t = String.Empty;
-        string r_c = String.Empty;
+        string target = String.Empty;
+        string extraProperty = String.Empty;
         secopt = request.SecurityInformation;
         foreach (var element in _arguments)
         {
             if (element.Name == ARG_TARGET)
             {
-                r_t = element.GetArgumentFromRequest(request.SecurityInformation);
+                target = element.GetArgumentFromRequest(request.SecurityInformation);
             }
             else if (element.Name == ARG_PROPERTY)
             {
-                r_c = element.GetArgumentFromRequest(request.SecurityInformation);
+                extraProperty = element.GetArgumentFromRequest(request.SecurityInformation);
             }
         }
         // These columns must match the order of the values that AddRow supplies: MachineId,
@@ -271,29 +269,28 @@ internal class MachineExtraPropertiesInformation : RalteBexModule
         response.AddData("PropertyName", "Property Name", typeof(string), false, false);
         response.AddData("Value", "Value", typeof(string), false, false);
         response.AddData("SessionId", "SessionId", typeof(string), true, false);
-        GetMachineExtraProps(request, response, vct, vctp, vcdefcon, r_t, r_c);
+        GetMachineExtraProps(request, response, vct, vctp, vcdefcon, target, extraProperty);
     }
 
-    private static void GetMachineExtraProps(DraroTecRequest request, ResponseBuilder rspnb, string vct, int vctp, bool vcdefcon, string target, string extraProperty)
+    private static void GetMachineExtraProps(DraroTecRequest request, ResponseBuilder response, string vct, int vctp, bool vcdefcon, string target, string extraProperty)
     {
         try
         {
             var vmware_svc = txcon(vct, vctp, request, vcdefcon);
-            NameValueCollection dat = new NameValueCollection();
-            var mllst = vmware_svc.GetAllVirtualMachines();
-            List<string> stp = target.Split(';', StringSplitOptions.None).ToList();
-            if (mllst != null)
+            var machines = vmware_svc.GetAllVirtualMachines();
+            List<string> targetIds = target.Split(';', StringSplitOptions.None).ToList();
+            if (machines != null)
             {
-                foreach (var m in mllst)
+                foreach (var machine in machines)
                 {
-                    if (stp.Contains(m.MachineId.Value))
+                    if (targetIds.Contains(machine.MachineId.Value))
                     {
                         // The lookup is given the machine and the property name, and runs once for
                         // every machine that matches.
-                        string ddat = vmware_svc.GetCustomAttributeValue(m.MachineId, extraProperty);
+                        string value = vmware_svc.GetCustomAttributeValue(machine.MachineId, extraProperty);
                         // Each matched machine adds one row, in the order returned by
                         // GetAllVirtualMachines, not the order of the target list.
-                        rspnb.AddRow(new object[] { m.MachineId.Value, extraProperty, ddat, request.SessionId });
+                        response.AddRow(new object[] { machine.MachineId.Value, extraProperty, value, request.SessionId });
                     }
                 }
             }
