@@ -1,4 +1,3 @@
-using System;
 using RoyalCommon.Server.DraroTec;
 using DraroTec.ManagementEndpoint.Module;
 using DraroTec.ManagementEndpoint.Module.VMware;
