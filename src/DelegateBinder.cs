@@ -74,21 +74,21 @@ internal class DelegateBinder
 			return;
 		}
 		ParameterInfo[] parameters = method.GetParameters();
-		int num = parameters.Length + 1;
-		Type[] array = new Type[num];
+		int count = parameters.Length + 1;
+		Type[] parameterTypes = new Type[count];
 		// A value-type receiver is passed by reference so the call acts on the caller's instance,
 		// not on a boxed copy. Any other receiver is typed as object.
-		array[0] = (method.DeclaringType.IsValueType ? method.DeclaringType.MakeByRefType() : typeof(object));
-		for (int i = 1; i < num; i++)
+		parameterTypes[0] = (method.DeclaringType.IsValueType ? method.DeclaringType.MakeByRefType() : typeof(object));
+		for (int i = 1; i < count; i++)
 		{
-			array[i] = parameters[i - 1].ParameterType;
+			parameterTypes[i] = parameters[i - 1].ParameterType;
 		}
 		// The owner is set to delegateType and skip-visibility is on, so the IL may call
 		// non-public members.
-		DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, method.ReturnType, array, delegateType, true);
+		DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, method.ReturnType, parameterTypes, delegateType, true);
 		ILGenerator ilgenerator = dynamicMethod.GetILGenerator();
 		ilgenerator.Emit(OpCodes.Ldarg_0);
-		DelegateBinder.EmitLoadArguments(ilgenerator, 1, num);
+		DelegateBinder.EmitLoadArguments(ilgenerator, 1, count);
 		// The opcode depends on whether the field is internal, not on the method. Internal fields
 		// get callvirt, which also null-checks the receiver.
 		ilgenerator.Emit(field.IsAssembly ? OpCodes.Callvirt : OpCodes.Call, method);
@@ -100,17 +100,17 @@ internal class DelegateBinder
 	private static void SetConstructorDelegate(FieldInfo field, Type delegateType, ConstructorInfo constructor)
 	{
 		ParameterInfo[] parameters = constructor.GetParameters();
-		int num = parameters.Length;
-		Type[] array = new Type[num];
-		for (int i = 0; i < num; i++)
+		int count = parameters.Length;
+		Type[] parameterTypes = new Type[count];
+		for (int i = 0; i < count; i++)
 		{
-			array[i] = parameters[i].ParameterType;
+			parameterTypes[i] = parameters[i].ParameterType;
 		}
 		// No receiver slot is needed, because newobj creates the instance and the new object is
 		// returned.
-		DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, constructor.DeclaringType, array, delegateType, true);
+		DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, constructor.DeclaringType, parameterTypes, delegateType, true);
 		ILGenerator ilgenerator = dynamicMethod.GetILGenerator();
-		DelegateBinder.EmitLoadArguments(ilgenerator, 0, num);
+		DelegateBinder.EmitLoadArguments(ilgenerator, 0, count);
 		ilgenerator.Emit(OpCodes.Newobj, constructor);
 		ilgenerator.Emit(OpCodes.Ret);
 		Delegate value = dynamicMethod.CreateDelegate(delegateType);

@@ -86,19 +86,19 @@ internal class MemberProxyBinder
 			return;
 		}
 		System.Reflection.ParameterInfo[] parameters = method.GetParameters();
-		int num = parameters.Length + 1;
-		System.Type[] array = new System.Type[num];
-		array[0] = ((!method.DeclaringType.IsValueType) ? typeof(object) : method.DeclaringType.MakeByRefType());
-		for (int i = 1; i < num; i++)
+		int count = parameters.Length + 1;
+		System.Type[] parameterTypes = new System.Type[count];
+		parameterTypes[0] = ((!method.DeclaringType.IsValueType) ? typeof(object) : method.DeclaringType.MakeByRefType());
+		for (int i = 1; i < count; i++)
 		{
-			array[i] = parameters[i - 1].ParameterType;
+			parameterTypes[i] = parameters[i - 1].ParameterType;
 		}
 		// skipVisibility lets the emitted IL call non-public members. The type parameter is used
 		// both as the dynamic method's owner and as the delegate type.
-		System.Reflection.Emit.DynamicMethod dynamicMethod = new System.Reflection.Emit.DynamicMethod(string.Empty, method.ReturnType, array, type, skipVisibility: true);
+		System.Reflection.Emit.DynamicMethod dynamicMethod = new System.Reflection.Emit.DynamicMethod(string.Empty, method.ReturnType, parameterTypes, type, skipVisibility: true);
 		System.Reflection.Emit.ILGenerator iLGenerator = dynamicMethod.GetILGenerator();
 		iLGenerator.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
-		EmitLoadArguments(iLGenerator, 1, num);
+		EmitLoadArguments(iLGenerator, 1, count);
 		// Whether the call is virtual or not is chosen by the field's accessibility: Callvirt when
 		// the field is internal, Call otherwise.
 		iLGenerator.Emit(field.IsAssembly ? System.Reflection.Emit.OpCodes.Callvirt : System.Reflection.Emit.OpCodes.Call, method);
@@ -110,20 +110,20 @@ internal class MemberProxyBinder
 	private static void BindConstructorDelegate(System.Reflection.FieldInfo field, System.Type type, System.Reflection.ConstructorInfo constructor)
 	{
 		System.Reflection.ParameterInfo[] parameters = constructor.GetParameters();
-		int num = parameters.Length;
-		System.Type[] array = new System.Type[num];
-		for (int i = 0; i < num; i++)
+		int count = parameters.Length;
+		System.Type[] parameterTypes = new System.Type[count];
+		for (int i = 0; i < count; i++)
 		{
-			array[i] = parameters[i].ParameterType;
+			parameterTypes[i] = parameters[i].ParameterType;
 		}
 		// The dynamic method takes the constructor's parameters unchanged and returns a new
 		// instance of the declaring type.
-		System.Reflection.Emit.DynamicMethod obj = new System.Reflection.Emit.DynamicMethod(string.Empty, constructor.DeclaringType, array, type, skipVisibility: true);
-		System.Reflection.Emit.ILGenerator iLGenerator = obj.GetILGenerator();
-		EmitLoadArguments(iLGenerator, 0, num);
+		System.Reflection.Emit.DynamicMethod dynamicMethod = new System.Reflection.Emit.DynamicMethod(string.Empty, constructor.DeclaringType, parameterTypes, type, skipVisibility: true);
+		System.Reflection.Emit.ILGenerator iLGenerator = dynamicMethod.GetILGenerator();
+		EmitLoadArguments(iLGenerator, 0, count);
 		iLGenerator.Emit(System.Reflection.Emit.OpCodes.Newobj, constructor);
 		iLGenerator.Emit(System.Reflection.Emit.OpCodes.Ret);
-		System.Delegate value = obj.CreateDelegate(type);
+		System.Delegate value = dynamicMethod.CreateDelegate(type);
 		field.SetValue(null, value);
 	}
 

@@ -64,17 +64,17 @@ internal class ProxyBinder
 
     ParameterInfo[] parameters = method.GetParameters();
     int count = parameters.Length + 1;
-    Type[] array = new Type[count];
+    Type[] parameterTypes = new Type[count];
     // A value-type receiver is passed by reference so the call acts on the caller's value rather
     // than a boxed copy.
-    array[0] = method.DeclaringType.IsValueType ? method.DeclaringType.MakeByRefType() : typeof(object);
+    parameterTypes[0] = method.DeclaringType.IsValueType ? method.DeclaringType.MakeByRefType() : typeof(object);
     for (int i = 1; i < count; i++) {
-      array[i] = parameters[i - 1].ParameterType;
+      parameterTypes[i] = parameters[i - 1].ParameterType;
     }
 
     // The dynamic method is owned by ownerType with visibility checks skipped, so it can reach
     // non-public members.
-    DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, method.ReturnType, array, ownerType, true);
+    DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, method.ReturnType, parameterTypes, ownerType, true);
     ILGenerator ilgenerator = dynamicMethod.GetILGenerator();
     ilgenerator.Emit(OpCodes.Ldarg_0);
     ProxyBinder.EmitLoadArguments(ilgenerator, 1, count);
@@ -91,12 +91,12 @@ internal class ProxyBinder
   private static void SetConstructorDelegate(FieldInfo field, Type ownerType, ConstructorInfo constructor) {
     ParameterInfo[] parameters = constructor.GetParameters();
     int count = parameters.Length;
-    Type[] array = new Type[count];
+    Type[] parameterTypes = new Type[count];
     for (int i = 0; i < count; i++) {
-      array[i] = parameters[i].ParameterType;
+      parameterTypes[i] = parameters[i].ParameterType;
     }
 
-    DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, constructor.DeclaringType, array, ownerType, true);
+    DynamicMethod dynamicMethod = new DynamicMethod(string.Empty, constructor.DeclaringType, parameterTypes, ownerType, true);
     ILGenerator ilgenerator = dynamicMethod.GetILGenerator();
     // Constructor arguments start at index 0 because there is no receiver; Newobj makes the
     // instance.
