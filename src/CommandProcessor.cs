@@ -135,8 +135,8 @@ internal partial class CommandProcessor : GenericCommandProcessor
     {
         string vmwareDatacenterId = null, vmwareFolderId = null, vmwareHostSystemId = null;
         string hostTimeValue = null;
-        int value = 0;
-        int value2 = 0;
+        int machinesSeen = 0;
+        int rowCount = 0;
         bool columnsAndParamsSent = false;
 
         ElreRixService vmware = null;
@@ -158,18 +158,18 @@ internal partial class CommandProcessor : GenericCommandProcessor
             {
                 foreach (ElreRix.ElreRixVirtualMachine vm in virtualMachines)
                 {
-                    // Paging skips the first Offset machines by counting them in value without
+                    // Paging skips the first Offset machines by counting them in machinesSeen without
                     // emitting a row; an Offset of 0 skips nothing. Skipped machines are still
                     // enumerated, so a large offset costs as much as listing them.
-                    if (request.Offset != 0L && value < request.Offset)
+                    if (request.Offset != 0L && machinesSeen < request.Offset)
                     {
-                        value++;
+                        machinesSeen++;
                     }
                     else
                     {
                         // A maxCountTotal of 0 means no limit; otherwise the loop stops once that
                         // many rows have been written, so the returned count never exceeds it.
-                        if (maxCountTotal != 0L && value2 >= maxCountTotal)
+                        if (maxCountTotal != 0L && rowCount >= maxCountTotal)
                             break;
 
                         // Collect values
@@ -326,37 +326,37 @@ internal partial class CommandProcessor : GenericCommandProcessor
                         try
                         {
                             ElreRixVirtualMachineConfigInfo config = ElreRixService.GetConfigInfoOf(vm);
-                            OptionValue[] array;
+                            OptionValue[] extraConfig;
                             if (config != null)
                             {
-                                array = ElreRixService.GetExtraConfigOf(config);
+                                extraConfig = ElreRixService.GetExtraConfigOf(config);
                             }
                             else
                             {
-                                array = null;
+                                extraConfig = null;
                             }
                             // A missing config or extra-config array is treated as empty, so the
                             // defaults set above stay in place. If a key appears more than once,
                             // the last occurrence wins.
-                            foreach (OptionValue value3 in array ?? new OptionValue[0])
+                            foreach (OptionValue option in extraConfig ?? new OptionValue[0])
                             {
-                                if (value3.Key == "vmdktimestamp.uuid")
+                                if (option.Key == "vmdktimestamp.uuid")
                                 {
-                                    object value4 = value3.Value;
-                                    firstDrive = ((value4 != null) ? value4.ToString() : null) + string.Empty;
+                                    object optionValue = option.Value;
+                                    firstDrive = ((optionValue != null) ? optionValue.ToString() : null) + string.Empty;
                                 }
-                                else if (value3.Key == "pattern")
+                                else if (option.Key == "pattern")
                                 {
-                                    object value5 = value3.Value;
-                                    locked = ((value5 != null) ? value5.ToString() : null) + string.Empty;
+                                    object optionValue = option.Value;
+                                    locked = ((optionValue != null) ? optionValue.ToString() : null) + string.Empty;
                                 }
-                                else if (value3.Key == "backend.datastore")
+                                else if (option.Key == "backend.datastore")
                                 {
                                     DallaRexLibrary.CyteTro security = DallaRexLibrary.CyteTro.Instance();
-                                    object value6 = value3.Value;
+                                    object optionValue = option.Value;
                                     // The datastore value is stored encrypted in the extra config
                                     // and is decrypted before it goes into the row.
-                                    datastorePrimaryIndex = security.Decrypt(((value6 != null) ? value6.ToString() : null) + string.Empty, true, "");
+                                    datastorePrimaryIndex = security.Decrypt(((optionValue != null) ? optionValue.ToString() : null) + string.Empty, true, "");
                                 }
                             }
                         }
@@ -434,8 +434,8 @@ internal partial class CommandProcessor : GenericCommandProcessor
                                     // it.
                                     if (option.Key == "hbr_filter.messageTS")
                                     {
-                                        object value4 = option.Value;
-                                        hostVemVersionsVmtoolsd2 = ((value4 != null) ? value4.ToString() : null) + string.Empty;
+                                        object optionValue = option.Value;
+                                        hostVemVersionsVmtoolsd2 = ((optionValue != null) ? optionValue.ToString() : null) + string.Empty;
                                         break;
                                     }
                                 }
@@ -459,10 +459,10 @@ internal partial class CommandProcessor : GenericCommandProcessor
                                                 guestName, firstDrive, locked, datastorePrimaryIndex, toolsInt,
                                                 hostVemVersionsSoftware, hostVemVersionsVib, hostVemVersionsVmtoolsd1, hostVemVersionsVmtoolsd2,
                                                 datacenterName, hostName, hostTime, request.ServerName);
-                        // value2 counts only emitted rows and becomes the row count; value keeps
+                        // rowCount counts only emitted rows and becomes the row count; machinesSeen keeps
                         // counting so the offset test stays past the skip range.
-                        value2++;
-                        value++;
+                        rowCount++;
+                        machinesSeen++;
                     }
                 }
             }
@@ -486,42 +486,41 @@ internal partial class CommandProcessor : GenericCommandProcessor
             // Disposed whether the listing finished or threw.
             vmware?.Dispose("datacenters");
         }
-        return value2;
+        return rowCount;
     }
 
     int CountSnapshots(ElreRixVirtualMachine vm)
     {
-        int sum = 0;
         ElreRixVirtualMachineSnapshotInfo snapshotInfo = ElreRixService.GetSnapshotsInfoOf(vm);
-        VirtualMachineSnapshotTree[] array;
+        VirtualMachineSnapshotTree[] rootSnapshots;
         if (snapshotInfo == null)
         {
-            array = null;
+            rootSnapshots = null;
         }
         else
         {
-            array = ElreRixService.GetTree(snapshotInfo);
+            rootSnapshots = ElreRixService.GetTree(snapshotInfo);
         }
 
-        return sum + CountSnapshotTrees(array);
+        return CountSnapshotTrees(rootSnapshots);
     }
     /// <summary>
     /// Counts every node in the snapshot forest: each level adds its own length plus all
     /// descendants. Example: two roots, one with three children, gives 2 + 3 = 5. A null array
     /// counts as 0.
     /// </summary>
-    int CountSnapshotTrees(VirtualMachineSnapshotTree[] myarr)
+    int CountSnapshotTrees(VirtualMachineSnapshotTree[] trees)
     {
-        if (myarr == null)
+        if (trees == null)
         {
             return 0;
         }
-        int num = 0;
-        for (int i = 0; i < myarr.Length; i++)
+        int descendantCount = 0;
+        for (int i = 0; i < trees.Length; i++)
         {
-            num += CountSnapshotTrees(ElreRixService.GetChildSnapshotTree(myarr[i]));
+            descendantCount += CountSnapshotTrees(ElreRixService.GetChildSnapshotTree(trees[i]));
         }
-        return myarr.Length + num;
+        return trees.Length + descendantCount;
     }
 
     string CpuTimeStr(long cpuTime)
