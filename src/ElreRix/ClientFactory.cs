@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.IdentityModel.Selectors;
 using System.Linq;
 using System.Net;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
-using System.ServiceModel.Dispatcher;
 using System.ServiceModel.Security;
 using System.Text;
 using System.Xml;
@@ -115,7 +113,7 @@ namespace ElreRix
         public T CreateChannel<T>()
         {
             var uri = new Uri(Url);
-            var factory = new ChannelFactory<T>(CreateBinding(uri.Scheme), (EndpointAddress)null);
+            var factory = new ChannelFactory<T>(CreateBinding(uri.Scheme), null);
             if (UserAgent != null)
             {
                 factory.Endpoint.EndpointBehaviors.Add(new UserAgentBehavior(UserAgent));
@@ -225,7 +223,7 @@ namespace ElreRix
 
         private CustomBinding CreateBinding(string schemeAndPort)
         {
-            return CreateBinding(Timeout > 0 ? TimeSpan.FromMilliseconds(Timeout) : (TimeSpan?)null, UseSystemProxy, schemeAndPort);
+            return CreateBinding(Timeout > 0 ? TimeSpan.FromMilliseconds(Timeout) : null, UseSystemProxy, schemeAndPort);
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -84,7 +83,7 @@ namespace ElreRix
 		{
 			ipAddressesString = string.Empty;
 			string delimiterString = string.Empty + delimiter;
-			string[] ipAddresses = {};
+			string[] ipAddresses;
 
 			GetNetworkInfos(out ipAddresses);
 

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.ServiceModel;
-using System.ServiceModel.Channels;
 using System.Text;
 using System.Security.Cryptography.X509Certificates;
 using System.Net.Security;
@@ -176,7 +175,7 @@ namespace ElreRix
         public void Login(string username, string password)
         {
             var sessionManager = _serviceContent.sessionManager;
-            var userSession = _client.Login(sessionManager, username, password, "en");
+            _client.Login(sessionManager, username, password, "en");
         }
 
         public void Logout()

@@ -244,8 +244,8 @@ namespace ElreRix
 			dhcpString = string.Empty;
 
 			string delimiterString = string.Empty + delimiter;
-			string[] ipAddresses = {}, dnsIPAddresses = {};
-			bool[] dhcp = {};
+			string[] ipAddresses, dnsIPAddresses;
+			bool[] dhcp;
 
 			GetNetworkInfos(out ipAddresses, out dnsIPAddresses, out dhcp);
 
