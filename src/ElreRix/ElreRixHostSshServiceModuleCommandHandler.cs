@@ -28,7 +28,7 @@ namespace ElreRix
                 .First(arg => arg.Name == HostMoRefCommandArgName)
                 .GetValue(request.Parameters);
             string actionString = this.Arguments
-                .First(arg => arg.Name == "Action")
+                .First(arg => arg.Name == ActionCommandArgName)
                 .GetValue(request.Parameters);
 
             if (actionString != "start" && actionString != "stop")
