@@ -1,133 +1,150 @@
 using System.Collections.Generic;
-using System.Linq;
-
 namespace ElreRix
 {
-	public class ElreRixHostSystem : ElreRixManagedEntity
-	{
-		public ElreRixHostSystem(ObjectContent datacenterObject) : base(datacenterObject)
-		{
+    /// <summary>
+    /// Wraps one host's ObjectContent; each getter reads from the properties already fetched for
+    /// it, and only Config is cached.
+    /// </summary>
+    public class ElreRixHostSystem : ElreRixManagedEntity
+    {
+        ElreRixHostConfigInfo config;
 
-		}
+        public ElreRixHostSystem(ObjectContent datacenterObject) : base(datacenterObject)
+        {
 
-		public static class PropertyPaths
-		{
-			public const string hostsystem = "hostsystem";
+        }
 
+        /// <summary>
+        /// A null sequence yields an empty array, never null; otherwise one wrapper per item, in
+        /// input order.
+        /// </summary>
+        public static ElreRixHostSystem[] HostSystemsFromObjectContents(IEnumerable<ObjectContent> objectContents)
+        {
+            var res = new List<ElreRixHostSystem>();
 
-			public static readonly string datastore = "datastore";
-			public static readonly string datastoreBrowser = "datastoreBrowser";
-			public static readonly string network = "network";
-			public const string serviceSystem = "configManager.serviceSystem";
-			public static readonly string vm = "vm";
-			public static readonly string[] All = new string[]
-			{
-				datastore,
-				datastoreBrowser,
-				network,
-				"hardware",
-				serviceSystem,
-				vm,
-			};
-		}
+            if (objectContents != null)
+            {
+                foreach (var oc in objectContents)
+                {
+                    var vm = new ElreRixHostSystem(oc);
 
-		private ElreRixHostConfigInfo hausp;
-		/// <summary>
-		/// A null sequence gives an empty array, never null; entries keep their input order.
-		/// </summary>
-		public static ElreRixHostSystem[] HostSystemsFromObjectContents(IEnumerable<ObjectContent> objectContents)
-		{
-			var returnHostSystems = new List<ElreRixHostSystem>();
+                    res.Add(vm);
+                }
+            }
 
-			if (objectContents != null)
-			{
-				foreach (var objectContent in objectContents)
-				{
-					var hostSystem = new ElreRixHostSystem(objectContent);
-					returnHostSystems.Add(hostSystem);
-				}
-			}
+            return res.ToArray();
+        }
 
-			return returnHostSystems.ToArray();
-		}
+        /// <summary>
+        /// Built on first read and reused afterwards, so later reads share one instance.
+        /// </summary>
+        public ElreRixHostConfigInfo Config
+        {
+            get
+            {
+                if (config == null)
+                {
+                    config = new ElreRixHostConfigInfo(VirtualMachineObject);
+                }
+                return config;
+            }
+        }
 
-		/// <summary>
-		/// Created on first use and cached, so later reads share one wrapper over the same property
-		/// set.
-		/// </summary>
-		public ElreRixHostConfigInfo Config 
-		{
-			get 
-			{
-				if (hausp == null)
-				{
-					hausp = new ElreRixHostConfigInfo(ManagedEntity);
-				}
-				return hausp;
-			}
-		}
-		public ManagedObjectReference[] Datastore { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.datastore); } }
-		public ManagedObjectReference[] DatastoreBrowser { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.datastoreBrowser); } }
-		public ManagedObjectReference[] Network { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.network); } }
-		public ManagedObjectReference ServiceSystem { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(ManagedEntity, "configManager.serviceSystem"); } }
-		public ManagedObjectReference[] VM { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.vm); } }
-		/// <summary>
-		/// Sets datastores to the host's datastore references joined with the delimiter.
-		/// </summary>
-		public void GetDatastores(char delimiter, ref string datastores)
-		{
-			datastores = string.Join(delimiter, (Datastore ?? new ManagedObjectReference[0]).Select(datastore => datastore.Value));
-		}
+        public ManagedObjectReference[] Datastore
+        {
+            get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(VirtualMachineObject, PropertyPaths.datastore); }
+        }
 
-		public void GetNetworkInfosAsStrings(char delimiter, out string ipAddressesString)
-		{
-			ipAddressesString = string.Empty;
-			string delimiterString = string.Empty + delimiter;
-			string[] ipAddresses;
+        public ManagedObjectReference[] DatastoreBrowser
+        {
+            get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(VirtualMachineObject, PropertyPaths.datastoreBrowser); }
+        }
 
-			GetNetworkInfos(out ipAddresses);
+        public ManagedObjectReference[] Network
+        {
+            get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(VirtualMachineObject, PropertyPaths.network); }
+        }
 
-			foreach (string ipAddress in ipAddresses)
-			{
-				ipAddressesString += ipAddress + delimiterString;
-			}
-			ipAddressesString = ipAddressesString.TrimEnd(delimiter);
-		}
+        public ManagedObjectReference ServiceSystem
+        {
+            get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(VirtualMachineObject, ElreRixServerPlugIn.DorviTia.mpPersoldcxzpkt); }
+        }
 
-		public void GetNetworkInfos(out string[] ipAddresses)
-		{
-			var returnIPAddresses = new List<string>();
+        public ManagedObjectReference[] VM
+        {
+            get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(VirtualMachineObject, PropertyPaths.vm); }
+        }
 
-			// Any exception while reading host network data is swallowed and leaves the addresses
-			// gathered up to that point.
-			try
-			{
-				var hostNetworkInfo = this.Config?.Network;
-				var virtualNics = hostNetworkInfo?.Vnic;
+        /// <summary>
+        /// Entries follow the vnic order of GetNetworkInfos, and a vnic without an address still
+        /// adds an empty entry.
+        /// </summary>
+        public void GetNetworkInfosAsStrings(char delimiter, out string ipAddressesString)
+        {
+            ipAddressesString = string.Empty;
 
-				if (virtualNics != null)
-				{
-					foreach (var virtualNic in virtualNics)
-					{
-						var ipAddressRaw = virtualNic?.Spec?.Ip?.IpAddress;
+            var del = delimiter.ToString();
 
-						// A NIC with no IP address still gives an empty entry, so the result keeps
-						// one slot per virtual NIC.
-						if (ipAddressRaw == null)
-						{
-							ipAddressRaw = "";
-						}
+            string[] ipAddresses;
+            GetNetworkInfos(out ipAddresses);
 
-						string ipAddress = ipAddressRaw;
-						returnIPAddresses.Add(ipAddress.TrimEnd(' '));
-					}
-				}
-			}
-			catch
-			{
-			}
+            foreach (var ipAddress in ipAddresses)
+            {
+                ipAddressesString = Append(ipAddressesString, ipAddress, del);
+            }
 
-			ipAddresses = returnIPAddresses.ToArray();
-		}
-	}
+            ipAddressesString = RemoveLastDelimiter(ipAddressesString, delimiter);
+        }
+
+        /// <summary>
+        /// Adds one entry per vnic, so the address at index i belongs to vnic i.
+        /// </summary>
+        public void GetNetworkInfos(out string[] ipAddresses)
+        {
+            var ipList = new List<string>();
+
+            try
+            {
+                var configInfo = this.Config;
+                var vnics = configInfo?.Network?.Vnic;
+                if (vnics != null)
+                {
+                    foreach (var vnic in vnics)
+                    {
+                        var ip = vnic?.Spec?.Ip?.IpAddress;
+                        // Keeps the empty slot instead of skipping it, so the positions still
+                        // match the vnics.
+                        if (ip == null)
+                            ip = string.Empty;
+
+                        ipList.Add(ip?.ToString() ?? string.Empty);
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+            // If reading fails partway, the entries collected before the failure are still
+            // returned instead of the error.
+            ipAddresses = ipList.ToArray();
+        }
+
+        public static class PropertyPaths
+        {
+            public const string hostsystem = "hostsystem";
+
+            public static readonly string datastore = ElreRixServerPlugIn.DorviTia.mpPersoldcxzpmh;
+            public static readonly string datastoreBrowser = ElreRixServerPlugIn.DorviTia.mpPersoldcxzpmb;
+            public static readonly string network = ElreRixServerPlugIn.DorviTia.mpPersoldcxzpnr;
+            public const string serviceSystem = "configManager.serviceSystem";
+            public static readonly string vm = ElreRixServerPlugIn.DorviTia.mpPersoldcxzpoa;
+
+            /// <summary>
+            /// Static fields initialize in textual order, so this array must stay below the fields
+            /// it lists or it will hold nulls.
+            /// </summary>
+            public static readonly string[] All = { datastore, datastoreBrowser, network, serviceSystem, vm };
+        }
+    }
 }

@@ -1,332 +1,549 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+
 namespace ElreRix
 {
-    /// <summary>
-    /// Wraps one virtual machine's ObjectContent; the grouped sub-views below all read from that
-    /// same object.
-    /// </summary>
-    public class ElreRixVirtualMachine : ElreRixManagedEntity
-    {
-        ElreRixVirtualMachineConfigInfo config;
-        ElreRixVirtualMachineGuestInfo guest;
-        ElreRixVirtualMachineRuntimeInfo runtime;
-        ElreRixVirtualMachineSnapshotInfo snapshot;
-        ElreRixVirtualMachineStorageInfo storage;
-        ElreRixVirtualMachineSummary summary;
+	public class ElreRixVirtualMachine : ElreRixManagedEntity
+	{
+		public ElreRixVirtualMachine(ObjectContent virtualMachineObject) : base(virtualMachineObject)
+		{
 
-        public ElreRixVirtualMachine(ObjectContent virtualMachineObject) : base(virtualMachineObject)
-        {
+		}
 
-        }
+		public static class PropertyPaths
+		{
+			/// <summary>
+			/// Versions 4.1 and above add parentVApp; asking an older API for it would request a
+			/// property it does not have.
+			/// </summary>
+			public static string[] AllPropertiesValidForAPIVersion(Version apiVersion)
+			{
+				// System.Version compares component by component, so 4.1.0 and 5.0 both take the
+				// full list while 4.0 does not.
+				if (apiVersion >= new Version(4, 1))
+					return  PropertyPaths.All;
 
-        /// <summary>
-        /// A null sequence yields an empty array, never null; otherwise one wrapper per item, in
-        /// input order.
-        /// </summary>
-        public static ElreRixVirtualMachine[] VirtualMachinesFromObjectContents(IEnumerable<ObjectContent> objectContents)
-        {
-            var res = new List<ElreRixVirtualMachine>();
+				return  PropertyPaths.AllPriorToV4_1;
+			}
 
-            if (objectContents != null)
-            {
-                foreach (var oc in objectContents)
-                {
-                    var vm = new ElreRixVirtualMachine(oc);
+			public static readonly string datastore = "datastore";
+			public static readonly string environmentBrowser = "environmentBrowser";
+			public static readonly string guestHeartbeatStatus = "guestHeartbeatStatus";
+			public static readonly string network = "network";
+			public static readonly string parentVApp = "parentVApp";
+			public static readonly string resourcePool = "resourcePool";
+			public static readonly string[] All = new string[]
+			{
+				datastore,
+				environmentBrowser,
+				guestHeartbeatStatus,
+				network,
+				parentVApp,
+				resourcePool,
+			};
 
-                    res.Add(vm);
-                }
-            }
+			public static readonly string[] AllPriorToV4_1 = new string[]
+			{
+				datastore,
+				environmentBrowser,
+				guestHeartbeatStatus,
+				network,
+				resourcePool,
+			};
+		}
 
-            return res.ToArray();
-        }
+		#region Properties
 
-        /// <summary>
-        /// Each sub-view is built on first read and then reused.
-        /// </summary>
-        public ElreRixVirtualMachineConfigInfo Config
-        {
-            get
-            {
-                if (config == null)
-                {
-                    config = new ElreRixVirtualMachineConfigInfo(VirtualMachineObject);
-                }
-                return config;
-            }
-        }
+		private ElreRixVirtualMachineConfigInfo hausp;
+		private ElreRixVirtualMachineGuestInfo hausq;
+		private ElreRixVirtualMachineRuntimeInfo hausr;
+		private ElreRixVirtualMachineSnapshotInfo hauss;
+		private ElreRixVirtualMachineStorageInfo haust;
+		private ElreRixVirtualMachineSummary hausu;
 
-        public ElreRixVirtualMachineGuestInfo Guest
-        {
-            get
-            {
-                if (guest == null)
-                {
-                    guest = new ElreRixVirtualMachineGuestInfo(VirtualMachineObject);
-                }
-                return guest;
-            }
-        }
+		/// <summary>
+		/// A null sequence gives an empty array, never null; one wrapper is made per entry in input
+		/// order.
+		/// </summary>
+		public static ElreRixVirtualMachine[] VirtualMachinesFromObjectContents(IEnumerable<ObjectContent> objectContents)
+		{
+			var returnVirtualMachines = new List<ElreRixVirtualMachine>();
 
-        public ElreRixVirtualMachineRuntimeInfo Runtime
-        {
-            get
-            {
-                if (runtime == null)
-                {
-                    runtime = new ElreRixVirtualMachineRuntimeInfo(VirtualMachineObject);
-                }
-                return runtime;
-            }
-        }
+			if (objectContents != null)
+			{
+				foreach (var objectContent in objectContents)
+				{
+					var virtualMachine = new ElreRixVirtualMachine(objectContent);
+					returnVirtualMachines.Add(virtualMachine);
+				}
+			}
 
-        public ElreRixVirtualMachineSnapshotInfo Snapshot
-        {
-            get
-            {
-                if (snapshot == null)
-                {
-                    snapshot = new ElreRixVirtualMachineSnapshotInfo(VirtualMachineObject);
-                }
-                return snapshot;
-            }
-        }
+			return returnVirtualMachines.ToArray();
+		}
 
-        public ElreRixVirtualMachineStorageInfo Storage
-        {
-            get
-            {
-                if (storage == null)
-                {
-                    storage = new ElreRixVirtualMachineStorageInfo(VirtualMachineObject);
-                }
-                return storage;
-            }
-        }
+		/// <summary>
+		/// Created on first use and then reused; it reads the same property set the machine was
+		/// built from.
+		/// </summary>
+		public ElreRixVirtualMachineConfigInfo Config
+		{
+			get
+			{
+				if (hausp == null)
+				{
+					hausp = new ElreRixVirtualMachineConfigInfo(ManagedEntity);
+				}
+				return hausp;
+			}
+		}
+		public ElreRixVirtualMachineGuestInfo Guest
+		{
+			get
+			{
+				if (hausq == null)
+				{
+					hausq = new ElreRixVirtualMachineGuestInfo(ManagedEntity);
+				}
+				return hausq;
+			}
+		}
+		public ElreRixVirtualMachineRuntimeInfo Runtime
+		{
+			get
+			{
+				if (hausr == null)
+				{
+					hausr = new ElreRixVirtualMachineRuntimeInfo(ManagedEntity);
+				}
+				return hausr;
+			}
+		}
+		public ElreRixVirtualMachineSnapshotInfo Snapshot
+		{
+			get
+			{
+				if (hauss == null)
+				{
+					hauss = new ElreRixVirtualMachineSnapshotInfo(ManagedEntity);
+				}
+				return hauss;
+			}
+		}
+		public ElreRixVirtualMachineStorageInfo Storage
+		{
+			get
+			{
+				if (haust == null)
+				{
+					haust = new ElreRixVirtualMachineStorageInfo(ManagedEntity);
+				}
+				return haust;
+			}
+		}
+		public ElreRixVirtualMachineSummary Summary
+		{
+			get
+			{
+				if (hausu == null)
+				{
+					hausu = new ElreRixVirtualMachineSummary(ManagedEntity);
+				}
+				return hausu;
+			}
+		}
+		public ManagedObjectReference[] Datastore { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.datastore); } }
+		public ManagedObjectReference EnvironmentBrowser { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(ManagedEntity, PropertyPaths.environmentBrowser); } }
+		public ManagedEntityStatus GuestHeartbeatStatus { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedEntityStatus>(ManagedEntity, PropertyPaths.guestHeartbeatStatus); } }
+		public ManagedObjectReference[] Network { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(ManagedEntity, PropertyPaths.network); } }
+		public ManagedObjectReference ParentVApp { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(ManagedEntity, PropertyPaths.parentVApp); } }
+		public ManagedObjectReference ResourcePool { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(ManagedEntity, PropertyPaths.resourcePool); } }
+		#endregion
 
-        public ElreRixVirtualMachineSummary Summary
-        {
-            get
-            {
-                if (summary == null)
-                {
-                    summary = new ElreRixVirtualMachineSummary(VirtualMachineObject);
-                }
-                return summary;
-            }
-        }
+		public Tuple<ElreRixHostSystem, ElreRixDatacenter> GetHostSystemAndDataCenter(IEnumerable<ElreRixFolder> folders, IEnumerable<ElreRixDatacenter> datacenters, IEnumerable<ElreRixHostSystem> hostSystems, IEnumerable<ElreRixVirtualApp> virtualApps)
+		{
+			var parent = this.Parent;
+			ElreRixDatacenter datacenter = null;
 
-        public ManagedObjectReference[] Datastore
-        {
-            get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(VirtualMachineObject, PropertyPaths.datastore); }
-        }
+			//Find the datacenter via the parent vApp if our parent is empty. If our parent was a vApp, our parentVApp property will be populated.
+			if (parent == null && this.ParentVApp != null)
+			{
+				var vAppMoRef = this.ParentVApp;
 
-        public ManagedObjectReference EnvironmentBrowser
-        {
-            get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(VirtualMachineObject, PropertyPaths.environmentBrowser); }
-        }
+				// When virtualApps is null or holds no match, vApp stays null and the folder walk
+				// below runs on a null parent, leaving the datacenter null.
+				var vApp = virtualApps?.FirstOrDefault(vApp => vApp.MoRef.Value.Equals(vAppMoRef.Value));
+				datacenter = vApp?.GetDataCenter(folders, datacenters, virtualApps);
+			}
 
-        public ManagedEntityStatus GuestHeartbeatStatus
-        {
-            get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedEntityStatus>(VirtualMachineObject, PropertyPaths.guestHeartbeatStatus); }
-        }
+			//Walk up the parent folders until the datacenter is found
+			if (datacenter == null)
+			{
+				string datacenterMoRef = string.Empty;
+				// The walk ends at the first Datacenter reference, or stops with no datacenter
+				// when a parent is not among the given folders.
+				while (parent != null)
+				{
+					// The type name is compared ignoring case, so "datacenter" and "Datacenter"
+					// both end the walk.
+					if (parent.type.Equals("Datacenter", StringComparison.InvariantCultureIgnoreCase))
+					{
+						datacenterMoRef = parent.Value;
+						break;
+					}
 
-        public ManagedObjectReference[] Network
-        {
-            get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference[]>(VirtualMachineObject, PropertyPaths.network); }
-        }
+					var parentFolder = folders.FirstOrDefault(f => f.MoRef.Value.Equals(parent.Value));
+					if (parentFolder == null)
+					{
+						break;
+					}
 
-        public ManagedObjectReference ParentVApp
-        {
-            get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(VirtualMachineObject, PropertyPaths.parentVApp); }
-        }
+					parent = parentFolder.Parent;
+				}
 
-        public ManagedObjectReference ResourcePool
-        {
-            get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(VirtualMachineObject, PropertyPaths.resourcePool); }
-        }
+				// An empty reference means the walk never reached a Datacenter, so no lookup is
+				// attempted.
+				if (!string.IsNullOrWhiteSpace(datacenterMoRef))
+				{
+					datacenter = datacenters.FirstOrDefault(d => d.MoRef.Value.Equals(datacenterMoRef));
+				}
+			}
 
-        public static class PropertyPaths
-        {
-            public static readonly string datastore = ElreRixServerPlugIn.DorviTia.mpPersoldcxzpsj;
-            public static readonly string environmentBrowser = ElreRixServerPlugIn.DorviTia.mpPersoldcxzprk;
-            public static readonly string guestHeartbeatStatus = ElreRixServerPlugIn.DorviTia.mpPersoldcxzpsh;
-            public static readonly string network = ElreRixServerPlugIn.DorviTia.mpPersoldcxzpsq;
-            public static readonly string parentVApp = ElreRixServerPlugIn.DorviTia.mpPersoldcxzpsn;
-            public static readonly string resourcePool = ElreRixServerPlugIn.DorviTia.mpPersoldcxzpsl;
+			ElreRixHostSystem hostSystem = null;
+			foreach (var host in hostSystems)
+			{
+				// Reference values are compared case-sensitively with string.Equals, so a value
+				// differing only in case is not a match.
+				bool foundHost = host.VM.Any(v => v.Value.Equals(this.MoRef.Value));
 
-            public static readonly string[] All = { datastore, environmentBrowser, guestHeartbeatStatus, network, parentVApp, resourcePool };
+				if (foundHost)
+				{
+					hostSystem = host;
+					break;
+				}
+			}
 
-            /// <summary>
-            /// Same as All without parentVApp.
-            /// </summary>
-            public static readonly string[] AllPriorToV4_1 = { datastore, environmentBrowser, guestHeartbeatStatus, network, resourcePool };
+			return new Tuple<ElreRixHostSystem, ElreRixDatacenter>(hostSystem, datacenter);
+		}
+		/// <summary>
+		/// Sets where the machine stands: parent is its folder or vApp, folder is that parent when it
+		/// is a folder, and path joins the parent and the resource pool with the delimiter.
+		/// </summary>
+		public void GetInventoryPath(char delimiter, ref string path, ref string folder, ref string parent)
+		{
+			var owner = this.Parent ?? this.ParentVApp;
+			parent = owner?.Value ?? string.Empty;
+			folder = owner != null && owner.type == "Folder" ? owner.Value : string.Empty;
+			path = string.Join(delimiter, new[] { parent, this.ResourcePool?.Value }.Where(part => !string.IsNullOrEmpty(part)));
+		}
 
-            /// <summary>
-            /// Picks the path list by API version: 4.0 or 4.0.9 gives AllPriorToV4_1, while 4.1,
-            /// 4.1.0 and 5.0 give All. A null version compares below 4.1, so it gets
-            /// AllPriorToV4_1.
-            /// </summary>
-            public static string[] AllPropertiesValidForAPIVersion(Version apiVersion)
-            {
-                if (apiVersion >= new Version(4, 1)) return All;
-                return AllPriorToV4_1;
-            }
-        }
+		public void GetNetworkInfosAsStrings(char delimiter, out string ipAddressesString, out string dnsIPAddressesString, out string dhcpString)
+		{
+			ipAddressesString = string.Empty;
+			dnsIPAddressesString = string.Empty;
+			dhcpString = string.Empty;
 
-        /// <summary>
-        /// Either item of the returned tuple can be null. virtualApps may be null, but hostSystems
-        /// must not be; folders and datacenters are only read when the walk reaches them.
-        /// </summary>
-        public Tuple<ElreRixHostSystem, ElreRixDatacenter> GetHostSystemAndDataCenter(IEnumerable<ElreRixFolder> folders, IEnumerable<ElreRixDatacenter> datacenters, IEnumerable<ElreRixHostSystem> hostSystems, IEnumerable<ElreRixVirtualApp> virtualApps)
-        {
-            ManagedObjectReference parent = this.Parent;
-            ElreRixDatacenter dataCenter = null;
+			string delimiterString = string.Empty + delimiter;
+			string[] ipAddresses, dnsIPAddresses;
+			bool[] dhcp;
 
-            // A machine inside a vApp has no folder parent, so its datacenter is looked up through
-            // the vApp.
-            if (parent == null && this.ParentVApp != null)
-            {
-                var vAppMoRef = this.ParentVApp;
-                dataCenter = virtualApps?.FirstOrDefault(vApp => vApp.Reference.Value == vAppMoRef.Value)?.GetDataCenter(folders, datacenters, virtualApps);
-            }
+			GetNetworkInfos(out ipAddresses, out dnsIPAddresses, out dhcp);
 
-            // Also reached when the vApp lookup finds nothing; parent is still null then, so the
-            // walk is skipped and dataCenter stays null.
-            if (dataCenter == null)
-            {
-                var datacenterMoRef = string.Empty;
+			foreach (string ipAddress in ipAddresses)
+			{
+				ipAddressesString += ipAddress + delimiterString;
+			}
+			foreach (string dnsIPAddress in dnsIPAddresses)
+			{
+				dnsIPAddressesString += dnsIPAddress + delimiterString;
+			}
+			// Each entry is a bool formatted as "True" or "False", one per NIC that reported DNS
+			// settings, so it need not line up with the address lists.
+			foreach (bool dhcpEnabled in dhcp)
+			{
+				bool dhcpEn = dhcpEnabled;
+				dhcpString += dhcpEn + delimiterString;
+			}
 
-                while (parent != null)
-                {
-                    // The type check ignores case; the walk stops at the first ancestor of that
-                    // type.
-                    if (string.Equals(parent.Type, ElreRixServerPlugIn.DorviTia.mpPersoldcxzpsv, StringComparison.InvariantCultureIgnoreCase))
-                    {
-                        datacenterMoRef = parent.Value;
-                        break;
-                    }
+			// TrimEnd removes every trailing delimiter, so empty last entries vanish too; with ','
+			// the entries "a", "", "" end up as "a".
+			ipAddressesString = ipAddressesString.TrimEnd(delimiter);
+			dnsIPAddressesString = dnsIPAddressesString.TrimEnd(delimiter);
+			dhcpString = dhcpString.TrimEnd(delimiter);
+		}
+		public void GetNetworkInfos(out string[] ipAddresses, out string[] dnsIPAddresses, out bool[] dhcp)
+		{
+			var returnIPAddresses = new List<string>();
+			var returnDhcp = new List<bool>();
+			var returnDnsIPAddresses = new List<string>();
 
-                    var parentFolder = folders.FirstOrDefault(f => f.Reference.Value == parent.Value);
+			// Any failure while reading guest data leaves the lists holding what was gathered so
+			// far, and no exception reaches the caller.
+			try
+			{
+				var guestNetworkInfo = this.Guest.Net;
 
-                    // A parent missing from the supplied folders ends the walk with no datacenter
-                    // found.
-                    if (parentFolder == null) break;
+				if (guestNetworkInfo != null)
+				{
+					foreach (var guestInfoNetwork in guestNetworkInfo)
+					{
+						//DNS/DHCP info
+						var dnsConfig = guestInfoNetwork.DnsConfig;
+						// A DHCP flag is only added for NICs with DNS settings, so the dhcp array
+						// can be shorter than the NIC list.
+						if (dnsConfig != null)
+						{
+							returnDhcp.Add(dnsConfig.Dhcp);
 
-                    parent = parentFolder.Parent;
-                }
-                // Empty here means no datacenter ancestor was reached.
-                if (!string.IsNullOrWhiteSpace(datacenterMoRef))
-                {
-                    dataCenter = datacenters.FirstOrDefault(d => d.Reference.Value == datacenterMoRef);
-                }
-            }
-            ElreRixHostSystem hs = null;
-            foreach (ElreRixHostSystem hostSystem in hostSystems)
-            {
-                // Matches on Value alone, not on Type; the first host listing this machine wins.
-                bool isMatch = hostSystem.VM.Any(vmRef => vmRef.Value == this.Reference.Value);
-                if (isMatch)
-                {
-                    hs = hostSystem;
-                    break;
-                }
-            }
-            return Tuple.Create(hs, dataCenter);
-        }
+							if (dnsConfig.IpAddress != null)
+							{
+								foreach (var dnsIPAddress in dnsConfig.IpAddress)
+								{
+									// Only trailing spaces are trimmed; other whitespace and
+									// leading spaces are kept.
+									returnDnsIPAddresses.Add(dnsIPAddress.TrimEnd(' '));
+								}
+							}
+						}
 
-        /// <summary>
-        /// The three strings do not line up by position. Addresses are flattened across NICs, while
-        /// dhcp gets one entry per NIC that has DnsConfig. Example: NIC A with two addresses and
-        /// NIC B with one gives three addresses. bool.ToString writes "True" or "False".
-        /// </summary>
-        public void GetNetworkInfosAsStrings(char delimiter, out string ipAddressesString, out string dnsIPAddressesString, out string dhcpString)
-        {
-            ipAddressesString = string.Empty;
-            dnsIPAddressesString = string.Empty;
-            dhcpString = string.Empty;
+						//IP Address info
+						var ipAddressesRaw = guestInfoNetwork.IpAddress;
+						if (ipAddressesRaw != null)
+						{
+							foreach (var ipAddressRaw in ipAddressesRaw)
+							{
+								string ipAddress = ipAddressRaw;
+								returnIPAddresses.Add(ipAddress.TrimEnd(' '));
+							}
+						}
 
-            var del = delimiter.ToString();
+					}
+				}
+			}
+			catch
+			{
+			}
 
-            string[] ipAddresses;
-            string[] dnsIPAddresses;
-            bool[] dhcp;
-            GetNetworkInfos(out ipAddresses, out dnsIPAddresses, out dhcp);
+			ipAddresses = returnIPAddresses.ToArray();
+			dhcp = returnDhcp.ToArray();
+			dnsIPAddresses = returnDnsIPAddresses.ToArray();
+		}
+	}
+	/// <summary>
+	/// Reads configuration values straight from the machine's fetched property set; each getter
+	/// falls back to the type default when the path is missing.
+	/// </summary>
+	public class ElreRixVirtualMachineConfigInfo
+	{
+		public ObjectContent VirtualMachineObject { get; private set; }
 
-            foreach (var ipAddress in ipAddresses)
-            {
-                ipAddressesString = Append(ipAddressesString, ipAddress, del);
-            }
+		public ElreRixVirtualMachineConfigInfo(ObjectContent virtualMachineObject)
+		{
+			VirtualMachineObject = virtualMachineObject;
+		}
 
-            foreach (var dnsIP in dnsIPAddresses)
-            {
-                dnsIPAddressesString = Append(dnsIPAddressesString, dnsIP, del);
-            }
+		public static class PropertyPaths
+		{
+			public const string config = "config";
 
-            foreach (var dh in dhcp)
-            {
-                bool dhv = dh;
-                dhcpString = Append(dhcpString, dhv.ToString(), del);
-            }
+			public static readonly string name = "name";
+			public static readonly string guestId = "config.guestId";
+			public static readonly string alternateGuestName = "config.alternateGuestName";
+			public static readonly string bootOptions = "config.bootOptions";
+			public static readonly string annotation = "config.annotation";
+			public static readonly string changeVersion = "config.changeVersion";
+			public static readonly string guestFullName = "config.guestFullName";
+			public static readonly string uuid = "config.uuid";
+			public static readonly string instanceUuid = "config.instanceUuid";
+			public static readonly string vmPathName = "config.files.vmPathName";
+			public static readonly string version = "config.version";
+			public static readonly string template = "summary.config.template";
+			public static readonly string flags = "config.flags";
+			public static readonly string extraConfig = "config.extraConfig";
+			public static readonly string[] All = new string[]
+			{
+				name,
+				guestId,
+				alternateGuestName,
+				bootOptions,
+				annotation,
+				changeVersion,
+				guestFullName,
+				uuid,
+				instanceUuid,
+				vmPathName,
+				version,
+				template,
+				flags,
+				extraConfig,
+			};
+		}
 
-            ipAddressesString = RemoveLastDelimiter(ipAddressesString, delimiter);
-            dnsIPAddressesString = RemoveLastDelimiter(dnsIPAddressesString, delimiter);
-            dhcpString = RemoveLastDelimiter(dhcpString, delimiter);
-        }
+		public string Name { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.name); } }
+		public string GuestID { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.guestId); } }
+		public string AlternateGuestName { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.alternateGuestName); } }
+		public VirtualMachineBootOptions BootOptions { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<VirtualMachineBootOptions>(VirtualMachineObject, PropertyPaths.bootOptions); } }
+		public string Annotation { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.annotation); } }
+		public string ChangeVersion { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.changeVersion); } }
+		public string GuestFullName { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.guestFullName); } }
+		public string UUID { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.uuid); } }
+		public string InstanceUuid { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.instanceUuid); } }
+		public string VmPathName { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.vmPathName); } }
+		public string Version { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.version); } }
+		public bool Template { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<bool>(VirtualMachineObject, PropertyPaths.template); } }
+		public VirtualMachineFlagInfo Flags { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<VirtualMachineFlagInfo>(VirtualMachineObject, PropertyPaths.flags); } }
+		public OptionValue[] ExtraConfig { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<OptionValue[]>(VirtualMachineObject, PropertyPaths.extraConfig); } }
+	}
+	/// <summary>
+	/// Guest values exist only where the property set was fetched with these guest.* paths.
+	/// </summary>
+	public class ElreRixVirtualMachineGuestInfo
+	{
+		public ObjectContent VirtualMachineObject { get; private set; }
 
-        /// <summary>
-        /// Flattens all NICs into one list per output; if reading fails, the lists built so far are
-        /// returned instead of the error.
-        /// </summary>
-        public void GetNetworkInfos(out string[] ipAddresses, out string[] dnsIPAddresses, out bool[] dhcp)
-        {
-            var ipList = new List<string>();
-            var dhcpList = new List<bool>();
-            var dnsList = new List<string>();
+		public ElreRixVirtualMachineGuestInfo(ObjectContent virtualMachineObject)
+		{
+			VirtualMachineObject = virtualMachineObject;
+		}
 
-            try
-            {
-                var netList = this.Guest.Net;
+		public static class PropertyPaths
+		{
+			public const string guest = "guest";
 
-                if (netList != null)
-                {
-                    foreach (var nic in netList)
-                    {
-                        var dnsNic = nic.DnsConfig;
-                        if (dnsNic != null)
-                        {
-                            // Only NICs that have DnsConfig add a dhcp entry, so dhcp can be
-                            // shorter than the NIC list.
-                            dhcpList.Add(dnsNic.Dhcp);
+			public static readonly string disk = "guest.disk";
+			public static readonly string guestFamily = "guest.guestFamily";
+			public static readonly string guestFullName = "guest.guestFullName";
+			public static readonly string guestId = "guest.guestId";
+			public static readonly string guestState = "guest.guestState";
+			public static readonly string hostName = "guest.hostName";
+			public static readonly string ipAddress = "guest.ipAddress";
+			public static readonly string net = "guest.net";
+			public static readonly string screen = "guest.screen";
+			public static readonly string toolsStatus = "guest.toolsStatus";
+			public static readonly string toolsVersion = "guest.toolsVersion";
+			public static readonly string[] All = new string[]
+			{
+				disk,
+				guestFamily,
+				guestFullName,
+				guestId,
+				guestState,
+				hostName,
+				ipAddress,
+				net,
+				screen,
+				toolsStatus,
+				toolsVersion,
+			};
+		}
 
-                            if (dnsNic.IpAddress != null)
-                            {
-                                foreach (string dnsIP in dnsNic.IpAddress)
-                                {
-                                    dnsList.Add(dnsIP ?? string.Empty);
-                                }
-                            }
-                        }
+		public GuestDiskInfo[] Disk { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<GuestDiskInfo[]>(VirtualMachineObject, PropertyPaths.disk); } }
+		public string GuestFamily { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.guestFamily); } }
+		public string GuestFullName { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.guestFullName); } }
+		public string GuestId { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.guestId); } }
+		public string GuestState { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.guestState); } }
+		public string HostName { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.hostName); } }
+		public string IPAddress { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.ipAddress); } }
+		public GuestNicInfo[] Net { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<GuestNicInfo[]>(VirtualMachineObject, PropertyPaths.net); } }
+		public GuestScreenInfo Screen { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<GuestScreenInfo>(VirtualMachineObject, PropertyPaths.screen); } }
+		public VirtualMachineToolsStatus ToolsStatus { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<VirtualMachineToolsStatus>(VirtualMachineObject, PropertyPaths.toolsStatus); } }
+		public string ToolsVersion { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<string>(VirtualMachineObject, PropertyPaths.toolsVersion); } }
+	}
+	/// <summary>
+	/// Numeric getters return 0 when the runtime path is absent, so 0 cannot be told apart from a
+	/// missing value.
+	/// </summary>
+	public class ElreRixVirtualMachineRuntimeInfo
+	{
+		public ObjectContent VirtualMachineObject { get; private set; }
 
-                        var ipAddressTable = nic.IpAddress;
-                        if (ipAddressTable != null)
-                        {
-                            foreach (var ip in ipAddressTable)
-                            {
-                                ipList.Add(ip ?? string.Empty);
-                            }
-                        }
-                    }
-                }
-            }
-            catch
-            {
-            }
+		public ElreRixVirtualMachineRuntimeInfo(ObjectContent virtualMachineObject)
+		{
+			VirtualMachineObject = virtualMachineObject;
+		}
 
-            ipAddresses = ipList.ToArray();
-            dhcp = dhcpList.ToArray();
-            dnsIPAddresses = dnsList.ToArray();
-        }
-    }
+		public static class PropertyPaths
+		{
+			public const string runtime = "runtime";
+
+			public static readonly string connectionState = "runtime.connectionState";
+			public static readonly string host = "runtime.host";
+			public static readonly string maxCpuUsage = "runtime.maxCpuUsage";
+			public static readonly string maxMemoryUsage = "runtime.maxMemoryUsage";
+			public static readonly string numMksConnections = "runtime.numMksConnections";
+			public static readonly string powerState = "runtime.powerState";
+			public static readonly string suspendInterval = "runtime.suspendInterval";
+			public static readonly string toolsInstallerMounted = "summary.runtime.toolsInstallerMounted";
+			public static readonly string[] All = new string[]
+			{
+				connectionState,
+				host,
+				maxCpuUsage,
+				maxMemoryUsage,
+				numMksConnections,
+				powerState,
+				suspendInterval,
+				toolsInstallerMounted,
+			};
+		}
+		public VirtualMachineConnectionState ConnectionState { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<VirtualMachineConnectionState>(VirtualMachineObject, PropertyPaths.connectionState); } }
+		public ManagedObjectReference Host { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(VirtualMachineObject, PropertyPaths.host); } }
+		public int MaxCpuUsage { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<int>(VirtualMachineObject, PropertyPaths.maxCpuUsage); } }
+		public int MaxMemoryUsage { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<int>(VirtualMachineObject, PropertyPaths.maxMemoryUsage); } }
+		public int NumMksConnections { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<int>(VirtualMachineObject, PropertyPaths.numMksConnections); } }
+		public VirtualMachinePowerState PowerState { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<VirtualMachinePowerState>(VirtualMachineObject, PropertyPaths.powerState); } }
+		public Int64 SuspendInterval { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<Int64>(VirtualMachineObject, PropertyPaths.suspendInterval); } }
+		public bool ToolsInstallerMounted { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<bool>(VirtualMachineObject, PropertyPaths.toolsInstallerMounted); } }
+	}
+	/// <summary>
+	/// A machine without snapshots gives null for both getters.
+	/// </summary>
+	public class ElreRixVirtualMachineSnapshotInfo
+	{
+		public ObjectContent VirtualMachineObject { get; private set; }
+
+		public ElreRixVirtualMachineSnapshotInfo(ObjectContent virtualMachineObject)
+		{
+			VirtualMachineObject = virtualMachineObject;
+		}
+
+		public static class PropertyPaths
+		{
+			public const string snapshot = "snapshot";
+			public static readonly string currentSnapshot = "snapshot.currentSnapshot";
+			public static readonly string rootSnapshotList = "snapshot.rootSnapshotList";
+			public static readonly string[] All = new string[]
+			{
+				currentSnapshot,
+				rootSnapshotList,
+			};
+		}
+
+		public ManagedObjectReference CurrentSnapshot { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<ManagedObjectReference>(VirtualMachineObject, PropertyPaths.currentSnapshot); } }
+		public VirtualMachineSnapshotTree[] RootSnapshotList { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<VirtualMachineSnapshotTree[]>(VirtualMachineObject, PropertyPaths.rootSnapshotList); } }
+	}
+	/// <summary>
+	/// Per-datastore usage is returned as fetched, with null when the path was not requested.
+	/// </summary>
+	public class ElreRixVirtualMachineStorageInfo
+	{
+		public ObjectContent VirtualMachineObject { get; private set; }
+
+		public ElreRixVirtualMachineStorageInfo(ObjectContent virtualMachineObject)
+		{
+			VirtualMachineObject = virtualMachineObject;
+		}
+
+		public static class PropertyPaths
+		{
+			public const string storage = "storage";
+			public static readonly string perDatastoreUsage = "storage.perDatastoreUsage";
+			public static readonly string[] All = new string[]
+			{
+				perDatastoreUsage,
+			};
+		}
+
+		public VirtualMachineUsageOnDatastore[] PerDatastoreUsage { get { return ElreRixPropertyHelper.GetPropertyValueOrDefault<VirtualMachineUsageOnDatastore[]>(VirtualMachineObject, PropertyPaths.perDatastoreUsage); } }
+	}
 }
