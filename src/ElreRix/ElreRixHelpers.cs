@@ -30,15 +30,15 @@ namespace ElreRix
                 // visible character.
                 sb.Append((message ?? string.Empty).TrimEnd());
 
-                foreach (var lm in methodFault.FaultMessage)
+                foreach (var faultMessage in methodFault.FaultMessage)
                 {
                     // The separator is added even when this entry's message is empty, so empty
                     // entries can leave an extra ". " or " " in the result.
                     sb.Append(sb.Length > 0 && sb[sb.Length - 1] != '.' ? ". " : " ");
 
-                    if (!String.IsNullOrEmpty(lm.Message))
+                    if (!String.IsNullOrEmpty(faultMessage.Message))
                     {
-                        sb.Append(lm.Message.TrimEnd());
+                        sb.Append(faultMessage.Message.TrimEnd());
                     }
                 }
                 message = sb.ToString();

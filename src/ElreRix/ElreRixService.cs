@@ -265,18 +265,18 @@ namespace ElreRix
             properties.AddRange(ElreRixDatacenter.PropertyPaths.All);
 
             var objectContent = RetrievePropertiesInternal("Datacenter", properties.ToArray());
-            var datecenters = ElreRixDatacenter.DatacentersFromObjectContents(objectContent);
-            return datecenters;
+            var datacenters = ElreRixDatacenter.DatacentersFromObjectContents(objectContent);
+            return datacenters;
         }
 
         public ElreRixHostSystem[] GetHostSystems()
         {
-            var host = new List<string>();
-            host.AddRange(ElreRixManagedEntity.PropertyPaths.All);
-            host.AddRange(ElreRixHostSystem.PropertyPaths.All);
-            host.AddRange(ElreRixHostConfigInfo.PropertyPaths.All);
+            var properties = new List<string>();
+            properties.AddRange(ElreRixManagedEntity.PropertyPaths.All);
+            properties.AddRange(ElreRixHostSystem.PropertyPaths.All);
+            properties.AddRange(ElreRixHostConfigInfo.PropertyPaths.All);
 
-            var objectContent = RetrievePropertiesInternal("HostSystem", host.ToArray());
+            var objectContent = RetrievePropertiesInternal("HostSystem", properties.ToArray());
             var hostSystems = ElreRixHostSystem.HostSystemsFromObjectContents(objectContent);
             return hostSystems;
         }
@@ -383,8 +383,8 @@ namespace ElreRix
             properties.AddRange(ElreRixManagedEntity.PropertyPaths.All);
 
             var objectContent = RetrievePropertiesInternal("ComputeResource", properties.ToArray());
-            var datecenters = ElreRixComputeResource.FromObjectContents(objectContent);
-            return datecenters;
+            var computeResources = ElreRixComputeResource.FromObjectContents(objectContent);
+            return computeResources;
         }
 
         public string GetVirtualMachineTicket(string ticketType)

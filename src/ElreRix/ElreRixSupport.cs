@@ -51,8 +51,8 @@ namespace ElreRix
 			// The localized message is the main message, and the inner fault's messages are
 			// appended after it.
 			string enrichedMessage = methodFault.localizedMessage;
-			MethodFault mf = methodFault.fault;
-			string errMessage = EnrichErrorMessage(enrichedMessage, mf);
+			MethodFault fault = methodFault.fault;
+			string errMessage = EnrichErrorMessage(enrichedMessage, fault);
 			return errMessage;
 		}
 
@@ -465,11 +465,11 @@ namespace ElreRix
 				parent = folder.Parent;
 			}
 
-			ElreRixDatacenter dc = null;
+			ElreRixDatacenter datacenter = null;
 			if (!string.IsNullOrEmpty(datacenterMoRef))
-				dc = datacenters.FirstOrDefault(d => d.MoRef.Value == datacenterMoRef);
+				datacenter = datacenters.FirstOrDefault(d => d.MoRef.Value == datacenterMoRef);
 
-			return dc;
+			return datacenter;
 		}
 	}
 	#endregion

@@ -113,14 +113,14 @@ namespace ElreRix
             }
            
 
-            ElreRixDatacenter datacneterToUse = null;
+            ElreRixDatacenter datacenterToUse = null;
             // Returns null when no datacenter was reached or when the one reached is not in the
             // given list.
             if (!String.IsNullOrEmpty(datacenterMoRef))
             {
-                datacneterToUse = datacenters.FirstOrDefault(d => d.ManagedObjectReference.value == datacenterMoRef);
+                datacenterToUse = datacenters.FirstOrDefault(d => d.ManagedObjectReference.value == datacenterMoRef);
             }
-            return datacneterToUse;
+            return datacenterToUse;
         }
     }
 }
