@@ -158,9 +158,9 @@ internal partial class CommandProcessor : GenericCommandProcessor
             {
                 foreach (ElreRix.ElreRixVirtualMachine vm in virtualMachines)
                 {
-                    // Paging skips the first Offset machines by counting them in machinesSeen without
-                    // emitting a row; an Offset of 0 skips nothing. Skipped machines are still
-                    // enumerated, so a large offset costs as much as listing them.
+                    // Paging skips the first Offset machines by counting them in machinesSeen
+                    // without emitting a row; an Offset of 0 skips nothing. Skipped machines are
+                    // still enumerated, so a large offset costs as much as listing them.
                     if (request.Offset != 0L && machinesSeen < request.Offset)
                     {
                         machinesSeen++;
