@@ -459,8 +459,8 @@ internal partial class CommandProcessor : GenericCommandProcessor
                                                 guestName, firstDrive, locked, datastorePrimaryIndex, toolsInt,
                                                 hostVemVersionsSoftware, hostVemVersionsVib, hostVemVersionsVmtoolsd1, hostVemVersionsVmtoolsd2,
                                                 datacenterName, hostName, hostTime, request.ServerName);
-                        // rowCount counts only emitted rows and becomes the row count; machinesSeen keeps
-                        // counting so the offset test stays past the skip range.
+                        // rowCount counts only emitted rows and becomes the row count;
+                        // machinesSeen keeps counting so the offset test stays past the skip range.
                         rowCount++;
                         machinesSeen++;
                     }
